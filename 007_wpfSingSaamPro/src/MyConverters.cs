@@ -1,0 +1,36 @@
+using System;
+using System.Windows.Data;
+using System.Globalization;
+
+namespace wpf_Sing_Saam_Pro
+{
+    class MyConverters
+    {
+
+    }
+
+    /// <summary>
+    /// Gives the height of a 4:3 area from its width: 800 becomes 600.
+    /// </summary>
+    public class RatioConverter : IValueConverter
+    {
+        public object Convert(object value,
+                        Type targetType, object parameter,
+                        CultureInfo culture)
+        {
+            double tmp;
+            // The value must be a boxed double; any other type throws InvalidCastException here.
+            tmp = (double)value;
+            tmp = tmp / 4;
+            tmp = tmp * 3;
+            return tmp;
+        }
+        public object ConvertBack(object value,
+                        Type targetType, object parameter,
+                        CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+    
+}
