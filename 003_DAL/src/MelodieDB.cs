@@ -101,7 +101,7 @@ namespace DAL
             string result = "";
             // Only these two editions use the demo song list. The verse-text choice below uses a
             // wider test on the enum name.
-            if (MyVersion == SSVersions.ProDemo || MyVersion == SSVersions.PriviRexDemo)
+            if (MyVersion == SSVersions.ProDemo || MyVersion == SSVersions.BybelMediaDemo)
                 result = Properties.Resources.Psalms_Demo;
             else
                 result = Properties.Resources.ProPsalms;
@@ -136,7 +136,7 @@ namespace DAL
             workerWoorde.RunWorkerCompleted += new RunWorkerCompletedEventHandler(workerWoorde_RunWorkerCompleted);
             workerWoorde.RunWorkerAsync();
 
-            if (MyVersion == SSVersions.Media || MyVersion == SSVersions.PriviRexDemo)
+            if (MyVersion == SSVersions.Media || MyVersion == SSVersions.BybelMediaDemo)
             {
 
                 BackgroundWorker workerWoorde_LB = new BackgroundWorker();
