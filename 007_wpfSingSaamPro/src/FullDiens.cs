@@ -23,6 +23,8 @@ namespace wpf_Sing_Saam_Pro
         public List<litergi> currentLit { get; set; }
         public List<litergi> VoorSang { get; set; }
 
+        public List<System.Windows.Media.ImageSource> Slides { get; set; }
+
         /// <summary>
         /// Every list starts empty, so callers can Add straight away. The three string properties
         /// start null.

@@ -58,8 +58,8 @@ namespace wpf_Sing_Saam_Pro
             this.LayoutUpdated += KitsSpeel_LayoutUpdated;
 
             currentCommand = Commands.none;
-            currentPlayCommand = PlayCommands.none;
-            currentPlaygroup = playGroups.none;
+            currentPlayCommand = sPlayCommands.none;
+            currentPlaygroup = splayGroups.none;
        }
 
         /// <summary>
@@ -1652,14 +1652,14 @@ namespace wpf_Sing_Saam_Pro
 
 
         public Commands currentCommand { get; set; }
-        public PlayCommands currentPlayCommand { get; set; }
+        public sPlayCommands currentPlayCommand { get; set; }
 
-        public playGroups currentPlaygroup { get; set; }
+        public splayGroups currentPlaygroup { get; set; }
 
         public listboxItemExtended activeitem
         { get; set; }
 
-        internal void SetcurrentCommand(Commands Commands, PlayCommands playcommand)
+        internal void SetcurrentCommand(Commands Commands, sPlayCommands playcommand)
         {
             currentCommand = Commands;
             currentPlayCommand = playcommand;

@@ -50,6 +50,8 @@ namespace wpf_Sing_Saam_Pro
 
         public int fileID { get; set; }
 
+        public int shortcutindex { get; set; }
+
         public litergi lit { get; set; }
 
         /// <summary>
@@ -158,12 +160,12 @@ namespace wpf_Sing_Saam_Pro
                     // The fade is started before the Stop command is recorded, while btnStop_Click
                     // does it the other way round.
                     ParentControl.Activeplayer.fadeStop();
-                    ParentControl.SetcurrentCommand(Commands.Stop, PlayCommands.none);
+                    ParentControl.SetcurrentCommand(Commands.Stop, sPlayCommands.none);
                 }
                 else
                 {
                     KitsParentControl.kistSpeelPlayer.fadeStop();
-                    KitsParentControl.SetcurrentCommand(Commands.Stop, PlayCommands.none);
+                    KitsParentControl.SetcurrentCommand(Commands.Stop, sPlayCommands.none);
                 }
                 btnPlay.Visibility = Visibility.Visible;
                 btnPouse.Visibility = Visibility.Hidden;
@@ -203,13 +205,13 @@ namespace wpf_Sing_Saam_Pro
                 if (ParentControl != null)
                 {
                     // The Stop command is recorded before the player is stopped.
-                    ParentControl.SetcurrentCommand(Commands.Stop, PlayCommands.none);
+                    ParentControl.SetcurrentCommand(Commands.Stop, sPlayCommands.none);
                     
                     ParentControl.Activeplayer.Stop();
                 }
                 else
                 {
-                    KitsParentControl.SetcurrentCommand(Commands.Stop, PlayCommands.none);
+                    KitsParentControl.SetcurrentCommand(Commands.Stop, sPlayCommands.none);
 
                     KitsParentControl.kistSpeelPlayer.Stop();
                 }
@@ -292,6 +294,14 @@ namespace wpf_Sing_Saam_Pro
             return null;
         }
 
+
+        /// <summary>
+        /// Plays the item as its Play button does.
+        /// </summary>
+        internal void doPlay()
+        {
+            btnplay_Click(btnPlay, new RoutedEventArgs());
+        }
 
         /// <summary>
         /// Unlike btnplay_Click, this does not pass Preload and always uses ParentControl.

@@ -23,6 +23,17 @@ namespace wpf_Sing_Saam_Pro
                , PlaySequince
                , none
            }
+    /// <summary>
+    /// The commands of a group's AdvancedControls; none is the default.
+    /// </summary>
+    public enum Commands
+    {
+        none
+        , Play
+        , RandomPlay
+        , Stop
+        , FailStop
+    }
     public enum splayGroups
            {
                voorspel

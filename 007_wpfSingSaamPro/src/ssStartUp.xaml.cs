@@ -17,7 +17,8 @@ namespace wpf_Sing_Saam_Pro
         savedLit=2,
         HulpBronne = 3,
         Updates = 4,
-        Hulp = 5
+        Hulp = 5,
+        MainView = 6
     }
     public partial class ssStartUp : UserControl
     {

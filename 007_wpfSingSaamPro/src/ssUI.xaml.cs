@@ -23,11 +23,11 @@ namespace wpf_Sing_Saam_Pro
         /// Decides which list Play, RandomPlay, PlaySelected and the highlight act on. It is set by
         /// list focus or by a group's AdvancedControls.
         /// </summary>
-        public playGroups currentPlaygroup { get; set; }
+        public splayGroups currentPlaygroup { get; set; }
         public Commands currentCommand { get; set; }
-        public PlayCommands currentPlayCommand { get; set; }
+        public sPlayCommands currentPlayCommand { get; set; }
         public MelodieDB _MelodieDB{ get; set; }
-        public Dictionary<playGroups, List<int>> PlayItemsDB { get; set; }
+        public Dictionary<splayGroups, List<int>> PlayItemsDB { get; set; }
 
         internal void SetMelodieDB(MelodieDB _MelodieDB)
         {
@@ -41,8 +41,8 @@ namespace wpf_Sing_Saam_Pro
             InitializeComponent();
             this.LayoutUpdated += new EventHandler(ssUI_LayoutUpdated);
             this.currentCommand = Commands.none;
-            this.currentPlayCommand = PlayCommands.none;
-            this.currentPlaygroup = playGroups.none;
+            this.currentPlayCommand = sPlayCommands.none;
+            this.currentPlaygroup = splayGroups.none;
         }
         public override void OnApplyTemplate()
         {
@@ -57,7 +57,7 @@ namespace wpf_Sing_Saam_Pro
         {
             Commands newCommand = (sender as AdvancedControls).CommandPassThrue;
 
-            currentPlaygroup = playGroups.naspel;
+            currentPlaygroup = splayGroups.naspel;
             currentCommand = newCommand;
 
             DoAdvancedControls();
@@ -67,7 +67,7 @@ namespace wpf_Sing_Saam_Pro
         {
             Commands newCommand = (sender as AdvancedControls).CommandPassThrue;
 
-            currentPlaygroup = playGroups.extra;
+            currentPlaygroup = splayGroups.extra;
             currentCommand = newCommand;
 
             DoAdvancedControls();
@@ -77,7 +77,7 @@ namespace wpf_Sing_Saam_Pro
         {
             Commands newCommand = (sender as AdvancedControls).CommandPassThrue;
 
-            currentPlaygroup = playGroups.kollekte;
+            currentPlaygroup = splayGroups.kollekte;
             currentCommand = newCommand;
 
             DoAdvancedControls();
@@ -87,7 +87,7 @@ namespace wpf_Sing_Saam_Pro
         {
             Commands newCommand = (sender as AdvancedControls).CommandPassThrue;
 
-            currentPlaygroup = playGroups.voorafsang;
+            currentPlaygroup = splayGroups.voorafsang;
             currentCommand = newCommand;
 
             DoAdvancedControls();
@@ -97,7 +97,7 @@ namespace wpf_Sing_Saam_Pro
         {
             Commands newCommand = (sender as AdvancedControls).CommandPassThrue;
             
-            currentPlaygroup = playGroups.voorspel;
+            currentPlaygroup = splayGroups.voorspel;
             currentCommand = newCommand;
              
             DoAdvancedControls();
@@ -120,13 +120,13 @@ namespace wpf_Sing_Saam_Pro
                     ActivatePlay();
                     // Set after ActivatePlay so the end-of-track handler keeps advancing through
                     // the same list.
-                    currentPlayCommand = PlayCommands.PlaySequince;
+                    currentPlayCommand = sPlayCommands.PlaySequince;
                     break;
                 case Commands.RandomPlay:
                     ActivateRandomPlay();
                     // Tells the end-of-track handler which mode to continue in. See the note in
                     // Activeplayer_PropertyChanged.
-                    currentPlayCommand = PlayCommands.PlayRandom;
+                    currentPlayCommand = sPlayCommands.PlayRandom;
                     break;
                 case Commands.FailStop:
                     FaidStopPlayer();
@@ -138,9 +138,9 @@ namespace wpf_Sing_Saam_Pro
         {
             switch (currentPlaygroup)
             {
-                case playGroups.none:
+                case splayGroups.none:
                     break;
-                case playGroups.voorspel:
+                case splayGroups.voorspel:
                     // Wraps to the first item after the last one. With no selection, SelectedIndex
                     // is -1, so the next item is 1 less 1 plus 1, i.e. index 0. On a list of one
                     // item it replays index 0.
@@ -150,35 +150,35 @@ namespace wpf_Sing_Saam_Pro
                         lbVoorSpel.SelectedIndex = lbVoorSpel.SelectedIndex + 1;
                     PlaySelected();
                     break;
-                case playGroups.voorafsang:
+                case splayGroups.voorafsang:
                     if (lbVoorSang.SelectedIndex == lbVoorSang.Items.Count - 1)
                         lbVoorSang.SelectedIndex = 0;
                     else
                         lbVoorSang.SelectedIndex = lbVoorSang.SelectedIndex + 1;
                     PlaySelected();
                     break;
-                case playGroups.extra:
+                case splayGroups.extra:
                     if (lbExtra.SelectedIndex == lbExtra.Items.Count - 1)
                         lbExtra.SelectedIndex = 0;
                     else
                         lbExtra.SelectedIndex = lbExtra.SelectedIndex + 1;
                     PlaySelected();
                     break;
-                case playGroups.kollekte:
+                case splayGroups.kollekte:
                     if (lbKolekte.SelectedIndex == lbKolekte.Items.Count - 1)
                         lbKolekte.SelectedIndex = 0;
                     else
                         lbKolekte.SelectedIndex = lbKolekte.SelectedIndex + 1;
                     PlaySelected();
                     break;
-                case playGroups.liturgie:
+                case splayGroups.liturgie:
                     if (lblit.SelectedIndex == lblit.Items.Count - 1)
                         lblit.SelectedIndex = 0;
                     else
                         lblit.SelectedIndex = lblit.SelectedIndex + 1;
                     PlaySelected();
                     break;
-                case playGroups.naspel:
+                case splayGroups.naspel:
                     if (lbNaspel.SelectedIndex == lbNaspel.Items.Count - 1)
                         lbNaspel.SelectedIndex = 0;
                     else
@@ -198,35 +198,35 @@ namespace wpf_Sing_Saam_Pro
             int next = 0;
             switch (currentPlaygroup)
             {
-                case playGroups.none:
+                case splayGroups.none:
                     break;
                                  
-                case playGroups.voorspel:
+                case splayGroups.voorspel:
                     next = myRand.Next(0, lbVoorSpel.Items.Count);
                     lbVoorSpel.SelectedIndex = next;
                     PlaySelected();
                     break;
-                case playGroups.voorafsang:
+                case splayGroups.voorafsang:
                     next = myRand.Next(0, lbVoorSang.Items.Count);
                     lbVoorSang.SelectedIndex = next;
                     PlaySelected();
                     break;
-                case playGroups.extra:
+                case splayGroups.extra:
                     next = myRand.Next(0, lbExtra.Items.Count);
                     lbExtra.SelectedIndex = next;
                     PlaySelected();
                     break;
-                case playGroups.kollekte:
+                case splayGroups.kollekte:
                     next = myRand.Next(0, lbKolekte.Items.Count);
                     lbKolekte.SelectedIndex = next;
                     PlaySelected();
                     break;
-                case playGroups.liturgie:
+                case splayGroups.liturgie:
                     next = myRand.Next(0, lblit.Items.Count);
                     lblit.SelectedIndex = next;
                     PlaySelected();
                     break;
-                case playGroups.naspel:
+                case splayGroups.naspel:
                     next = myRand.Next(0, lbNaspel.Items.Count);
                     lbNaspel.SelectedIndex = next;
                     PlaySelected();
@@ -239,24 +239,24 @@ namespace wpf_Sing_Saam_Pro
         {
             switch (currentPlaygroup)
             {
-                case playGroups.none:
+                case splayGroups.none:
                     break;
-                case playGroups.voorspel:
+                case splayGroups.voorspel:
                     (lbVoorSpel.SelectedItem as listboxItemExtended).playFile();
                     break;
-                case playGroups.voorafsang:
+                case splayGroups.voorafsang:
                     (lbVoorSang.SelectedItem as listboxItemExtended).playFile();
                     break;
-                case playGroups.extra:
+                case splayGroups.extra:
                     (lbExtra.SelectedItem as listboxItemExtended).playFile();
                     break;
-                case playGroups.kollekte:
+                case splayGroups.kollekte:
                     (lbKolekte.SelectedItem as listboxItemExtended).playFile();
                     break;
-                case playGroups.liturgie:
+                case splayGroups.liturgie:
                     (lblit.SelectedItem as listboxItemExtended).playFile();
                     break;
-                case playGroups.naspel:
+                case splayGroups.naspel:
                     (lbNaspel.SelectedItem as listboxItemExtended).playFile();
                     break;
             }
@@ -300,11 +300,11 @@ namespace wpf_Sing_Saam_Pro
 
                 ClearAllItems();
 
-                if (currentPlayCommand == PlayCommands.none)
+                if (currentPlayCommand == sPlayCommands.none)
                 {
                     ActivateRandomPlay();
                 }
-                else if (currentPlayCommand == PlayCommands.PlaySequince)
+                else if (currentPlayCommand == sPlayCommands.PlaySequince)
                 {
                     ActivatePlay();
                 }
@@ -364,8 +364,8 @@ namespace wpf_Sing_Saam_Pro
                     if (activeitem != null && activeitem != newitem)
                     {
                         activeitem.resetview();
-                        this.currentPlayCommand = PlayCommands.none;
-                        this.currentPlaygroup = playGroups.none;
+                        this.currentPlayCommand = sPlayCommands.none;
+                        this.currentPlaygroup = splayGroups.none;
                         Activeplayer.Stop();    
                     }
                 }
@@ -645,29 +645,29 @@ namespace wpf_Sing_Saam_Pro
         /// Mirrors the command onto the active group's AdvancedControls. voorafsang and liturgie
         /// have no such control in the layout, so they only update the fields.
         /// </summary>
-        internal void SetcurrentCommand(Commands Commands, PlayCommands playcommand)
+        internal void SetcurrentCommand(Commands Commands, sPlayCommands playcommand)
         {
             currentCommand = Commands;
             currentPlayCommand = playcommand;
 
             switch (currentPlaygroup)
             {
-                case playGroups.none:
+                case splayGroups.none:
                     break;                
-                case playGroups.voorspel:
+                case splayGroups.voorspel:
                     this.voorspelAC.CommandPassThrue = Commands;
                     break;
-                case playGroups.voorafsang:
+                case splayGroups.voorafsang:
                     break;
-                case playGroups.extra:
+                case splayGroups.extra:
                     this.ExtraAC.CommandPassThrue = Commands;
                     break;
-                case playGroups.kollekte:
+                case splayGroups.kollekte:
                     this.KolekteAC.CommandPassThrue = Commands;
                     break;
-                case playGroups.liturgie:
+                case splayGroups.liturgie:
                     break;
-                case playGroups.naspel:
+                case splayGroups.naspel:
                     this.NaspelAC.CommandPassThrue = Commands;
                     break;
             }
@@ -694,24 +694,24 @@ namespace wpf_Sing_Saam_Pro
             SolidColorBrush mybrush = new SolidColorBrush(Color.FromArgb(255, 198, 156, 110 ));
             switch (currentPlaygroup)
             {
-                case playGroups.none:
+                case splayGroups.none:
                     break;
-                case playGroups.voorspel:
+                case splayGroups.voorspel:
                     this.lbVoorSpel.Background = mybrush;
                     break;
-                case playGroups.voorafsang:
+                case splayGroups.voorafsang:
                     this.lbVoorSang.Background = mybrush;
                     break;
-                case playGroups.extra:
+                case splayGroups.extra:
                     this.lbExtra.Background = mybrush;
                     break;
-                case playGroups.kollekte:
+                case splayGroups.kollekte:
                     this.lbKolekte.Background = mybrush;
                     break;
-                case playGroups.liturgie:
+                case splayGroups.liturgie:
                     this.lblit.Background = mybrush;
                     break;
-                case playGroups.naspel:
+                case splayGroups.naspel:
                     this.lbNaspel.Background = mybrush;
                     break;               
             }
@@ -727,22 +727,22 @@ namespace wpf_Sing_Saam_Pro
             switch (name)
             {
                 case "lbExtra":
-                    this.currentPlaygroup = playGroups.extra;
+                    this.currentPlaygroup = splayGroups.extra;
                     break;
                 case "lbKolekte":
-                    this.currentPlaygroup = playGroups.kollekte;
+                    this.currentPlaygroup = splayGroups.kollekte;
                     break;
                 case "lblit":
-                    this.currentPlaygroup= playGroups.liturgie;
+                    this.currentPlaygroup= splayGroups.liturgie;
                     break;
                 case "lbNaspel":
-                    this.currentPlaygroup = playGroups.naspel;
+                    this.currentPlaygroup = splayGroups.naspel;
                     break;
                 case "lbVoorSang":
-                    this.currentPlaygroup = playGroups.voorafsang;
+                    this.currentPlaygroup = splayGroups.voorafsang;
                     break;
                 case "lbVoorSpel":
-                    this.currentPlaygroup = playGroups.voorspel;
+                    this.currentPlaygroup = splayGroups.voorspel;
                     break;
 
             }
@@ -794,8 +794,8 @@ namespace wpf_Sing_Saam_Pro
             try
             {
                 this.currentCommand = Commands.none;
-                this.currentPlayCommand = PlayCommands.none;
-                this.currentPlaygroup = playGroups.none;
+                this.currentPlayCommand = sPlayCommands.none;
+                this.currentPlaygroup = splayGroups.none;
 
                 voorspelAC.CommandPassThrue = Commands.none;
                 ExtraAC.CommandPassThrue = Commands.none;
@@ -809,5 +809,7 @@ namespace wpf_Sing_Saam_Pro
     class ssGlobal
     {
         public static Versions? myVersion {get;set;}
+        public static playertest.Player Activeplayer { get; set; }
+        public static ssSlidesUI SlidesUI { get; set; }
     }
 }

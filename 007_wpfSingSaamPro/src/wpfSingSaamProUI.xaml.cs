@@ -89,11 +89,11 @@ namespace wpf_Sing_Saam_Pro
 
                 if (change.Contains("2"))
                 {
-                    ssGlobal.myVersion = Versions.Kinders2_0;
+                    ssGlobal.myVersion = Versions.V2;
                 }
                 else
                 {
-                    ssGlobal.myVersion = Versions.Plus2_0;
+                    ssGlobal.myVersion = Versions.Plus;
 
                 }
                 SetVersion(change);
