@@ -261,6 +261,7 @@ namespace wpf_Sing_Saam_Pro
                         if (online == false)
                         {
                             MessageBox.Show("Server nie beskikbaar nie");
+                            this.Startup.Visibility = Visibility.Visible;
                             break;
                         }
                         long val = UpdateCheck.UpdateCheck.CheckForUpdates(this.CurrentDirectory);

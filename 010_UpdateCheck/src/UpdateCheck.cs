@@ -27,7 +27,7 @@ namespace UpdateCheck
 
             using (WebClient web = new WebClient())
             {
-                web.DownloadFile("http://updates.example/updateBasic/UpdateDBBasic.xml", outputFile);
+                web.DownloadFile(Properties.Settings.Default.UpdateServer + "UpdateDBBasic.xml", outputFile);
             }
 
             UpdateViewModel _updateViewModel = new UpdateViewModel();
@@ -153,7 +153,7 @@ namespace UpdateCheck
 
             try
             {
-                PingReply reply = pinger.Send("203.0.113.10");
+                PingReply reply = pinger.Send(Properties.Settings.Default.PingHost);
                 pingable = reply.Status == IPStatus.Success;
             }
             catch (PingException)
@@ -171,7 +171,7 @@ namespace UpdateCheck
 
             using (WebClient web = new WebClient())
             {
-                web.DownloadFile("http://updates.example/updateBasic/ssUpdaterBasic.exe", outputFile);
+                web.DownloadFile(Properties.Settings.Default.UpdateServer + "ssUpdaterBasic.exe", outputFile);
             }
         }
     }
