@@ -42,6 +42,7 @@ namespace wpf_Sing_Saam_Pro
                 // and the liturgy display paths are set.
                 if (editMode) { return; }
 
+                txtExtraDate.Text = "";
                 Addvoorspel.clearControl();
                 AddKolekte.clearControl();
                 Addnaspel.clearControl();
@@ -650,6 +651,7 @@ namespace wpf_Sing_Saam_Pro
                 // time. Once set, resetwizard keeps the loaded sections instead of clearing them.
                 editMode = true;
                 editname = fd.MainName;
+                txtExtraDate.Text = fd.extraInfo;
                 // Only the four music editors receive editMode. The two liturgy editors get their
                 // items through SetItemSource alone.
                 Addextra.editMode = true;

@@ -25,6 +25,9 @@ namespace wpf_Sing_Saam_Pro
         public Createlitergu()
         {
             this.InitializeComponent();
+            LitListBox.ItemsSource = litList;
+            wplayer = new WMPLib.WindowsMediaPlayer();
+            wplayer.PlayStateChange += wplayer_PlayStateChange;
         }
         public bool playHalf { get; set; }
         public BasicDAL.PSDBViewModel  selectedItem { get; set; }
@@ -496,6 +499,19 @@ namespace wpf_Sing_Saam_Pro
 
         private void cbOpname_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
+            ReadyToTest();
+        }
+
+        /// <summary>
+        /// rbHO is checked in the XAML while InitializeComponent is still building the tree, before
+        /// gridSave exists, so that first call is skipped.
+        /// </summary>
+        private void rbOpname_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            if (gridSave == null)
+            {
+                return;
+            }
             ReadyToTest();
         }
         /// <summary>
@@ -1106,6 +1122,12 @@ namespace wpf_Sing_Saam_Pro
         {
             this._MelodieDB = _MelodieDB;
 
+            // The catalogue loads no Gesange, so cbGesangeList stays empty.
+            cbPSList.ItemsSource = _MelodieDB.PS_listpsvm;
+            cbSBOldList.ItemsSource = _MelodieDB.SB_old_listpsvm;
+            cbSBNewList.ItemsSource = _MelodieDB.SB_listpsvm;
+            cbLiedBoekList.ItemsSource = _MelodieDB.LB_listpsvm;
+
             kkshow.SetMelodieDB(_MelodieDB);
             WoordeDic = _MelodieDB.PS_Woorde;
             kkshow.PropertyChanged += kkshow_PropertyChanged;
@@ -1238,6 +1260,7 @@ namespace wpf_Sing_Saam_Pro
         internal void SetItemSource(System.Collections.Generic.List<wpf_Sing_Saam_Pro.litergi> list)
         {
             litList = list;
+            LitListBox.ItemsSource = litList;
         }
 
         internal void clearControl()

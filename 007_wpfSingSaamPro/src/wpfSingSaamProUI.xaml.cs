@@ -349,6 +349,8 @@ namespace wpf_Sing_Saam_Pro
             {
                 if (this.AddWisard.Visibility == Visibility.Collapsed)
                 {
+                    // The wizard closed itself after saving: an edit is over, as after "Tuis".
+                    this.ssSavedLit1.IsEdit = false;
                     resetview();
                 }
             }
