@@ -158,6 +158,14 @@ namespace wpf_Sing_Saam_Pro
                                     reader.MoveToFirstAttribute();
                                     tmplit.previewDisplay = reader.Value;
                                     break;
+                                case "displayverse":
+                                    reader.MoveToFirstAttribute();
+                                    tmplit.displayverse = reader.Value;
+                                    break;
+                                case "Diskant":
+                                    reader.MoveToFirstAttribute();
+                                    tmplit.PlayDiskant = bool.Parse(reader.Value);
+                                    break;
                                 case "verseList":
                                     reader.MoveToFirstAttribute();
                                     tmplit.verseList = new List<string>();
@@ -421,7 +429,7 @@ namespace wpf_Sing_Saam_Pro
                         {
                             // Save document
                             string filename = dialog.FileName;
-                            File.Copy(path, filename);
+                            File.Copy(path, filename, true);
                         }
                     }
                 }
