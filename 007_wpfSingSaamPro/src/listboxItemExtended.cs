@@ -118,8 +118,9 @@ namespace wpf_Sing_Saam_Pro
         }
 
         /// <summary>
-        /// Walks a fixed chain of parents for each host layout. Any change to the host's nesting
-        /// makes these casts throw InvalidCastException.
+        /// Walks the chain of parents for each host layout: a fixed one for KitsSing, where any
+        /// change to the host's nesting makes these casts throw InvalidCastException, and up to
+        /// the ssUI otherwise.
         /// </summary>
         void SetParent()
         {
@@ -137,13 +138,14 @@ namespace wpf_Sing_Saam_Pro
             }
             else
             {
+                // ssUI nests its lists in a GroupBox, some through a DockPanel, so the walk goes up
+                // to the first ssUI.
                 ParentListbox = (ListBox)this.Parent;
-                Grid TempPanel = (Grid)ParentListbox.Parent;
-                GroupBox TempBorder = (GroupBox)TempPanel.Parent;
-                Grid TempGrid = (Grid)TempBorder.Parent;
-                Grid TempGrid2 = (Grid)TempGrid.Parent;
+                FrameworkElement host = ParentListbox;
+                while (!(host is ssUI))
+                    host = (FrameworkElement)host.Parent;
 
-                ParentControl = (ssUI)TempGrid2.Parent;
+                ParentControl = (ssUI)host;
                 
             }
         }

@@ -114,6 +114,9 @@ namespace wpf_Sing_Saam_Pro
                 case Commands.none:
                     break;
                 case Commands.Stop:
+                    // The mode ends first, so the end-of-track handler that the stop raises does
+                    // not move on to another item.
+                    currentPlayCommand = sPlayCommands.none;
                     StopPlayer();
                     break;
                 case Commands.Play:
@@ -129,6 +132,7 @@ namespace wpf_Sing_Saam_Pro
                     currentPlayCommand = sPlayCommands.PlayRandom;
                     break;
                 case Commands.FailStop:
+                    currentPlayCommand = sPlayCommands.none;
                     FaidStopPlayer();
                     break;                    
             }
@@ -237,6 +241,10 @@ namespace wpf_Sing_Saam_Pro
 
         private void PlaySelected()
         {
+            // playFile ends the group and play mode when it switches to another item; the ones
+            // that chose this item stay, so the end-of-track handler goes on with them.
+            splayGroups group = currentPlaygroup;
+            sPlayCommands playCommand = currentPlayCommand;
             switch (currentPlaygroup)
             {
                 case splayGroups.none:
@@ -260,6 +268,8 @@ namespace wpf_Sing_Saam_Pro
                     (lbNaspel.SelectedItem as listboxItemExtended).playFile();
                     break;
             }
+            currentPlaygroup = group;
+            currentPlayCommand = playCommand;
         }
 
         #endregion construct
@@ -289,8 +299,8 @@ namespace wpf_Sing_Saam_Pro
         /// Runs on every player property change, not only at track end, so it acts only when
         /// fileisplaying is false. The previous item is reset, all lists are cleared, and the
         /// player is stopped before the next track is chosen. A PlaySequince command moves on to
-        /// the next item. A command of none picks a random item, but only when a group is still
-        /// selected.
+        /// the next item. A PlayRandom command picks a random item, but only when a group is still
+        /// selected. With none nothing more plays.
         /// </summary>
         void Activeplayer_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -300,7 +310,7 @@ namespace wpf_Sing_Saam_Pro
 
                 ClearAllItems();
 
-                if (currentPlayCommand == sPlayCommands.none)
+                if (currentPlayCommand == sPlayCommands.PlayRandom)
                 {
                     ActivateRandomPlay();
                 }
@@ -339,9 +349,10 @@ namespace wpf_Sing_Saam_Pro
 
             try
             {
-                // This goes through DoAdvancedControls, so it ends in StopPlayer.
+                // StopPlayer is called straight, not through DoAdvancedControls, whose Stop would
+                // end the play mode that the end-of-track handler goes on with.
                 currentCommand = Commands.Stop;
-                DoAdvancedControls();
+                StopPlayer();
             }catch{}
         }
 
@@ -597,7 +608,7 @@ namespace wpf_Sing_Saam_Pro
                     buildTMP.Add(_approot + "\\singsaamDB\\" + FolderPath + "\\" + Melodie + "s.mp3");
                 }
                 // The checks run in sequence and a later match overrides an earlier one. So
-                // "byble" wins over "sample", which wins over "kerk", which wins over "huis".
+                // "byble" wins over "sample", which wins over "joop", "kerk" and "huis".
                 // Matching is case-insensitive through ToLower.
                 string Pit = "Pitatron";
 
@@ -608,6 +619,10 @@ namespace wpf_Sing_Saam_Pro
                 if (FolderPath.ToLower().Contains("kerk"))
                 {
                     Pit = "PitatrKo";
+                }
+                if (FolderPath.ToLower().Contains("joop"))
+                {
+                    Pit = "PitaJvdH";
                 }
                 if (FolderPath.ToLower().Contains("sample"))
                 {
