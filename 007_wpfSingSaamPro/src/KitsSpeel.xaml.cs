@@ -54,6 +54,7 @@ namespace wpf_Sing_Saam_Pro
         public KitsSpeel()
         {
             InitializeComponent();
+            wplayer = new WMPLib.WindowsMediaPlayer();
 
             this.LayoutUpdated += KitsSpeel_LayoutUpdated;
 
@@ -1332,6 +1333,12 @@ namespace wpf_Sing_Saam_Pro
         {
             this._MelodieDB = _MelodieDB;
 
+            // The catalogue loads no Gesange, so cbGesangeList stays empty.
+            cbPSList.ItemsSource = _MelodieDB.PS_listpsvm;
+            cbSBOldList.ItemsSource = _MelodieDB.SB_old_listpsvm;
+            cbSBNewList.ItemsSource = _MelodieDB.SB_listpsvm;
+            cbLiedBoekList.ItemsSource = _MelodieDB.LB_listpsvm;
+
             kkshow.SetMelodieDB(_MelodieDB);
 
 
@@ -1465,11 +1472,13 @@ namespace wpf_Sing_Saam_Pro
         }
 
         /// <summary>
-        /// Shows the word-choice box and lets Liedboek alternatives appear in the melody list.
+        /// Shows the word-choice box and the concordance tab, and lets Liedboek alternatives appear
+        /// in the melody list.
         /// </summary>
         internal void ActivateKonkordansie()
         {
             cbww.Visibility = Visibility.Visible;
+            tabkk.Visibility = Visibility.Visible;
             showLB = true;
         }
 

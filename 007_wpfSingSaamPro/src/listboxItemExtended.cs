@@ -118,9 +118,8 @@ namespace wpf_Sing_Saam_Pro
         }
 
         /// <summary>
-        /// Walks the chain of parents for each host layout: a fixed one for KitsSing, where any
-        /// change to the host's nesting makes these casts throw InvalidCastException, and up to
-        /// the ssUI otherwise.
+        /// Walks up the chain of parents to the host: the KitsSpeel for "KitsSing", the ssUI
+        /// otherwise. The hosts nest their lists at different depths.
         /// </summary>
         void SetParent()
         {
@@ -129,17 +128,13 @@ namespace wpf_Sing_Saam_Pro
             if (ParentType == "KitsSing")
             {
                 ParentListbox = (ListBox)this.Parent;
-                StackPanel TempPanel = (StackPanel)ParentListbox.Parent;
-                StackPanel TempPanel2 = (StackPanel)TempPanel.Parent;
-                Border TempBorder = (Border)TempPanel2.Parent;
-                Grid TempGrid = (Grid)TempBorder.Parent;
-                Grid TempGrid2 = (Grid)TempGrid.Parent;
-                KitsParentControl = (KitsSpeel)TempGrid2.Parent;
+                FrameworkElement host = ParentListbox;
+                while (!(host is KitsSpeel))
+                    host = (FrameworkElement)host.Parent;
+                KitsParentControl = (KitsSpeel)host;
             }
             else
             {
-                // ssUI nests its lists in a GroupBox, some through a DockPanel, so the walk goes up
-                // to the first ssUI.
                 ParentListbox = (ListBox)this.Parent;
                 FrameworkElement host = ParentListbox;
                 while (!(host is ssUI))
