@@ -39,6 +39,22 @@ namespace wpf_Sing_Saam_Pro
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Lists the extra music anew. Save, rename and delete call it to refresh the list.
+        /// </summary>
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            try
+            {
+                extrafilesAvalible = SytaNor.ssGetter.get_extra_Music(CurrentDirectory);
+            }
+            catch (Exception ex)
+            {
+                SytaNor.ssEventLog.logerror(ex, CurrentDirectory);
+            }
+        }
+
         public string sourcefile
         {
             get;
@@ -168,6 +184,7 @@ namespace wpf_Sing_Saam_Pro
                 string nnPath = startPath + "\\singsaamDB\\LoadedMusic\\" + txtTag.Text + " (" + DurationString + ")";
                 System.IO.Directory.CreateDirectory(nnPath);
                 System.IO.File.Copy(this.sourcefile, nnPath + "\\" + txtTag.Text + " Music.mp3", true);
+                OnApplyTemplate();
                 // Lyrics shorter than 2 characters are treated as absent. No words file is written
                 // and the "Gestoor" message is skipped.
                 if (this.txtWords.Text.Length < 2)

@@ -40,6 +40,7 @@ namespace wpf_Sing_Saam_Pro
         {
             string trainingFolder=CurrentDirectory+"\\singsaamDB\\Training";
             HelpVidioitems = ssGetter.get_files_In_dirctory(trainingFolder,"*");
+            lstrplaylist.Children.Clear();
             
             foreach (KeyValuePair<string, string> item in HelpVidioitems)
             {
