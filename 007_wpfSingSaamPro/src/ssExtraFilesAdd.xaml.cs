@@ -47,22 +47,36 @@ namespace wpf_Sing_Saam_Pro
 
         private void btnAdd_Click(object sender, RoutedEventArgs e)
         {
-            if (lbAvalible.SelectedItem == null)
+            try
             {
-                return;
+                if (lbAvalible.SelectedItem == null)
+                {
+                    return;
+                }
+                itemList.Add((string)lbAvalible.SelectedItem);
+                lbSelected.Items.Refresh();
             }
-            itemList.Add((string)lbAvalible.SelectedItem);
-            lbSelected.Items.Refresh();
+            catch (Exception ex)
+            {
+                SytaNor.ssEventLog.logerror(ex, CurrentDirectory);
+            }
         }
 
         private void btnRemove_Click(object sender, RoutedEventArgs e)
         {
-            if (lbSelected.SelectedIndex == -1)
+            try
             {
-                return;
+                if (lbSelected.SelectedIndex == -1)
+                {
+                    return;
+                }
+                itemList.RemoveAt(lbSelected.SelectedIndex);
+                lbSelected.Items.Refresh();
             }
-            itemList.RemoveAt(lbSelected.SelectedIndex);
-            lbSelected.Items.Refresh();
+            catch (Exception ex)
+            {
+                SytaNor.ssEventLog.logerror(ex, CurrentDirectory);
+            }
         }
 
         internal void SetCurrentDirectory(string CurrentDirectory)

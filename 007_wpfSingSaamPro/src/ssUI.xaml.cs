@@ -781,6 +781,10 @@ namespace wpf_Sing_Saam_Pro
                 if (activeitem != null && activeitem != listboxItemExtended)
                 {
                     activeitem.resetview();
+                    // As in the folder overload, switching items ends the automatic advance
+                    // before the stop, so the end-of-track handler does not start another item.
+                    this.currentPlayCommand = sPlayCommands.none;
+                    this.currentPlaygroup = splayGroups.none;
                     Activeplayer.Stop();
                 }
             }
@@ -802,7 +806,8 @@ namespace wpf_Sing_Saam_Pro
         internal void reset()
         {
             try { activeitem.resetview(); } catch { }
-            try { Activeplayer.Stop(); } catch { }
+            // The play mode ends before the stop, so the end-of-track handler starts nothing.
+            try { this.currentPlayCommand = sPlayCommands.none; Activeplayer.Stop(); } catch { }
             try { resetDiens(); } catch { }
             try { resetSelected(); } catch { }
 

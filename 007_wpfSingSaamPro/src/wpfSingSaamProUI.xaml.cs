@@ -303,7 +303,13 @@ namespace wpf_Sing_Saam_Pro
                 }
                 
             }
-            catch (Exception ex) { ssEventLog.logerror(ex, CurrentDirectory); }
+            catch (Exception ex)
+            {
+                ssEventLog.logerror(ex, CurrentDirectory);
+                // A view that failed to open (the update server gave no answer, say) leaves the
+                // start screen, not an empty window.
+                this.Startup.Visibility = Visibility.Visible;
+            }
         }
         DispatcherTimer dispatcherTimer;
         private void RunLoadingUI()

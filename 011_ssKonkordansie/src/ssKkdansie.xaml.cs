@@ -32,19 +32,26 @@ namespace ssKonkordansie
 
         private void btnSoek_Click(object sender, RoutedEventArgs e)
         {
-            string woord = txtWoord.Text.Trim().ToLower();
-            List<KeyValuePair<string, string>> found = new List<KeyValuePair<string, string>>();
-            if (woord != "")
+            try
             {
-                foreach (KeyValuePair<string, List<string>> verse in _MelodieDB.PS_Woorde.OrderBy(o => o.Key))
+                string woord = txtWoord.Text.Trim().ToLower();
+                List<KeyValuePair<string, string>> found = new List<KeyValuePair<string, string>>();
+                if (woord != "")
                 {
-                    string line = verse.Value.FirstOrDefault(l => l.ToLower().Contains(woord));
-                    string pick = Pick(verse.Key);
-                    if (line != null && pick != null)
-                        found.Add(new KeyValuePair<string, string>(pick, pick + "  " + line));
+                    foreach (KeyValuePair<string, List<string>> verse in _MelodieDB.PS_Woorde.OrderBy(o => o.Key))
+                    {
+                        string line = verse.Value.FirstOrDefault(l => l.ToLower().Contains(woord));
+                        string pick = Pick(verse.Key);
+                        if (line != null && pick != null)
+                            found.Add(new KeyValuePair<string, string>(pick, pick + "  " + line));
+                    }
                 }
+                lbVerse.ItemsSource = found;
             }
-            lbVerse.ItemsSource = found;
+            catch (Exception ex)
+            {
+                SytaNor.ssEventLog.logerror(ex);
+            }
         }
 
         /// <summary>
@@ -70,9 +77,16 @@ namespace ssKonkordansie
 
         private void lbVerse_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            if (lbVerse.SelectedValue == null || PropertyChanged == null)
-                return;
-            PropertyChanged(this, new PropertyChangedEventArgs((string)lbVerse.SelectedValue));
+            try
+            {
+                if (lbVerse.SelectedValue == null || PropertyChanged == null)
+                    return;
+                PropertyChanged(this, new PropertyChangedEventArgs((string)lbVerse.SelectedValue));
+            }
+            catch (Exception ex)
+            {
+                SytaNor.ssEventLog.logerror(ex);
+            }
         }
 
         private void btnSluit_Click(object sender, RoutedEventArgs e)

@@ -5,6 +5,7 @@ using Xunit;
 
 namespace SingSaamPro.Tests
 {
+    [Collection("Working directory")]
     public class BasicDALTests
     {
         [Fact]

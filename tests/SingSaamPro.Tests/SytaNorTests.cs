@@ -8,6 +8,7 @@ using Xunit;
 
 namespace SingSaamPro.Tests
 {
+    [Collection("Working directory")]
     public class SytaNorTests
     {
         [Fact]
@@ -57,6 +58,28 @@ namespace SingSaamPro.Tests
             Assert.Equal("vers-", File.ReadAllText(single));
             Assert.Equal("inleiding-vers-vers-slot", File.ReadAllText(joined));
             Assert.StartsWith(Path.Combine(dir, "singsaamDB", "Bin.{645FF040-5081-101B-9F08-00AA002F954E}"), Path.GetFullPath(joined.Replace('\\', '/')));
+        }
+
+        [Fact]
+        public void EventLog_AppendsAnUnhandledExceptionToErrorsTxtInTheWorkingDirectory()
+        {
+            string old = Directory.GetCurrentDirectory();
+            string dir = TestDirs.New();
+            Directory.CreateDirectory(Path.Combine(dir, "singsaamDB", "ErrorLogs"));
+            Directory.SetCurrentDirectory(dir);
+            try
+            {
+                ssEventLog.logerror(new System.UnhandledExceptionEventArgs(new System.Exception("eerste fout"), false));
+                ssEventLog.logerror(new System.UnhandledExceptionEventArgs(new System.Exception("tweede fout"), true));
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(old);
+            }
+
+            string log = File.ReadAllText(Path.Combine(dir, "singsaamDB", "ErrorLogs", "Errors.txt"));
+            Assert.Contains("eerste fout", log);
+            Assert.True(log.IndexOf("eerste fout") < log.IndexOf("tweede fout"));
         }
 
         /// <summary>Rijndael with the password's UTF-16 bytes as key and IV, as ssSetter reads it.</summary>
