@@ -123,26 +123,16 @@ namespace wpf_Sing_Saam_Pro
         /// </summary>
         void SetParent()
         {
+            ParentListbox = (ListBox)this.Parent;
+            FrameworkElement host = ParentListbox;
+            while (!(host is KitsSpeel) && !(host is ssUI))
+                host = (FrameworkElement)host.Parent;
             // In the "KitsSing" case ParentControl stays null. The click handlers rely on that
             // null to route to KitsParentControl.
             if (ParentType == "KitsSing")
-            {
-                ParentListbox = (ListBox)this.Parent;
-                FrameworkElement host = ParentListbox;
-                while (!(host is KitsSpeel))
-                    host = (FrameworkElement)host.Parent;
                 KitsParentControl = (KitsSpeel)host;
-            }
             else
-            {
-                ParentListbox = (ListBox)this.Parent;
-                FrameworkElement host = ParentListbox;
-                while (!(host is ssUI))
-                    host = (FrameworkElement)host.Parent;
-
                 ParentControl = (ssUI)host;
-                
-            }
         }
 
        
