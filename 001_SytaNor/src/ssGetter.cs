@@ -221,7 +221,7 @@ namespace SytaNor
             string path = CurrentDirectory;
 
             string s = id.Replace(":", @".");
-            string mid = id.Substring(0, id.IndexOf("(") - 1) + @" Music.mp3";
+            string mid = s.Remove(s.LastIndexOf("(")) + @"Music.mp3";
             string FilePath = path + @"\singsaamDB\LoadedMusic\" + s + @"\" + mid;
 
             bool isExists = System.IO.File.Exists(FilePath);

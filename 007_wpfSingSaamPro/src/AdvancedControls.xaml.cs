@@ -95,17 +95,18 @@ namespace wpf_Sing_Saam_Pro
 
         private void txtMM_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (txtMM.Text != MM.ToString())
+            // While the box holds no number (the user cleared it to type another), MM stays.
+            if (txtMM.Text != MM.ToString() && int.TryParse(txtMM.Text, out int value))
             {
-                MM = int.Parse(txtMM.Text);
+                MM = value;
             }
         }
 
         private void txtSS_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (txtSS.Text != SS.ToString())
+            if (txtSS.Text != SS.ToString() && int.TryParse(txtSS.Text, out int value))
             {
-                SS = int.Parse(txtSS.Text);
+                SS = value;
             }
         }
 

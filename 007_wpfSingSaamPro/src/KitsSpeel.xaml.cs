@@ -1472,13 +1472,11 @@ namespace wpf_Sing_Saam_Pro
         }
 
         /// <summary>
-        /// Shows the word-choice box and the concordance tab, and lets Liedboek alternatives appear
-        /// in the melody list.
+        /// Shows the word-choice box and lets Liedboek alternatives appear in the melody list.
         /// </summary>
         internal void ActivateKonkordansie()
         {
             cbww.Visibility = Visibility.Visible;
-            tabkk.Visibility = Visibility.Visible;
             showLB = true;
         }
 
@@ -1653,6 +1651,9 @@ namespace wpf_Sing_Saam_Pro
 
         internal void setcurrentPlay(litergi lit, listboxItemExtended listboxItemExtended, KeyValuePair<string, string> Preload)
         {
+            // As in ssUI, a different item stops the player, so play() opens the new recording.
+            if (activeitem != null && activeitem != listboxItemExtended)
+                kistSpeelPlayer.Stop();
             activeitem = listboxItemExtended;
 
             kistSpeelPlayer.Speed = lit.speed;

@@ -242,7 +242,8 @@ namespace wpf_Sing_Saam_Pro
         private void PlaySelected()
         {
             // playFile ends the group and play mode when it switches to another item; the ones
-            // that chose this item stay, so the end-of-track handler goes on with them.
+            // that chose this item stay, so the end-of-track handler goes on with them, and the
+            // group's highlight is drawn again.
             splayGroups group = currentPlaygroup;
             sPlayCommands playCommand = currentPlayCommand;
             switch (currentPlaygroup)
@@ -270,6 +271,7 @@ namespace wpf_Sing_Saam_Pro
             }
             currentPlaygroup = group;
             currentPlayCommand = playCommand;
+            setselectedlist();
         }
 
         #endregion construct

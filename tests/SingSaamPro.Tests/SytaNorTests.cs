@@ -21,10 +21,14 @@ namespace SingSaamPro.Tests
             string music = Path.Combine(dir, "singsaamDB", "LoadedMusic", "Koraal (03.25)");
             Directory.CreateDirectory(music);
             File.WriteAllText(Path.Combine(music, "Koraal Music.mp3"), "");
+            string dotted = Path.Combine(dir, "singsaamDB", "LoadedMusic", "J.S. Bach (02.10)");
+            Directory.CreateDirectory(dotted);
+            File.WriteAllText(Path.Combine(dotted, "J.S. Bach Music.mp3"), "");
 
             Assert.Equal(new[] { "Sondag" }, ssGetter.getSavedLit(dir).Keys);
-            Assert.Equal(new[] { "Koraal (03:25)" }, ssGetter.get_extra_Music(dir).Keys);
+            Assert.Equal(new[] { "J:S: Bach (02:10)", "Koraal (03:25)" }, ssGetter.get_extra_Music(dir).Keys);
             Assert.True(ssGetter.CheckFileExist_ExtraLoaded("Koraal (03:25)", dir));
+            Assert.True(ssGetter.CheckFileExist_ExtraLoaded("J:S: Bach (02:10)", dir));
             Assert.False(ssGetter.CheckFileExist_ExtraLoaded("Ander (01:00)", dir));
         }
 
