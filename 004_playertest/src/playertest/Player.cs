@@ -113,12 +113,10 @@ namespace playertest
         int playindex = 0;
 
         /// <summary>
-        /// Herhaal (repeat) starts the playlist again after its last item. Meng (shuffle) takes a
-        /// random item of the playlist as the next one.
+        /// Repeat and shuffle, set by ssSlidesUI; playback does not read them.
         /// </summary>
         public bool Herhaal { get; set; }
         public bool Meng { get; set; }
-        readonly Random mengRandom = new Random();
         public Player()
         {
             InitializeComponent();
@@ -319,7 +317,8 @@ namespace playertest
 
                 if ((bool)dlg.ShowDialog())
                     open_file(dlg.FileName);
-                play();
+                // Plays the opened file; play() would open the playlist's item while none plays.
+                mediaelement1.Play();
             }
             catch(Exception ex)
             {
@@ -456,18 +455,13 @@ namespace playertest
         {
             try
             {
-                // When a playlist is playing, this moves to the next item (a random one with
-                // Meng). Past the last item Herhaal wraps to the first; without it the Keys lookup
-                // throws, the text is cleared and playback stops. playindex stays past the end, so
-                // a later play() wraps to 0.
+                // When a playlist is playing, this moves to the next item. Past the last item the
+                // Keys lookup throws, the text is cleared and playback stops without wrapping.
+                // playindex stays past the end, so a later play() wraps to 0.
                 mediaelement1.Stop();
                 if (playlistplaying)
                 {
                     playindex += 1;
-                    if (Meng)
-                        playindex = mengRandom.Next(playlist.Count);
-                    else if (Herhaal && playindex >= playlist.Count)
-                        playindex = 0;
                     try
                     {
                         txtCurrentItem.Text = playlist.Keys.ToList()[playindex];
