@@ -1,25 +1,18 @@
 // Stand-in for the mail client (Simple MAPI), a host program that cannot be had here. It answers
 // as a machine with no mail client does: the mail is never sent, so every caller takes its own
 // fallback.
-using System.Collections.Generic;
-
 public class MAPI
 {
     /// <summary>The answer of a machine without a mail client; callers treat anything above 1 as failure.</summary>
     const int NoMailClient = 2;
 
-    readonly List<string> attachments = new List<string>();
-    readonly List<string> recipients = new List<string>();
-
     public bool AddAttachment(string path)
     {
-        attachments.Add(path);
         return true;
     }
 
     public bool AddRecipientTo(string email)
     {
-        recipients.Add(email);
         return true;
     }
 

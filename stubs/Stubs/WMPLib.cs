@@ -1,6 +1,7 @@
 // Stand-in for Windows Media Player (WMPLib), a host program that cannot be had here. It holds only
-// the members the program calls. It plays no sound: play and stop report the state change that the
-// callers listen for, and newMedia reads the file's real length through TagLibSharp.
+// the members the program calls. It plays no sound, so play and stop do nothing and PlayStateChange
+// never reports state 8 (media ended), the only state the callers react to; newMedia reads the
+// file's real length through TagLibSharp.
 using System;
 
 namespace WMPLib
@@ -21,9 +22,6 @@ namespace WMPLib
 
     public class WindowsMediaPlayer : IWMPControls
     {
-        /// <summary>Play states as the callers test them: 1 stopped, 3 playing.</summary>
-        const int Stopped = 1, Playing = 3;
-
         public event PlayStateChangeEventHandler PlayStateChange;
 
         public string URL { get; set; }
@@ -35,14 +33,10 @@ namespace WMPLib
 
         public void play()
         {
-            if (PlayStateChange != null)
-                PlayStateChange(Playing);
         }
 
         public void stop()
         {
-            if (PlayStateChange != null)
-                PlayStateChange(Stopped);
         }
 
         /// <summary>Null when the file cannot be read as media.</summary>

@@ -9,7 +9,7 @@ namespace SingSaamPro.Tests
     {
         public UpdateCheckTests()
         {
-            UpdateCheck.Properties.Settings.Default["UpdateServer"] = "http://127.0.0.1:8642/updateBasic/";
+            UpdateCheck.Properties.Settings.Default["UpdateServer"] = "http://127.0.0.1:8643/updateBasic/";
             UpdateCheck.Properties.Settings.Default["PingHost"] = "127.0.0.1";
         }
 
@@ -28,7 +28,7 @@ namespace SingSaamPro.Tests
                 Entry("old.txt", "", when, 300) + Entry("lib.dll", "9.9.9.9", when, 400) +
                 Entry("ssUpdaterBasic.exe", "", when, 5000) + "</UpdateDB>");
 
-            var server = new UpdateServer.UpdateServer(release, 8642);
+            var server = new UpdateServer.UpdateServer(release, 8643);
             server.Start();
             try
             {
