@@ -48,7 +48,7 @@ namespace SytaNor
                 fullname = fullname.Replace(")", "");
                 fullname = fullname.Replace(".", "");
 
-                songpath.Add(x, f.FullName);
+                songpath[x] = f.FullName;
             }
 
             return songpath;
@@ -70,6 +70,7 @@ namespace SytaNor
                 else
                     Avalible.Add(line);
             }
+            f.Close();
             return Avalible;
         }
 

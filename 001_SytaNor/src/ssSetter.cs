@@ -134,23 +134,24 @@ namespace SytaNor
                 byte[] key = UE.GetBytes(password);
 
 
-                FileStream fsCrypt = new FileStream(inputFile, FileMode.Open);
-
-                RijndaelManaged RMCrypto = new RijndaelManaged();
-
-                CryptoStream cs = new CryptoStream(fsCrypt, RMCrypto.CreateDecryptor(key, key), CryptoStreamMode.Read);
-
-                List<byte> fileBytes = new List<byte>();
-
-                int data;
-                while ((data = cs.ReadByte()) != -1)
+                using (FileStream fsCrypt = new FileStream(inputFile, FileMode.Open))
                 {
-                    fileBytes.Add((byte)data);
-                }
+                    RijndaelManaged RMCrypto = new RijndaelManaged();
 
-                cs.Close();
-                fsCrypt.Close();
-                return fileBytes;
+                    CryptoStream cs = new CryptoStream(fsCrypt, RMCrypto.CreateDecryptor(key, key), CryptoStreamMode.Read);
+
+                    List<byte> fileBytes = new List<byte>();
+
+                    int data;
+                    while ((data = cs.ReadByte()) != -1)
+                    {
+                        fileBytes.Add((byte)data);
+                    }
+
+                    cs.Close();
+                    fsCrypt.Close();
+                    return fileBytes;
+                }
             }
             catch (Exception ex)
             {
@@ -186,25 +187,26 @@ namespace SytaNor
             byte[] key = UE.GetBytes(password);
 
 
-            FileStream fsCrypt = new FileStream(inputFile, FileMode.Open);
-
-            RijndaelManaged RMCrypto = new RijndaelManaged();
-
-            CryptoStream cs = new CryptoStream(fsCrypt, RMCrypto.CreateDecryptor(key, key), CryptoStreamMode.Read);
-
-
-            List<byte> fileBytes = new List<byte>();
-
-            int data;
-            while ((data = cs.ReadByte()) != -1)
+            using (FileStream fsCrypt = new FileStream(inputFile, FileMode.Open))
             {
-                fileBytes.Add((byte)data);
+                RijndaelManaged RMCrypto = new RijndaelManaged();
+
+                CryptoStream cs = new CryptoStream(fsCrypt, RMCrypto.CreateDecryptor(key, key), CryptoStreamMode.Read);
+
+
+                List<byte> fileBytes = new List<byte>();
+
+                int data;
+                while ((data = cs.ReadByte()) != -1)
+                {
+                    fileBytes.Add((byte)data);
+                }
+
+                File.WriteAllBytes(outputFile, fileBytes.ToArray());
+
+                cs.Close();
+                fsCrypt.Close();
             }
-
-            File.WriteAllBytes(outputFile, fileBytes.ToArray());
-
-            cs.Close();
-            fsCrypt.Close();
             System.IO.File.SetAttributes(outputFile, FileAttributes.Hidden);
 
         }
