@@ -26,7 +26,7 @@ namespace SytaNor
 
         /// <summary>
         /// Key is the file name with every occurrence of the extension text and all '(' ')' '.'
-        /// removed, e.g. "Ps (1).mp3" → "Ps 1". Names that reduce to the same key make Add throw.
+        /// removed, e.g. "Ps (1).mp3" → "Ps 1". Of names that reduce to the same key the last is kept.
         /// </summary>
         public static Dictionary<string, string> get_files_In_dirctory(string dic, string extention)
         {
@@ -45,7 +45,7 @@ namespace SytaNor
                 value = value.Replace(")", "");
                 value = value.Replace(".", "");
 
-                _dic.Add(key,F.FullName);
+                _dic[key] = F.FullName;
             }
             return _dic;
         }
@@ -74,7 +74,7 @@ namespace SytaNor
                     L1.Add(line);
                 }
             }
-
+            SR1.Close();
             return L1;
         }
 
@@ -221,7 +221,7 @@ namespace SytaNor
         {
             string CurrentDir = CurrentDirectory;
             string enid = id.Replace(":", ".");
-            string extraEXID = id.Substring(0,id.IndexOf("(")-1)+" Music.mp3";
+            string extraEXID = enid.Remove(enid.LastIndexOf("("))+"Music.mp3";
             string Path = CurrentDir + "\\singsaamDB\\LoadedMusic\\" + enid + "\\" + extraEXID ;
                 
                 

@@ -161,26 +161,26 @@ namespace SytaNor
                 UnicodeEncoding UE = new UnicodeEncoding();
                 byte[] key = UE.GetBytes(password);
 
-                FileStream fsCrypt = new FileStream(inputFile, FileMode.Open);
-
-
-                RijndaelManaged RMCrypto = new RijndaelManaged();
-
-                CryptoStream cs = new CryptoStream(fsCrypt,
-                     RMCrypto.CreateDecryptor(key, key),
-                     CryptoStreamMode.Read);
-
-
-                List<byte> Bytearry = new List<byte>();
-                int data;
-                while ((data = cs.ReadByte()) != -1)
+                using (FileStream fsCrypt = new FileStream(inputFile, FileMode.Open))
                 {
-                    Bytearry.Add((byte)data);
-                }
+                    RijndaelManaged RMCrypto = new RijndaelManaged();
 
-                cs.Close();
-                fsCrypt.Close();
-                return Bytearry;
+                    CryptoStream cs = new CryptoStream(fsCrypt,
+                         RMCrypto.CreateDecryptor(key, key),
+                         CryptoStreamMode.Read);
+
+
+                    List<byte> Bytearry = new List<byte>();
+                    int data;
+                    while ((data = cs.ReadByte()) != -1)
+                    {
+                        Bytearry.Add((byte)data);
+                    }
+
+                    cs.Close();
+                    fsCrypt.Close();
+                    return Bytearry;
+                }
             }
             catch (Exception z)
             {
@@ -221,26 +221,26 @@ namespace SytaNor
             UnicodeEncoding UE = new UnicodeEncoding();
             byte[] key = UE.GetBytes(password);
 
-            FileStream fsCrypt = new FileStream(inputFile, FileMode.Open);
-
-
-            RijndaelManaged RMCrypto = new RijndaelManaged();
-
-            CryptoStream cs = new CryptoStream(fsCrypt,
-                 RMCrypto.CreateDecryptor(key, key),
-                 CryptoStreamMode.Read);
-
-
-            List<byte> Bytearry = new List<byte>();
-            int data;
-            while ((data = cs.ReadByte()) != -1)
+            using (FileStream fsCrypt = new FileStream(inputFile, FileMode.Open))
             {
-                Bytearry.Add((byte)data);
+                RijndaelManaged RMCrypto = new RijndaelManaged();
+
+                CryptoStream cs = new CryptoStream(fsCrypt,
+                     RMCrypto.CreateDecryptor(key, key),
+                     CryptoStreamMode.Read);
+
+
+                List<byte> Bytearry = new List<byte>();
+                int data;
+                while ((data = cs.ReadByte()) != -1)
+                {
+                    Bytearry.Add((byte)data);
+                }
+                // The decrypted file is written first and then marked hidden, like its folder.
+                File.WriteAllBytes(outputFile, Bytearry.ToArray());
+                cs.Close();
+                fsCrypt.Close();
             }
-            // The decrypted file is written first and then marked hidden, like its folder.
-            File.WriteAllBytes(outputFile, Bytearry.ToArray());
-            cs.Close();
-            fsCrypt.Close();
             System.IO.File.SetAttributes(outputFile, FileAttributes.Hidden);
         }
 
