@@ -104,7 +104,7 @@ namespace UpdateCheck
 
                 bool Mismatch = false;
                 bool Update = false;
-                if (CurrentVersion != null && uvm.Version != "")
+                if (CurrentVersion != null && !string.IsNullOrEmpty(uvm.Version))
                 {
                     if (CurrentVersion != uvm.Version)
                     {
@@ -140,7 +140,7 @@ namespace UpdateCheck
             catch (PingException)
             {
             }
-
+            p.Dispose();
             return PingSuccess;
         }
 

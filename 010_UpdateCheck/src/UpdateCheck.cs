@@ -113,7 +113,7 @@ namespace UpdateCheck
                 string FileSizeA = fi.Length.ToString();
 
                 if (VersionA != null
-                        && uvm.Version != ""
+                        && !string.IsNullOrEmpty(uvm.Version)
                         && VersionA != uvm.Version) version = true;
 
                 if ((uvm.ModDate - fi.LastWriteTime).TotalMinutes >= 1) CloseColor = true;
@@ -160,7 +160,7 @@ namespace UpdateCheck
             {
                 // Discard PingExceptions and return false;
             }
-
+            pinger.Dispose();
             return pingable;
         }
 
