@@ -52,6 +52,7 @@ namespace BasicDAL
             SB_old_listpsvm = new List<PSDBViewModel>();
             LB_listpsvm = new List<PSDBViewModel>();
             PS_Woorde = new Dictionary<string, List<string>>();
+            PSLoaded = SBLoaded = WoordeLoaded = false;
 
             string fullPath = "";
             // Set before any worker starts, because GetviewModelItem reads it on the worker
@@ -113,10 +114,11 @@ namespace BasicDAL
             }
 
 
-            // Spins until each worker has raised its flag. The DoWork methods set their own flags
-            // because the completed handlers may be posted to this same spinning thread.
+            // Waits until each worker has raised its flag. The DoWork methods set their own flags,
+            // also when they fail, because the completed handlers may be posted to this same
+            // waiting thread.
             while (!this.SBLoaded || !this.PSLoaded || !WoordeLoaded || !LBLoaded)
-            { }
+            { System.Threading.Thread.Sleep(1); }
         }
 
         private void workerlb_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
@@ -126,21 +128,26 @@ namespace BasicDAL
 
         private void workerlb_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            // Any PS key containing an "l" lands here. A key holding both "l" and "s" is loaded
-            // into both lists.
-            var ps = from t in XDOC.Descendants("Psalms")
-                     where t.Element("PS").Value.ToLower().Contains("l")
-                     select new { t };
-
-            foreach (var it in ps)
+            try
             {
-                var ex = it.t;
-                this.LB_listpsvm.Add(GetviewModelItem(ex));
+                // Any PS key containing an "l" lands here. A key holding both "l" and "s" is loaded
+                // into both lists.
+                var ps = from t in XDOC.Descendants("Psalms")
+                         where t.Element("PS").Value.ToLower().Contains("l")
+                         select new { t };
 
+                foreach (var it in ps)
+                {
+                    var ex = it.t;
+                    this.LB_listpsvm.Add(GetviewModelItem(ex));
+
+                }
             }
-
-            // Set here, not only in the completed handler, so that the wait in Read can end.
-            LBLoaded = true;
+            finally
+            {
+                // Set here, not only in the completed handler, so that the wait in Read can end.
+                LBLoaded = true;
+            }
         }
 
         private void workerWoorde_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
@@ -150,17 +157,22 @@ namespace BasicDAL
 
         private void workerWoorde_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            var ps = from t in XDOCWoorde.Descendants("SWoorde")
-                     select new { t };
-
-            foreach (var it in ps)
+            try
             {
-                var ex = it.t;
-                GetviewModelWoordeItem(ex);
+                var ps = from t in XDOCWoorde.Descendants("SWoorde")
+                         select new { t };
 
+                foreach (var it in ps)
+                {
+                    var ex = it.t;
+                    GetviewModelWoordeItem(ex);
+
+                }
             }
-
-            this.WoordeLoaded = true;
+            finally
+            {
+                this.WoordeLoaded = true;
+            }
         }
 
         /// <summary>
@@ -220,27 +232,33 @@ namespace BasicDAL
 
         private void workerSB_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            var ps = from t in XDOC.Descendants("Psalms")
-                     where t.Element("PS").Value.ToLower().Contains("s")
-                     select new { t };
-
-            foreach (var it in ps)
+            try
             {
-                var ex = it.t;
-                this.SB_listpsvm.Add(GetviewModelItem(ex));
+                var ps = from t in XDOC.Descendants("Psalms")
+                         where t.Element("PS").Value.ToLower().Contains("s")
+                         select new { t };
 
-            }
+                foreach (var it in ps)
+                {
+                    var ex = it.t;
+                    this.SB_listpsvm.Add(GetviewModelItem(ex));
+
+                }
 
 
 
-            // Sorted copy by OuNommer, while SB_listpsvm keeps document order. Every SB record
-            // needs a numeric OuNommer for int.Parse.
-            this.SB_old_listpsvm  = SB_listpsvm.OrderBy(x => int.Parse( x.OuNommer)).ToList<PSDBViewModel>();
+                // Sorted copy by OuNommer, while SB_listpsvm keeps document order. Every SB record
+                // needs a numeric OuNommer for int.Parse.
+                this.SB_old_listpsvm  = SB_listpsvm.OrderBy(x => int.Parse( x.OuNommer)).ToList<PSDBViewModel>();
             
-            // Favourites are loaded before SBLoaded is raised, so they are in place when Read
-            // returns.
-            loadfavorites();
-            this.SBLoaded = true;
+                // Favourites are loaded before SBLoaded is raised, so they are in place when Read
+                // returns.
+                loadfavorites();
+            }
+            finally
+            {
+                this.SBLoaded = true;
+            }
         }
 
         private void workerPS_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
@@ -250,22 +268,28 @@ namespace BasicDAL
 
         private void workerPS_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            // Keys with "g" or "h" are excluded here and matched by no other worker, so they
-            // appear in no list.
-            var ps = from t in XDOC.Descendants("Psalms")
-                     where !t.Element("PS").Value.ToLower().Contains("l") &&
-                          !t.Element("PS").Value.ToLower().Contains("s") &&
-                          !t.Element("PS").Value.ToLower().Contains("g") &&
-                          !t.Element("PS").Value.ToLower().Contains("h")
-                     select new { t };
-
-            foreach (var it in ps)
+            try
             {
-                var ex = it.t;
-                this.PS_listpsvm.Add(GetviewModelItem(ex));
+                // Keys with "g" or "h" are excluded here and matched by no other worker, so they
+                // appear in no list.
+                var ps = from t in XDOC.Descendants("Psalms")
+                         where !t.Element("PS").Value.ToLower().Contains("l") &&
+                              !t.Element("PS").Value.ToLower().Contains("s") &&
+                              !t.Element("PS").Value.ToLower().Contains("g") &&
+                              !t.Element("PS").Value.ToLower().Contains("h")
+                         select new { t };
 
+                foreach (var it in ps)
+                {
+                    var ex = it.t;
+                    this.PS_listpsvm.Add(GetviewModelItem(ex));
+
+                }
             }
-            this.PSLoaded = true;
+            finally
+            {
+                this.PSLoaded = true;
+            }
         }
 
 
@@ -398,9 +422,8 @@ namespace BasicDAL
 
         /// <summary>
         /// Reads favorites.txt from the current working directory, one key@value per line. Only the
-        /// first two '@' parts are used, so "a@b@c" gives key "a" and value "b". Any failure, such
-        /// as a missing file, a line without '@' or a repeated key, stops loading silently and
-        /// keeps the entries read so far.
+        /// first two '@' parts are used, so "a@b@c" gives key "a" and value "b". A line without '@'
+        /// is skipped and a repeated key keeps its last value; a missing file loads nothing.
         /// </summary>
         private void loadfavorites()
         {
@@ -409,18 +432,20 @@ namespace BasicDAL
             {
                 string curDir = Directory.GetCurrentDirectory();
 
-                StreamReader file = new StreamReader(curDir + "\\favorites.txt");
-
-                string line;
-
-                while ((line = file.ReadLine()) != null)
+                using (StreamReader file = new StreamReader(curDir + "\\favorites.txt"))
                 {
-                    string[] tarr = line.Split('@');
-                    favorites.Add(tarr[0], tarr[1] );
+                    string line;
 
+                    while ((line = file.ReadLine()) != null)
+                    {
+                        string[] tarr = line.Split('@');
+                        if (tarr.Length > 1)
+                            favorites[tarr[0]] = tarr[1];
+
+                    }
+
+                    file.Close();
                 }
-
-                file.Close();
 
             }
             catch (Exception)

@@ -20,6 +20,10 @@ namespace SingSaamPro.Tests
             Assert.All(db.PS_listpsvm, p => Assert.Equal("", p.BM));
             Assert.Equal(2, db.PS_Woorde["p023:01"].Count);
             Assert.True(db.PS_Woorde.ContainsKey("s05-2:02"));
+
+            db.Read();
+            Assert.Equal(3, db.PS_listpsvm.Count);
+            Assert.Equal(2, db.SB_old_listpsvm.Count);
         }
 
         [Fact]
