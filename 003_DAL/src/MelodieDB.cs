@@ -97,6 +97,7 @@ namespace DAL
             SB_old_listpsvm = new List<PSDBViewModel>();
             LB_listpsvm=new List<PSDBViewModel>();
             PS_Woorde = new Dictionary<string, List<string>>();
+            PSLoaded = SBLoaded = WoordeLoaded_PSB = WoordeLoaded_LB = false;
 
             string result = "";
             // Only these two editions use the demo song list. The verse-text choice below uses a
@@ -163,7 +164,7 @@ namespace DAL
             workerSB.RunWorkerCompleted += new RunWorkerCompletedEventHandler(workerSB_RunWorkerCompleted);
             workerSB.RunWorkerAsync();
 
-            LBLoaded = true;
+            LBLoaded = false;
             BackgroundWorker workerlb = new BackgroundWorker();
             workerlb.DoWork += new DoWorkEventHandler(workerlb_DoWork);
             workerlb.RunWorkerCompleted += new RunWorkerCompletedEventHandler(workerlb_RunWorkerCompleted);
@@ -278,7 +279,7 @@ namespace DAL
             {
                 // Dictionary.Add throws on a key that is already present. The catch keeps the list
                 // stored first for a duplicate number.
-                PS_Woorde.Add(psno, Woord);
+                lock (PS_Woorde) PS_Woorde.Add(psno, Woord);
             }
             catch (Exception) { }
 
@@ -292,26 +293,32 @@ namespace DAL
 
         void workerSB_DoWork(object sender, DoWorkEventArgs e)
         {
-            #region Skrifbewing
-            var querySB = from t in XDOC.Descendants("Psalms")
-                          where t.Element("PS").Value.ToLower().Contains("s")
-                          select new { t };
-
-            foreach (var parent in querySB)
+            try
             {
-                XElement ex = parent.t;
-                SB_listpsvm.Add(GetviewModelItem(ex));
-            }
+                #region Skrifbewing
+                var querySB = from t in XDOC.Descendants("Psalms")
+                              where t.Element("PS").Value.ToLower().Contains("s")
+                              select new { t };
 
-            // Every "s" row needs an integer OuNommer, because int.Parse throws on empty or
-            // non-numeric text.
-            SB_old_listpsvm = (from x in SB_listpsvm
-                               orderby int.Parse(x.OuNommer)
-                               select x).ToList<PSDBViewModel>(); 
-            #endregion
-            // Favourites are read from file here, after the SB list is built.
-            loadfavorites();
-            SBLoaded = true;
+                foreach (var parent in querySB)
+                {
+                    XElement ex = parent.t;
+                    SB_listpsvm.Add(GetviewModelItem(ex));
+                }
+
+                // Every "s" row needs an integer OuNommer, because int.Parse throws on empty or
+                // non-numeric text.
+                SB_old_listpsvm = (from x in SB_listpsvm
+                                   orderby int.Parse(x.OuNommer)
+                                   select x).ToList<PSDBViewModel>(); 
+                #endregion
+                // Favourites are read from file here, after the SB list is built.
+                loadfavorites();
+            }
+            finally
+            {
+                SBLoaded = true;
+            }
         }
 
         void workerPS_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -476,24 +483,27 @@ namespace DAL
         }
         /// <summary>
         /// Reads favorites.txt from the current working directory, one "key@value" per line. Only
-        /// the text after the first "@" up to the next one is kept. A missing file, a line without
-        /// "@", or a repeated key ends loading and keeps the entries read so far.
+        /// the text after the first "@" up to the next one is kept. A line without "@" is skipped
+        /// and a repeated key keeps its last value; a missing file loads nothing.
         /// </summary>
         private void loadfavorites()
         {
             try
             {
                 string mydocpath = System.IO.Directory.GetCurrentDirectory();
-                System.IO.StreamReader myFile =
-                    new System.IO.StreamReader(mydocpath + @"\favorites.txt");
-                string myString;
-
-                while ((myString = myFile.ReadLine()) != null)
+                using (System.IO.StreamReader myFile =
+                    new System.IO.StreamReader(mydocpath + @"\favorites.txt"))
                 {
-                    string[] mItem = myString.Split('@');
-                    favorites.Add(mItem[0], mItem[1]);
+                    string myString;
+
+                    while ((myString = myFile.ReadLine()) != null)
+                    {
+                        string[] mItem = myString.Split('@');
+                        if (mItem.Length > 1)
+                            favorites[mItem[0]] = mItem[1];
+                    }
+                    myFile.Close();
                 }
-                myFile.Close();
             }
             catch (Exception) { }
 
