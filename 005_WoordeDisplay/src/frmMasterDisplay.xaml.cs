@@ -245,6 +245,7 @@ namespace WoordeDisplay
 
         /// <summary>
         /// The conversion encodes the WPF bitmap as BMP in memory and decodes it again with GDI+.
+        /// The result is a copy, since a bitmap read from a stream needs that stream open.
         /// </summary>
         private System.Drawing.Bitmap BitmapFromSource(BitmapSource bitmapsource)
         {
@@ -254,7 +255,8 @@ namespace WoordeDisplay
                 BitmapEncoder enc = new BmpBitmapEncoder();
                 enc.Frames.Add(BitmapFrame.Create(bitmapsource));
                 enc.Save(outStream);
-                bitmap = new System.Drawing.Bitmap(outStream);
+                using (System.Drawing.Bitmap streamed = new System.Drawing.Bitmap(outStream))
+                    bitmap = new System.Drawing.Bitmap(streamed);
 
             }
             return bitmap;
@@ -271,6 +273,8 @@ namespace WoordeDisplay
             IntPtr handle = bmp.GetHbitmap();
             System.Windows.Media.ImageSource imgSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, Int32Rect.Empty,
               System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            ScreenFind.DeleteObject(handle);
+            bmp.Dispose();
             oimage.Source = imgSource;
             oimage.Width = 500;
             oimage.Height = 600;
@@ -285,7 +289,7 @@ namespace WoordeDisplay
             BitmapFrame bmpFrame = BitmapFrame.Create(temp);
             encoder.Frames.Add(bmpFrame);
             encoder.QualityLevel = quality;
-            using (FileStream fs = File.OpenWrite(fileName))
+            using (FileStream fs = File.Create(fileName))
             {
                 encoder.Save(fs);
             }
@@ -301,9 +305,8 @@ namespace WoordeDisplay
             counter++;
             BitmapSource source = CaptureScreen(this);
 
-            System.Drawing.Bitmap bm = BitmapFromSource(source);
-            
-            return ConvertDrawingImageToWPFImage(bm);
+            using (System.Drawing.Bitmap bm = BitmapFromSource(source))
+                return ConvertDrawingImageToWPFImage(bm);
         }
 
         public bool testloaded()
@@ -334,7 +337,7 @@ namespace WoordeDisplay
                 SetWoorde(frmMasterDisplay.currentWords, AutoFont);
                 // Passing -1 keeps the 225 height that SetWoorde has just set.
                 SetAndApplyStyle(-1, frmMasterDisplay.currentFont, frmMasterDisplay.SetCurrentgridLines);
-                this.myImage.Visibility = Visibility.Visible;
+                this.myImage.Visibility = Visibility.Collapsed;
                               
             }
 

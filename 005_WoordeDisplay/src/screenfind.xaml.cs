@@ -65,17 +65,23 @@ namespace WoordeDisplay
                 using (var bmpGraphics = Graphics.FromImage(screenBmp))
                 {
                     bmpGraphics.CopyFromScreen(left, top, 0, 0, new System.Drawing.Size(width, height));
+                    IntPtr hBitmap = screenBmp.GetHbitmap();
                     var Imgsource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                      screenBmp.GetHbitmap(),
+                      hBitmap,
                       IntPtr.Zero,
                       Int32Rect.Empty,
                       System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                    DeleteObject(hBitmap);
                     return Imgsource;
                 }
 
             }
 
         }
+
+        // GetHbitmap hands out a GDI bitmap that only DeleteObject frees.
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        internal static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// OK closes without setting DialogResult, so ShowDialog returns false and SelectedScreen
