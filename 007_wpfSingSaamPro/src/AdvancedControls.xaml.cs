@@ -162,6 +162,9 @@ namespace wpf_Sing_Saam_Pro
         /// </summary>
         public void activateTimer()
         {
+            // A new Play replaces the countdown that runs, so the earlier timers stop first.
+            dispatcherTimer?.Stop();
+            SECTimer?.Stop();
             dispatcherTimer = new DispatcherTimer();
             dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
             // The fade-out fires once after the whole span. Example: MM 2 and SS 30 give 150

@@ -87,7 +87,7 @@ namespace wpf_Sing_Saam_Pro
         /// </summary>
         void Activeplayer_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (((Player)sender).fileisplaying == false)
+            if (((Player)sender).fileisplaying == false && activeitem != null)
             {
                 activeitem.resetview();
             }
@@ -656,10 +656,9 @@ namespace wpf_Sing_Saam_Pro
 
 
 
-                // Every selected verse but the last plays the "v" file; the last one is queued
-                // only as the closing "s" file, when a half verse is chosen or "Speel slot" is
-                // ticked.
-                for (int cint = 0; cint < (verseListSelected.Items.Count - 1); cint++)
+                // Every selected verse plays the "v" file, except the last one when a half verse
+                // is chosen or "Speel slot" is ticked: it is then queued as the closing "s" file.
+                for (int cint = 0; cint < (verseListSelected.Items.Count - (playHalf || playEnd ? 1 : 0)); cint++)
                 {
                     string vers = verseListSelected.Items[cint].ToString();
 
@@ -1594,8 +1593,8 @@ namespace wpf_Sing_Saam_Pro
             List<string> fingermusiek = new List<string>();
 
             // Without an "s" file only the "z" file is queued, with no intro or verses; otherwise
-            // intro, then every verse but the last as "v", then the last as "s" only when PlaySlot
-            // is set.
+            // intro, then every verse as "v", except the last as "h" when PlayHalf is set, else as
+            // "s" when PlaySlot is set.
             bool check = SytaNor.ssGetter.CheckFileExist(opname, tmpMelodie + "s.mp3", CurrentDirectory);
 
             if (!check)
@@ -1615,7 +1614,7 @@ namespace wpf_Sing_Saam_Pro
 
 
 
-                for (int cint = 0; cint < (lit.verseList.Count - 1); cint++)
+                for (int cint = 0; cint < (lit.verseList.Count - (playHalf || playSlot ? 1 : 0)); cint++)
                 {
                     string vers = lit.verseList[cint].ToString();
 
@@ -1623,7 +1622,11 @@ namespace wpf_Sing_Saam_Pro
 
                     fingermusiek.Add(path + "\\singsaamDB\\" + opname + "\\" + tmpMelodie + "v.mp3");
                 }
-                if (playSlot)
+                if (playHalf)
+                {
+                    fingermusiek.Add(path + "\\singsaamDB\\" + opname + "\\" + tmpMelodie + "h.mp3");
+                }
+                else if (playSlot)
                 {
                     string vers = lit.verseList[lit.verseList.Count - 1].ToString();
 

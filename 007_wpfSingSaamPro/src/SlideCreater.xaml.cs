@@ -76,6 +76,8 @@ namespace wpf_Sing_Saam_Pro
                             // Reads back the file exported just above, so the export has to come
                             // first.
                             bi.UriSource = new Uri(path + @"\singsaamDB\tmpSlides\slide" + index + ".png");
+                            bi.CacheOption = BitmapCacheOption.OnLoad;
+                            bi.CreateOptions = BitmapCreateOptions.IgnoreImageCache;
                             bi.EndInit();
                             slideimage.Source = bi;
                             slide_.Content = slideimage;
@@ -109,11 +111,13 @@ namespace wpf_Sing_Saam_Pro
         /// <summary>
         /// Copies the dragged button's image source into the target; the dragged button keeps its
         /// own image, matching the Copy effect. The data must be a Button whose Content is an
-        /// Image, as the buttons from import_Click are.
+        /// Image, as the buttons from import_Click are; any other drop (a file, say) is ignored.
         /// </summary>
         void btn2_Drop(object sender, DragEventArgs e)
         {
             Button btn = (Button)e.Data.GetData(typeof(Button));
+            if (btn == null)
+                return;
             Media.ImageSource sour = (btn.Content as Image).Source;
             Image img= new Image();
             img.Source = sour;

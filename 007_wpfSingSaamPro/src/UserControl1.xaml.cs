@@ -219,7 +219,8 @@ namespace wpf_Sing_Saam_Pro
 
         /// <summary>
         /// Play and RandomPlay also record currentPlayCommand, and Activeplayer_PropertyChanged
-        /// reads it when a file ends to choose the next one. Stop and FailStop leave it as it is.
+        /// reads it when a file ends to choose the next one. Stop ends it first, so the stop does
+        /// not start the next file; FailStop leaves it as it is.
         /// </summary>
         private void DoAdvancedControls()
         {
@@ -227,6 +228,7 @@ namespace wpf_Sing_Saam_Pro
             {
 
                 case Commands.Stop:
+                    currentPlayCommand = sPlayCommands.none;
                     StopPlayer();
                     break;
                 case Commands.Play:
@@ -379,8 +381,9 @@ namespace wpf_Sing_Saam_Pro
         }
 
         /// <summary>
-        /// Plays whatever is selected in the current group's list. This assumes that list holds
-        /// listboxItemExtended items with a selection.
+        /// Plays whatever is selected in the current group's list. voorspel, kollekte and naspel
+        /// hold the plain folder names setDiens adds and are played by name; the other lists hold
+        /// listboxItemExtended items. An empty group plays nothing.
         /// </summary>
         private void PlaySelected()
         {
@@ -388,22 +391,28 @@ namespace wpf_Sing_Saam_Pro
             switch (currentPlaygroup)
             {
                 case splayGroups.voorspel:
-                    (lbVoorSpel.SelectedItem as listboxItemExtended).playFile();
+                    if (lbVoorSpel.SelectedItem == null) break;
+                    setcurrentPlay(lbVoorSpel.SelectedItem.ToString(), null);
+                    PlayPlayer();
                     break;
                 case splayGroups.voorafsang:
-                    (lbVoorSang.SelectedItem as listboxItemExtended).playFile();
+                    (lbVoorSang.SelectedItem as listboxItemExtended)?.playFile();
                     break;
                 case splayGroups.extra:
-                    (lbExtra.SelectedItem as listboxItemExtended).playFile();
+                    (lbExtra.SelectedItem as listboxItemExtended)?.playFile();
                     break;
                 case splayGroups.kollekte:
-                    (lbKolekte.SelectedItem as listboxItemExtended).playFile();
+                    if (lbKolekte.SelectedItem == null) break;
+                    setcurrentPlay(lbKolekte.SelectedItem.ToString(), null);
+                    PlayPlayer();
                     break;
                 case splayGroups.liturgie:
-                    (lblit.SelectedItem as listboxItemExtended).playFile();
+                    (lblit.SelectedItem as listboxItemExtended)?.playFile();
                     break;
                 case splayGroups.naspel:
-                    (lbNaspel.SelectedItem as listboxItemExtended).playFile();
+                    if (lbNaspel.SelectedItem == null) break;
+                    setcurrentPlay(lbNaspel.SelectedItem.ToString(), null);
+                    PlayPlayer();
                     break;
 
                 default:
@@ -607,13 +616,14 @@ namespace wpf_Sing_Saam_Pro
                 }
 
                 /// <summary>
-                /// Unlike btnStop_Click, this also closes the projector form.
+                /// Unlike btnStop_Click, this also hides the projector form, when one is set.
                 /// </summary>
                 public void StopPlayer()
                 {
                     try
                     {
-                        projecter.Close();
+                        if (projecter != null)
+                            projecter.Hide();
                         Activeplayer.Stop();
                         activeitem.resetview();
 
@@ -685,10 +695,9 @@ namespace wpf_Sing_Saam_Pro
 
                             if (m_exists)
                             {
-                                // FindResource throws when the key cannot be found. The outer
-                                // catch then ends the whole load, leaving the lists only partly
-                                // filled.
-                                temp.Style = this.FindResource(new ComponentResourceKey(typeof(listboxItemExtended), "DefaultStyle")) as Style;
+                                // TryFindResource gives null when the key cannot be found; the
+                                // item then keeps its type's default style from Generic.xaml.
+                                temp.Style = this.TryFindResource(new ComponentResourceKey(typeof(listboxItemExtended), "DefaultStyle")) as Style;
                                 temp.ItemHeading = "(" + i + ") " + lit.previewDisplay;
                                 temp.shortcutindex = i;
                                 temp.lit = lit;
@@ -716,7 +725,7 @@ namespace wpf_Sing_Saam_Pro
                             // no lit, so selecting one does not rebuild the lyric slides.
                             if (SytaNor.ssGetter.CheckFileExist_ExtraLoaded(item,CurrentDirectory))
                             {
-                                temp.Style = this.FindResource(new ComponentResourceKey(typeof(listboxItemExtended), "DefaultStyle")) as Style;
+                                temp.Style = this.TryFindResource(new ComponentResourceKey(typeof(listboxItemExtended), "DefaultStyle")) as Style;
                                 temp.ItemHeading = "(" + i + ") " + item;
                                 temp.shortcutindex = i;
                                 lbExtra.Items.Add(temp);
@@ -749,7 +758,7 @@ namespace wpf_Sing_Saam_Pro
 
                             if (m_exists)
                             {
-                                temp.Style = this.FindResource(new ComponentResourceKey(typeof(listboxItemExtended), "DefaultStyle")) as Style;
+                                temp.Style = this.TryFindResource(new ComponentResourceKey(typeof(listboxItemExtended), "DefaultStyle")) as Style;
                                 temp.ItemHeading = "(" + i + ") " + lit.previewDisplay;
                                 temp.lit = lit;
                                 temp.shortcutindex = i;
@@ -761,8 +770,10 @@ namespace wpf_Sing_Saam_Pro
                             }
                         }
 
-                        // Slide images are appended after any earlier ones, and their order sets
-                        // the slide order that CurrentSideIndex walks.
+                        // Slide images replace the earlier service's, and their order sets the
+                        // slide order that CurrentSideIndex walks.
+                        MySlideSet.Clear();
+                        projecterDisplys = new List<frmMasterDisplay>();
                         if (fd.Slides != null)
                         {
                             MySlideSet.AddRange(fd.Slides);
@@ -788,7 +799,7 @@ namespace wpf_Sing_Saam_Pro
                 /// </summary>
                 private void BuildSlideDisplay()
                 {
-                    if (projecterDisplay == null)
+                    if (projecterDisplys == null)
                         projecterDisplys = new List<frmMasterDisplay>();
 
 
@@ -1115,10 +1126,11 @@ namespace wpf_Sing_Saam_Pro
                         }
                         List<string> mywords = _MelodieDB.PS_Woorde[param];
                         // Slides are inserted in verse order right after the current slide. For
-                        // example, at index 4, three verses land at 5, 6 and 7. With an empty list
-                        // they are simply appended.
+                        // example, at index 4, three verses land at 5, 6 and 7. With an empty list,
+                        // or a current slide past its end, they are simply appended; before its
+                        // start, they go first.
                         if (hasproj)
-                            projecterDisplys.Insert(CurrentSideIndex + i + 1, setupDisplay(lit._DisplayinfoInfo, mywords));
+                            projecterDisplys.Insert(Math.Min(Math.Max(CurrentSideIndex + 1, 0) + i, projecterDisplys.Count), setupDisplay(lit._DisplayinfoInfo, mywords));
                         else
                             projecterDisplys.Add(setupDisplay(lit._DisplayinfoInfo, mywords));
                     }
@@ -1577,24 +1589,27 @@ namespace wpf_Sing_Saam_Pro
 
                 /// <summary>
                 /// Item lists play their selected item directly and return null so no button is
-                /// clicked. Any other selection returns btnPlay to be clicked. A selected item is
-                /// required.
+                /// clicked. Any other selection returns btnPlay to be clicked. With no item selected
+                /// nothing plays.
                 /// </summary>
                 private System.Windows.Controls.Button DoPlay()
                 {
                     if (CurrentSellection == Selections.extra)
                     {
-                        (lbExtra.SelectedItem as listboxItemExtended).doPlay();
+                        if (lbExtra.SelectedItem != null)
+                            (lbExtra.SelectedItem as listboxItemExtended).doPlay();
                         return null;
                     }
                     else if (CurrentSellection == Selections.liturgie)
                     {
-                        (lblit.SelectedItem as listboxItemExtended).doPlay();
+                        if (lblit.SelectedItem != null)
+                            (lblit.SelectedItem as listboxItemExtended).doPlay();
                         return null;
                     }
                     else if (CurrentSellection == Selections.voorafsang)
                     {
-                        (lbVoorSang.SelectedItem as listboxItemExtended).doPlay();
+                        if (lbVoorSang.SelectedItem != null)
+                            (lbVoorSang.SelectedItem as listboxItemExtended).doPlay();
                         return null;
                     }
                     else
@@ -1723,6 +1738,7 @@ namespace wpf_Sing_Saam_Pro
 
                 private void btnStop_Click(object sender, RoutedEventArgs e)
                 {
+                    currentPlayCommand = sPlayCommands.none;
                     Activeplayer.Stop();
                 }
 
@@ -1805,12 +1821,16 @@ namespace wpf_Sing_Saam_Pro
                 private void cbPreview_Unchecked(object sender, RoutedEventArgs e)
                 {
 
-                    projecter.Hide();
+                    if (projecter != null)
+                        projecter.Hide();
                     this.Focusable = true;
                 }
 
                 private void cbPreview_Checked(object sender, RoutedEventArgs e)
                 {
+                    // Nothing to show until the host has set the projector and its display.
+                    if (projecter == null || projecterDisplay == null)
+                        return;
                     projecter.Show();
                     projecterDisplay.ISBlank(ShowBlank.IsChecked);
                     // The index is checked before use here, because this path has no try/catch.

@@ -578,7 +578,7 @@ namespace wpf_Sing_Saam_Pro
                     loadverses.Add((string)(selectedItem.PSDisplay + " inleiding"), (string)(URL + "\\singsaamDB\\" + Opname + "\\" + Melodie + "i.mp3"));
                 }
 
-                for (int i = 0; i < verseListSelected.Items.Count - 1; i++)
+                for (int i = 0; i < verseListSelected.Items.Count - (playHalf || playEnd ? 1 : 0); i++)
                 {
                     string verseselected = verseListSelected.Items[i].ToString();
                     // Labels are tidied in order: "p005" becomes "Psalm 005", then "Psalm 5". The
@@ -591,7 +591,7 @@ namespace wpf_Sing_Saam_Pro
                 }
 
                 // playHalf takes precedence over playEnd. Either one appends the last selected
-                // verse with the slot file.
+                // verse with the slot file; with neither, the loop above gave it its "v" file.
                 if (playHalf)
                 {
                     string verseselecteds = verseListSelected.Items[verseListSelected.Items.Count - 1].ToString();

@@ -374,7 +374,7 @@ namespace wpf_Sing_Saam_Pro
                     }
 
                     //Verse
-                    for (int i = 0; i < lit.verseList.Count - 1; i++)
+                    for (int i = 0; i < lit.verseList.Count - (playHalf || playSlot ? 1 : 0); i++)
                     {
 
 

@@ -77,6 +77,8 @@ namespace wpf_Sing_Saam_Pro
             {
                 PlayMusic.Visibility = System.Windows.Visibility.Visible;
                 StopMusic.Visibility = System.Windows.Visibility.Hidden;
+                updateFile.IsEnabled = true;
+                DeleteFile.IsEnabled = true;
             }
         }
 
@@ -147,7 +149,7 @@ namespace wpf_Sing_Saam_Pro
                 this.PlayMusic.Visibility = System.Windows.Visibility.Hidden;
                 this.StopMusic.Visibility = System.Windows.Visibility.Visible;
                 // Rename and delete are disabled while a song plays and are turned back on by the
-                // Stop button.
+                // Stop button or when the song ends.
                 this.updateFile.IsEnabled = false;
                 this.DeleteFile.IsEnabled = false;
             }
@@ -300,9 +302,9 @@ namespace wpf_Sing_Saam_Pro
                 string first = String.Concat(((KeyValuePair<string, string>)listMulti.SelectedItem).Key);
                 txtorigenal.Text = first;
                 // Strips the " (duration)" suffix that save adds to folder names, so "Song
-                // (03.45)" becomes "Song". A key without "(" gives a negative index, and the
-                // resulting exception is logged by the catch below.
-                first = first.Remove(first.IndexOf("(") - 1); 
+                // (03.45)" becomes "Song", and gives back the "." that the list shows as ":". A key
+                // without "(" gives a negative index, and the exception is logged by the catch below.
+                first = first.Remove(first.LastIndexOf("(") - 1).Replace(':', '.'); 
                 txtTag.Text = first;
                 txtreplace.Text = first;
                 // The path is rebuilt from the folder and the title, following the "<title>
@@ -349,7 +351,7 @@ namespace wpf_Sing_Saam_Pro
                 string replacefile = this.txtTag.Text + " Music.mp3";
                 // The folder name is derived by swapping the old title for the new one, so ".\Old
                 // (03.45)" becomes ".\New (03.45)" and the duration suffix is kept.
-                string newFolder     = folder.Replace(orignaltag, newrep);
+                string newFolder     = System.IO.Path.GetDirectoryName(folder) + "\\" + newrep + System.IO.Path.GetFileName(folder).Substring(orignaltag.Length);
                 string newFile       = file.Replace(orgfile, replacefile);
 
                 // The file is renamed while it is still inside the old folder. The folder move
@@ -521,8 +523,8 @@ namespace wpf_Sing_Saam_Pro
         private void txtTag_PreviewTextInput(object sender, System.Windows.Input.TextCompositionEventArgs e)
         {
             // These characters are blocked because the folder name is built as "Title (Duration)",
-            // with "." standing in for ":". A "(" in the title would make the selection handler
-            // cut the name at the wrong place, and ":" cannot appear in a Windows folder name.
+            // with "." standing in for ":". The brackets belong to the duration, and ":" cannot
+            // appear in a Windows folder name.
             if (e.Text == "(" || e.Text == ")" || e.Text == "." || e.Text == ":")
             {
                 e.Handled = true;

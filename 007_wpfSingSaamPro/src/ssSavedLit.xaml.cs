@@ -460,8 +460,15 @@ namespace wpf_Sing_Saam_Pro
                 string filename = dialog.FileName;
                 string name = filename.Substring(filename.LastIndexOf("\\"));
                 string dest = CurrentDirectory + "\\singsaamDB\\SavedLit" + name;
-                File.Copy(filename, dest);
-                loaddata();
+                try
+                {
+                    File.Copy(filename, dest);
+                    loaddata();
+                }
+                catch (Exception ex)
+                {
+                    SytaNor.ssEventLog.logerror(ex, CurrentDirectory);
+                }
            }
         }
 

@@ -251,22 +251,22 @@ namespace wpf_Sing_Saam_Pro
                 case splayGroups.none:
                     break;
                 case splayGroups.voorspel:
-                    (lbVoorSpel.SelectedItem as listboxItemExtended).playFile();
+                    (lbVoorSpel.SelectedItem as listboxItemExtended)?.playFile();
                     break;
                 case splayGroups.voorafsang:
-                    (lbVoorSang.SelectedItem as listboxItemExtended).playFile();
+                    (lbVoorSang.SelectedItem as listboxItemExtended)?.playFile();
                     break;
                 case splayGroups.extra:
-                    (lbExtra.SelectedItem as listboxItemExtended).playFile();
+                    (lbExtra.SelectedItem as listboxItemExtended)?.playFile();
                     break;
                 case splayGroups.kollekte:
-                    (lbKolekte.SelectedItem as listboxItemExtended).playFile();
+                    (lbKolekte.SelectedItem as listboxItemExtended)?.playFile();
                     break;
                 case splayGroups.liturgie:
-                    (lblit.SelectedItem as listboxItemExtended).playFile();
+                    (lblit.SelectedItem as listboxItemExtended)?.playFile();
                     break;
                 case splayGroups.naspel:
-                    (lbNaspel.SelectedItem as listboxItemExtended).playFile();
+                    (lbNaspel.SelectedItem as listboxItemExtended)?.playFile();
                     break;
             }
             currentPlaygroup = group;
@@ -308,7 +308,8 @@ namespace wpf_Sing_Saam_Pro
         {
             if (!(sender as playertest.Player).fileisplaying)
             {
-                activeitem.resetview();                               
+                if (activeitem != null)
+                    activeitem.resetview();
 
                 ClearAllItems();
 
@@ -592,16 +593,20 @@ namespace wpf_Sing_Saam_Pro
                 List<string> buildTMP = new List<string>();                
 
                 // The playlist is built in order: the optional intro ("i.mp3"), then one "v.mp3"
-                // per verse except the last, then the last verse as "s.mp3" only when Slot is set.
-                // With three verses and Slot set, that is i, v, v, s.
+                // per verse, except the last verse as "h.mp3" when Half is set, or else as "s.mp3"
+                // when Slot is set. With three verses and Slot set, that is i, v, v, s.
                 if (Intro){buildTMP.Add(_approot + "\\singsaamDB\\" + FolderPath + "\\" + Melodie + "i.mp3");}
-                for (int i = 0; i < (lit.verseList.Count - 1); i++)
+                for (int i = 0; i < (lit.verseList.Count - (Half || Slot ? 1 : 0)); i++)
                 {
                     string ml = lit.verseList[i].ToString();
                     string mls = lit.Ps + " : " + ml.ToString().Replace("Vers ", "");
                     buildTMP.Add(_approot + "\\singsaamDB\\" + FolderPath + "\\" + Melodie + "v.mp3");
                 }
-                if(Slot)
+                if(Half)
+                {
+                    buildTMP.Add(_approot + "\\singsaamDB\\" + FolderPath + "\\" + Melodie + "h.mp3");
+                }
+                else if(Slot)
                 {
                     // When verseList is empty, this index is -1 and the exception is logged by the
                     // catch below.
