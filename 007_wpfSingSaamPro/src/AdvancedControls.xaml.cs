@@ -193,8 +193,9 @@ namespace wpf_Sing_Saam_Pro
             else if (SS <= 0 && MM == 0)
             {
                 // Removing a new delegate works because delegates compare equal by target and
-                // method. The timer keeps ticking but no longer changes the display.
+                // method. The timer is stopped too, so it does not tick on.
                 SECTimer.Tick -= new EventHandler(SECTimer_Tick);
+                SECTimer.Stop();
                 SS = 0;
             }
 
@@ -214,7 +215,8 @@ namespace wpf_Sing_Saam_Pro
         private void btnPlay_Click(object sender, RoutedEventArgs e)
         {
             // The command is raised before the countdown starts, and only when the timer is
-            // switched on.
+            // switched on. Going through none first raises the command again on a second press.
+            this.CommandPassThrue = Commands.none;
             this.CommandPassThrue = Commands.Play;
 
             if (timeractive)
@@ -225,16 +227,19 @@ namespace wpf_Sing_Saam_Pro
 
         private void btnStop_Click(object sender, RoutedEventArgs e)
         {
+            this.CommandPassThrue = Commands.none;
             this.CommandPassThrue = Commands.Stop;
         }
 
         private void FaidStop_Click(object sender, RoutedEventArgs e)
         {
+            this.CommandPassThrue = Commands.none;
             this.CommandPassThrue = Commands.FailStop;
         }
 
         private void btnPlayRandom_Click(object sender, RoutedEventArgs e)
         {
+            this.CommandPassThrue = Commands.none;
             this.CommandPassThrue = Commands.RandomPlay;
 
             if (timeractive)

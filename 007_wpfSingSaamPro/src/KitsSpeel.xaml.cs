@@ -645,8 +645,8 @@ namespace wpf_Sing_Saam_Pro
 
                 localhymn = localhymn.Remove(0, localhymn.IndexOf(" ") + 1);
 
-                // Keys are the display text, so picking the same verse twice makes Add throw; the
-                // exception is logged and the playlist is not filled.
+                // Keys are the display text; a verse picked again gets its place in the list after
+                // its name, so it plays again, as in the service.
                 System.Collections.Generic.Dictionary<string, string> n = new System.Collections.Generic.Dictionary<string, string>();
 
                 if (playIntro == true)
@@ -667,7 +667,7 @@ namespace wpf_Sing_Saam_Pro
                     string displayVers = vers.ToString().Replace("p", "Psalm ");
                     displayVers = displayVers.Replace("Psalm 00", "Psalm ");
                     displayVers = displayVers.Replace("Psalm 0", "Psalm ");
-                    n.Add(displayVers, path + "\\singsaamDB\\" + opname + "\\" + MelodieHymn + "v.mp3");
+                    n.Add(n.ContainsKey(displayVers) ? displayVers + " (" + (cint + 1) + ")" : displayVers, path + "\\singsaamDB\\" + opname + "\\" + MelodieHymn + "v.mp3");
                 }
                 if (playHalf)
                 {

@@ -565,9 +565,8 @@ namespace wpf_Sing_Saam_Pro
                 bool playHalf = this.playHalf;
 
                 PS = PS.Remove(0, PS.IndexOf(" ") + 1);
-                // Playlist labels are dictionary keys. A repeated label makes Add throw
-                // ArgumentException, which is logged below, and the player then gets no new
-                // playlist.
+                // Playlist labels are dictionary keys; a verse picked again gets its place in the
+                // list after its label, so it plays again, as in the service.
                 var loadverses = new System.Collections.Generic.Dictionary<string, string>();
                 if (playIntro == true)
                 {
@@ -587,7 +586,7 @@ namespace wpf_Sing_Saam_Pro
                     string ts = verseselected.ToString().Replace("p", "Psalm ");
                     ts = ts.Replace("Psalm 00", "Psalm ");
                     ts = ts.Replace("Psalm 0", "Psalm ");
-                    loadverses.Add(ts, (string)(URL + "\\singsaamDB\\" + Opname + "\\" + Melodie + "v.mp3"));
+                    loadverses.Add(loadverses.ContainsKey(ts) ? ts + " (" + (i + 1) + ")" : ts, (string)(URL + "\\singsaamDB\\" + Opname + "\\" + Melodie + "v.mp3"));
                 }
 
                 // playHalf takes precedence over playEnd. Either one appends the last selected

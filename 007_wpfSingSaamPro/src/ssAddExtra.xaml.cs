@@ -121,9 +121,9 @@ namespace wpf_Sing_Saam_Pro
                 {
                     return;
                 }
-                // The extension is taken from the first ".", so "a.b.mp3" gives ".b.mp3" and the
-                // tag "a". Replace below removes every occurrence of that text.
-                string ex = file.SafeFileName.Substring(file.SafeFileName.IndexOf("."));
+                // The extension is taken from the last ".", so "a.b.mp3" gives ".mp3" and the
+                // tag "a.b". Replace below removes every occurrence of that text.
+                string ex = file.SafeFileName.Substring(file.SafeFileName.LastIndexOf("."));
                 this.txtTag.Text = file.SafeFileName.Replace(ex, "");
                 this.sourcefile = file.FileName;
             }

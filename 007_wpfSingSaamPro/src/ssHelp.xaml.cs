@@ -73,9 +73,9 @@ namespace wpf_Sing_Saam_Pro
                 // Opens the file with whatever program the shell associates with it.
                 System.Diagnostics.Process.Start(filepath);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                
+                ssEventLog.logerror(ex, CurrentDirectory);
             }
         }
 

@@ -160,6 +160,7 @@ namespace wpf_Sing_Saam_Pro
                 {
                     RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\MediaPlayer\\PlayerUpgrade", false);
                     string ver = (string)rk.GetValue("PlayerVersion");
+                    rk.Close();
                     ver = ver.Substring(0, ver.IndexOf(","));
                     double ver2 = double.Parse(ver);
                     if (ver2 < 12)
