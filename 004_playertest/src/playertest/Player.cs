@@ -246,15 +246,15 @@ namespace playertest
                 if (fileisplaying)
                 {
                     string sec, min, hour, milsec;
-                    // Milliseconds below 10 get a leading zero, so 7 shows as "07". Three-digit
-                    // values keep their first two digits, so 456 shows as "45".
+                    // Hundredths of a second in two digits: 7 ms shows as "00", 45 ms as "04" and
+                    // 456 ms as "45".
                     if (mediaelement1.Position.Milliseconds < 10)
-                        milsec = "0" + mediaelement1.Position.Milliseconds;
+                        milsec = "00";
                     else
                         if (mediaelement1.Position.Milliseconds.ToString().Length > 2)
                             milsec = mediaelement1.Position.Milliseconds.ToString().Substring(0, 2);
                         else
-                            milsec = "00";
+                            milsec = "0" + mediaelement1.Position.Milliseconds / 10;
 
                     if (mediaelement1.Position.Seconds < 10)
                         sec = "0" + mediaelement1.Position.Seconds;
@@ -315,10 +315,13 @@ namespace playertest
                 Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog();
                 dlg.Filter = "All Supported File Types(*.mp3,*.wav,*.mpeg,*.wmv,*.avi)|*.mp3;*.wav;*.mpeg;*.wmv;*.avi";
 
-                if ((bool)dlg.ShowDialog())
-                    open_file(dlg.FileName);
                 // Plays the opened file; play() would open the playlist's item while none plays.
-                mediaelement1.Play();
+                // A cancelled dialog leaves the player as it was.
+                if ((bool)dlg.ShowDialog())
+                {
+                    open_file(dlg.FileName);
+                    mediaelement1.Play();
+                }
             }
             catch(Exception ex)
             {
@@ -418,8 +421,10 @@ namespace playertest
                     // NaturalDuration.TimeSpan throws while the duration is unknown, for example
                     // before the media has opened. The catch then hides the total time.
                     // Duration().ToString() gives "hh:mm:ss.fffffff", and Remove(0, 3) drops the
-                    // "hh:" part.
-                    fulllength = mediaelement1.NaturalDuration.TimeSpan.Duration().ToString().Remove(0, 3);
+                    // "hh:" part when it is "00:".
+                    fulllength = mediaelement1.NaturalDuration.TimeSpan.Duration().ToString();
+                    if (fulllength.StartsWith("00:"))
+                        fulllength = fulllength.Remove(0, 3);
                 }
                 catch (Exception)
                 {
@@ -510,11 +515,11 @@ namespace playertest
             try
             {
                 double currentvolume = Volume;
-                // This lowers volume by 0.1 every 500 ms, so from 0.5 it takes about 2.5 s. The
-                // saved level is then restored, so the next play starts at the old volume.
+                // This lowers volume by 0.1 every 500 ms, down to 0, so from 0.5 it takes about
+                // 2.5 s. The saved level is then restored, so the next play starts at the old volume.
                 while (Volume > 0)
                 {
-                    Volume -= 0.1;
+                    Volume = Math.Max(0, Volume - 0.1);
                     System.Threading.Thread.Sleep(500);
                 }
                 mediaelement1.Stop();
@@ -537,7 +542,7 @@ namespace playertest
                 if ((bool)dlg.ShowDialog())
                 {
                     foreach (string filename in dlg.FileNames)
-                        playlist.Add(filename, filename);
+                        playlist[filename] = filename;
                 }
             }
             catch(Exception ex)
@@ -551,6 +556,7 @@ namespace playertest
             try
             {
                 playlistplaying = true;
+                playindex = 0;
                 string file = playlist.Values.ToList()[0];
                 open_file(file);
                 play();
