@@ -21,7 +21,6 @@ namespace SytaNor
                     CurrentDirectory = System.IO.Directory.GetCurrentDirectory();
                 }
 
-                string sLogFilePath = CurrentDirectory;
                 String errorMsg;
                 errorMsg = System.DateTime.Now.ToString() + Environment.NewLine;
 
@@ -50,8 +49,8 @@ namespace SytaNor
                     errorMsg += ex1.Message;
                 }
 
-                DirectoryInfo di = new DirectoryInfo(sLogFilePath + @"\singsaamDB\ErrorLogs");
-                File.AppendAllText(@di + "\\" + FileName, errorMsg + System.Environment.NewLine);
+                DirectoryInfo di = new DirectoryInfo(CurrentDirectory + @"\singsaamDB\ErrorLogs");
+                File.AppendAllText(di + "\\" + FileName, errorMsg + System.Environment.NewLine);
                
             }
             catch (Exception ex1)
@@ -69,12 +68,11 @@ namespace SytaNor
                     CurrentDirectory = System.IO.Directory.GetCurrentDirectory();
                 }
                 string FileName = "Errors.txt";
-                string sLogFilePath = CurrentDirectory;
                 String errorMsg;
                 errorMsg = System.DateTime.Now.ToString() + Environment.NewLine + StackTrace + Environment.NewLine + Message + Environment.NewLine + Environment.NewLine;
 
-                DirectoryInfo di = new DirectoryInfo(sLogFilePath + @"\singsaamDB\ErrorLogs");
-                File.AppendAllText(@di + "\\" + FileName, errorMsg + System.Environment.NewLine);
+                DirectoryInfo di = new DirectoryInfo(CurrentDirectory + @"\singsaamDB\ErrorLogs");
+                File.AppendAllText(di + "\\" + FileName, errorMsg + System.Environment.NewLine);
 
           
             }
@@ -97,7 +95,6 @@ namespace SytaNor
               string CurrentDirectory = System.IO.Directory.GetCurrentDirectory();
                 
                
-                string sLogFilePath = CurrentDirectory;
                 String errorMsg;
                 errorMsg = System.DateTime.Now.ToString() + Environment.NewLine + ex.StackTrace + Environment.NewLine + ex.Message + Environment.NewLine + Environment.NewLine;
 
@@ -127,8 +124,8 @@ namespace SytaNor
                 }
 
                 errorMsg = errorMsg + Environment.NewLine + Environment.NewLine;
-                DirectoryInfo di = new DirectoryInfo(sLogFilePath + @"\singsaamDB\ErrorLogs");
-                File.AppendAllText(@di + "\\" + FileName, errorMsg + System.Environment.NewLine);
+                DirectoryInfo di = new DirectoryInfo(CurrentDirectory + @"\singsaamDB\ErrorLogs");
+                File.AppendAllText(di + "\\" + FileName, errorMsg + System.Environment.NewLine);
 
                
             }
@@ -147,7 +144,6 @@ namespace SytaNor
                 }
                 string FileName = "Errors.txt";
 
-                string sLogFilePath = CurrentDirectory;
                 String errorMsg;
                 errorMsg = System.DateTime.Now.ToString() + " Midia element error  source: " + source.ToString() + Environment.NewLine + " exception  " + ex.Message + Environment.NewLine + Environment.NewLine;
 
@@ -178,8 +174,8 @@ namespace SytaNor
                     errorMsg += ex1.Message;
                 }
                 errorMsg = errorMsg + Environment.NewLine + Environment.NewLine;
-                DirectoryInfo di = new DirectoryInfo(sLogFilePath + @"\singsaamDB\ErrorLogs");
-                File.AppendAllText(@di + "\\" + FileName, errorMsg + System.Environment.NewLine);
+                DirectoryInfo di = new DirectoryInfo(CurrentDirectory + @"\singsaamDB\ErrorLogs");
+                File.AppendAllText(di + "\\" + FileName, errorMsg + System.Environment.NewLine);
             }
             catch(Exception ey)
             { }
@@ -194,7 +190,6 @@ namespace SytaNor
                 string CurrentDirectory = System.IO.Directory.GetCurrentDirectory();
 
 
-                string sLogFilePath = CurrentDirectory;
                 String errorMsg;
                 errorMsg = System.DateTime.Now.ToString() + Environment.NewLine + ex.StackTrace + Environment.NewLine + ex.Message + Environment.NewLine + Environment.NewLine + Environment.NewLine;
 
@@ -223,9 +218,9 @@ namespace SytaNor
                     errorMsg += ex1.Message;
                 }
                 errorMsg = errorMsg + Environment.NewLine + Environment.NewLine;
-                DirectoryInfo di = new DirectoryInfo(sLogFilePath + @"\singsaamDB\ErrorLogs");
+                DirectoryInfo di = new DirectoryInfo(CurrentDirectory + @"\singsaamDB\ErrorLogs");
 
-                File.AppendAllText(@di + "\\" + FileName, errorMsg + System.Environment.NewLine);
+                File.AppendAllText(di + "\\" + FileName, errorMsg + System.Environment.NewLine);
 
             }
             catch (Exception ex1)
@@ -243,15 +238,14 @@ namespace SytaNor
                 string CurrentDirectory = System.IO.Directory.GetCurrentDirectory();
 
 
-                string sLogFilePath = CurrentDirectory;
                 String errorMsg;
                 errorMsg = System.DateTime.Now.ToString() + Environment.NewLine + ex + Environment.NewLine + Environment.NewLine + Environment.NewLine;
 
 
                 errorMsg = errorMsg + Environment.NewLine + Environment.NewLine;
-                DirectoryInfo di = new DirectoryInfo(sLogFilePath + @"\singsaamDB\ErrorLogs");
+                DirectoryInfo di = new DirectoryInfo(CurrentDirectory + @"\singsaamDB\ErrorLogs");
 
-                File.AppendAllText(@di + "\\" + FileName, errorMsg + System.Environment.NewLine);
+                File.AppendAllText(di + "\\" + FileName, errorMsg + System.Environment.NewLine);
 
             }
             catch (Exception ex1)

@@ -13,9 +13,8 @@ namespace SytaNor
         public static Dictionary<string, string> get_extra_Music(string CurrentDirectory)
         {
 
-            string path = CurrentDirectory;
             Dictionary<string, string> songpath = new Dictionary<string, string>();
-            DirectoryInfo di = new DirectoryInfo(path + @"\singsaamDB\LoadedMusic");
+            DirectoryInfo di = new DirectoryInfo(CurrentDirectory + @"\singsaamDB\LoadedMusic");
 
             foreach (var f in di.GetDirectories().OrderBy(o => o.FullName))
             {
@@ -25,30 +24,24 @@ namespace SytaNor
 
         }
 
-        public static Dictionary<string, string> get_files_In_dirctory(string dic, string extention)
+        public static Dictionary<string, string> get_files_In_dirctory(string directory, string extention)
         {
 
             Dictionary<string, string> songpath = new Dictionary<string, string>();
-            string path = dic;
-            DirectoryInfo di = new DirectoryInfo(path);
+            DirectoryInfo di = new DirectoryInfo(directory);
 
-            FileInfo[] fbd = di.GetFiles("*." + extention);
+            FileInfo[] files = di.GetFiles("*." + extention);
 
-            foreach (var f in fbd)
+            foreach (var f in files)
             {
 
-                string x = f.Name.Replace(f.Extension, "");
+                string name = f.Name.Replace(f.Extension, "");
 
-                x = x.Replace("(", "");
-                x = x.Replace(")", "");
-                x = x.Replace(".", "");
+                name = name.Replace("(", "");
+                name = name.Replace(")", "");
+                name = name.Replace(".", "");
 
-                string fullname = f.FullName;
-                fullname = fullname.Replace("(", "");
-                fullname = fullname.Replace(")", "");
-                fullname = fullname.Replace(".", "");
-
-                songpath[x] = f.FullName;
+                songpath[name] = f.FullName;
             }
 
             return songpath;
@@ -57,34 +50,31 @@ namespace SytaNor
         public static List<string> getAvalibleList(string filename)
         {
             List<string> Avalible = new List<string>();
-            StreamReader f = new System.IO.StreamReader(filename);
-            bool flag = true;
-            while (flag)
+            StreamReader reader = new System.IO.StreamReader(filename);
+            bool reading = true;
+            while (reading)
             {
-                string line = f.ReadLine();
+                string line = reader.ReadLine();
                 if (line == null)
                 {
 
-                    flag = false;
+                    reading = false;
                 }
                 else
                     Avalible.Add(line);
             }
-            f.Close();
+            reader.Close();
             return Avalible;
         }
 
         public static Dictionary<string, string> GetAlternatiewe(string SelectedVers, string CurrentDirectory)
         {
-            string path= CurrentDirectory;
             Dictionary<string, string> PsListValue = new Dictionary<string, string>();
             DataSet ps = new DataSet();
 
-            ps.ReadXml(path + @"\singsaamDB\psdb.xml");
+            ps.ReadXml(CurrentDirectory + @"\singsaamDB\psdb.xml");
 
-            DataTable dt = new DataTable();
-
-            dt = ps.Tables[1];
+            DataTable dt = ps.Tables[1];
 
             DataRow[] r = dt.Select("Ps='" + SelectedVers.Replace("'", "''") + "'");
 
@@ -94,11 +84,11 @@ namespace SytaNor
             List<string> altlist = new List<string>();
 
 
-            string temp = selected.ItemArray[2] as string;
-            if (temp != null)
+            string alternatives = selected.ItemArray[2] as string;
+            if (alternatives != null)
             {
-                temp = temp.Replace(",", "");
-                altlist = temp.Split(' ').ToList();
+                alternatives = alternatives.Replace(",", "");
+                altlist = alternatives.Split(' ').ToList();
             }
             altlist.Insert(0, SelectedVers);
 
@@ -137,11 +127,9 @@ namespace SytaNor
 
         public static Dictionary<string, string> getSavedLit(string CurrentDirectory)
         {
-            string path= CurrentDirectory;
-
             Dictionary<string, string> songpath = new Dictionary<string, string>();
 
-            DirectoryInfo di = new DirectoryInfo(path + @"\singsaamDB\SavedLit");
+            DirectoryInfo di = new DirectoryInfo(CurrentDirectory + @"\singsaamDB\SavedLit");
 
             var files = di.GetFiles("*.xml").OrderBy(d=> d.CreationTime);
 
@@ -168,42 +156,35 @@ namespace SytaNor
 
 
 
-            string filepath = "";
-            string path= CurrentDirectory;
+            string filepath = CurrentDirectory + @"\singsaamDB\" + opname + @"\" + url + "v.mp3";
 
-            filepath = path + @"\singsaamDB\" + opname + @"\" + url + "v.mp3";
-            string tmp = ssSetter.createTmpSingle(CurrentDirectory, filepath, password);
-
-            return tmp;
+            return ssSetter.createTmpSingle(CurrentDirectory, filepath, password);
         }
 
 
 
 
-        public static Dictionary<string, string> get_files_In_dirctory(string[] fbd)
+        public static Dictionary<string, string> get_files_In_dirctory(string[] files)
         {
-            Dictionary<string, string> da = new Dictionary<string, string>();
+            Dictionary<string, string> songpath = new Dictionary<string, string>();
 
-            foreach (string f in fbd)
+            foreach (string f in files)
             {
-                string x = f.Remove(f.LastIndexOf("."));
-                x = x.Remove(0, x.LastIndexOf(@"\")+1);
-                x = x.Replace('(', ' ');
-                x = x.Replace(')', ' ');
+                string name = f.Remove(f.LastIndexOf("."));
+                name = name.Remove(0, name.LastIndexOf(@"\")+1);
+                name = name.Replace('(', ' ');
+                name = name.Replace(')', ' ');
 
-                da.Add(x, f);
+                songpath.Add(name, f);
             }
-            return da;
+            return songpath;
         }
 
         public static bool CheckFileExist(string folder, string file, string CurrentDirectory)
         {
-            string path= CurrentDirectory;
+            string FilePath = CurrentDirectory + @"\singsaamDB\" + folder + @"\" + file;
 
-            string FilePath = path + @"\singsaamDB\" + folder + @"\" + file;
-
-            bool isExists = System.IO.File.Exists(FilePath);
-            return isExists;
+            return System.IO.File.Exists(FilePath);
         }
 
 
@@ -219,14 +200,11 @@ namespace SytaNor
 
         public static bool CheckFileExist_ExtraLoaded(String id, string CurrentDirectory)
         {
-            string path = CurrentDirectory;
+            string folder = id.Replace(":", @".");
+            string musicFile = folder.Remove(folder.LastIndexOf("(")) + @"Music.mp3";
+            string FilePath = CurrentDirectory + @"\singsaamDB\LoadedMusic\" + folder + @"\" + musicFile;
 
-            string s = id.Replace(":", @".");
-            string mid = s.Remove(s.LastIndexOf("(")) + @"Music.mp3";
-            string FilePath = path + @"\singsaamDB\LoadedMusic\" + s + @"\" + mid;
-
-            bool isExists = System.IO.File.Exists(FilePath);
-            return isExists;
+            return System.IO.File.Exists(FilePath);
 
         }
 
@@ -234,8 +212,7 @@ namespace SytaNor
         {
 
             string FilePath = CurrentDirectory + @"\singsaamDB\Begeleiding\" + Group + @"\" + Key + @"v.mp3";
-            bool isExists = System.IO.File.Exists(FilePath);
-            if (isExists)
+            if (System.IO.File.Exists(FilePath))
                 return Visibility.Visible;
             else
                 return Visibility.Collapsed;

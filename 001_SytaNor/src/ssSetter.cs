@@ -64,51 +64,48 @@ namespace SytaNor
             }
         }
 
-        public static string createTmpSingle(string CurrentDirectory, string p, string password)
+        public static string createTmpSingle(string CurrentDirectory, string inputFile, string password)
         {
             string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
             var random = new Random();
-            string GUID = new string(Enumerable.Repeat(chars, 8).Select(s => s[random.Next(s.Length)]).ToArray());
+            string name = new string(Enumerable.Repeat(chars, 8).Select(s => s[random.Next(s.Length)]).ToArray());
 
-            bool exists = System.IO.Directory.Exists(CurrentDirectory + @"\singsaamDB\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\");
-            if (!exists)
+            if (!System.IO.Directory.Exists(CurrentDirectory + @"\singsaamDB\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\"))
                 System.IO.Directory.CreateDirectory(CurrentDirectory + @"\singsaamDB\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\");
 
             DirectoryInfo di = new DirectoryInfo(CurrentDirectory + @"\singsaamDB\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\");
             di.Attributes |= FileAttributes.Hidden;
 
 
-            string inputFile = p;
-            string outputFile = CurrentDirectory + @"\singsaamDB\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\" + GUID + ".mp3";
+            string outputFile = CurrentDirectory + @"\singsaamDB\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\" + name + ".mp3";
 
             DecryptFile(inputFile, outputFile, password);
             return outputFile;
         }
 
-        public static string createTmpList(string CurrentDirectory, List<string> List, string password)
+        public static string createTmpList(string CurrentDirectory, List<string> inputFiles, string password)
         {
 
             string outputFile = "";
             List<List<byte>> fullList = new List<List<byte>>();
-            foreach (string m in List)
+            foreach (string inputFile in inputFiles)
             {
-                string GUID = getnewFileName();
+                string name = getnewFileName();
 
                 SetTempFolder(CurrentDirectory);
 
-                string inputFile = m;
-                outputFile = CurrentDirectory + @"\singsaamDB\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\" + GUID + ".mp3";
+                outputFile = CurrentDirectory + @"\singsaamDB\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\" + name + ".mp3";
                 fullList.Add(DecryptFiletoBytes(inputFile, password));
 
 
             }
             byte[] mergedFile = null;
-            foreach (List<byte> ll in fullList)
+            foreach (List<byte> fileBytes in fullList)
             {
 
                 if (mergedFile != null)
                 {
-                    byte[] a = mergedFile, b = ll.ToArray();
+                    byte[] a = mergedFile, b = fileBytes.ToArray();
                     byte[] c = new byte[a.Length + b.Length];
                     for (int i = 0; i < c.Length; i++)
                         c[i] = i < a.Length ? a[i] : b[i - a.Length];
@@ -117,11 +114,11 @@ namespace SytaNor
                 else
 
                 {
-                    mergedFile = ll.ToArray();
+                    mergedFile = fileBytes.ToArray();
                 }
             }
             
-            File.WriteAllBytes(outputFile, mergedFile.ToArray());
+            File.WriteAllBytes(outputFile, mergedFile);
             return outputFile;
         }
 
@@ -167,14 +164,12 @@ namespace SytaNor
 
             string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
             var random = new Random();
-            string GUID = new string(Enumerable.Repeat(chars, 8).Select(s => s[random.Next(s.Length)]).ToArray());
-            return GUID;
+            return new string(Enumerable.Repeat(chars, 8).Select(s => s[random.Next(s.Length)]).ToArray());
         }
 
         private static void SetTempFolder(string CurrentDirectory)
         {
-            bool exists = System.IO.Directory.Exists(CurrentDirectory + @"\singsaamDB\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\");
-            if (!exists)
+            if (!System.IO.Directory.Exists(CurrentDirectory + @"\singsaamDB\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\"))
                 System.IO.Directory.CreateDirectory(CurrentDirectory + @"\singsaamDB\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\");
 
             DirectoryInfo di = new DirectoryInfo(CurrentDirectory + @"\singsaamDB\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\");
