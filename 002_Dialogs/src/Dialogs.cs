@@ -121,22 +121,22 @@ namespace Dialogs
         /// any other brush type, makes the casts or the Color reads throw.
         /// </summary>
         public static FontProperties GetControlFont(TextBlock control) {
-            SolidColorBrush StartBkrush = (SolidColorBrush)control.Background;
-            System.Windows.Media.Color bkgr = StartBkrush.Color;
-            SolidColorBrush FrontBkrush = (SolidColorBrush)control.Foreground;
-            System.Windows.Media.Color frgr = FrontBkrush.Color;
+            SolidColorBrush backgroundBrush = (SolidColorBrush)control.Background;
+            System.Windows.Media.Color backgroundColor = backgroundBrush.Color;
+            SolidColorBrush foregroundBrush = (SolidColorBrush)control.Foreground;
+            System.Windows.Media.Color foregroundColor = foregroundBrush.Color;
             // New brushes are built from the colours, so the result shares no brush object with
             // the control. StyleDialog preselects colours by reference, so these brushes never
             // match a combo box item.
-            var source = new SolidColorBrush(bkgr);
-            var foreGround = new SolidColorBrush(frgr);
+            var background = new SolidColorBrush(backgroundColor);
+            var foreground = new SolidColorBrush(foregroundColor);
 
             return new FontProperties { 
                 _FontFamily = control.FontFamily,
                 _FontStyle = control.FontStyle, 
                 _FontWeight = control.FontWeight, 
-                _FontForground = foreGround, 
-                _FontBackground = source 
+                _FontForground = foreground, 
+                _FontBackground = background 
             };
         }
     }
