@@ -99,7 +99,7 @@ namespace DAL
             PS_Woorde = new Dictionary<string, List<string>>();
             PSLoaded = SBLoaded = WoordeLoaded_PSB = WoordeLoaded_LB = false;
 
-            string result = "";
+            string result;
             // Only these two editions use the demo song list. The verse-text choice below uses a
             // wider test on the enum name.
             if (MyVersion == SSVersions.ProDemo || MyVersion == SSVersions.BybelMediaDemo)
@@ -111,21 +111,17 @@ namespace DAL
 
 
 
-            string ss;
             // Any edition whose enum name contains "Demo" loads only the demo verse texts.
             // XDOCWoorde_LB then stays null, and the LB verse worker checks for that.
-            if (((SSVersions)MyVersion).ToString().Contains("Demo"))
+            if (MyVersion.ToString().Contains("Demo"))
             {
-                ss = Properties.Resources.SWoorde_Demo;
-                XDOCWoorde_PSB = XDocument.Parse(ss);
+                XDOCWoorde_PSB = XDocument.Parse(Properties.Resources.SWoorde_Demo);
             }
             else
             {
-                string stream = Properties.Resources.SSWoorde_LB;
-                XDOCWoorde_LB = XDocument.Parse(stream);
+                XDOCWoorde_LB = XDocument.Parse(Properties.Resources.SSWoorde_LB);
 
-                ss = Properties.Resources.SSWoorde_PSB;
-                XDOCWoorde_PSB = XDocument.Parse(ss);
+                XDOCWoorde_PSB = XDocument.Parse(Properties.Resources.SSWoorde_PSB);
             }
 
                      
@@ -268,9 +264,9 @@ namespace DAL
                 string findR = "R" + ii.ToString();
                 try
                 {
-                    string tt = GetValueAsStringFromElement(ex, findR);
-                    if (tt == "") { searching = false; continue; }
-                    Woord.Add(tt);
+                    string line = GetValueAsStringFromElement(ex, findR);
+                    if (line == "") { searching = false; continue; }
+                    Woord.Add(line);
                     ii += 1;
                 }
                 catch { searching = false; }
@@ -395,44 +391,44 @@ namespace DAL
         private string GetDiaplyElement(XElement ex,string ElementName)
         {
 
-            string ss = "";
+            string display = "";
             try
             {
-            ss = ex.Element(ElementName).Value.ToUpper();
+            display = ex.Element(ElementName).Value.ToUpper();
             //Calculate text to display
-            if (ss.Contains("L"))
+            if (display.Contains("L"))
             {
-                ss = ss.Replace("L", "LiedBoek " );
+                display = display.Replace("L", "LiedBoek " );
             }
 
-            else if (ss.Contains("S"))
+            else if (display.Contains("S"))
             {
-                ss = ss.Replace("S", "Skrifberyming " );
+                display = display.Replace("S", "Skrifberyming " );
             }
 
-            else if (ss.Contains("G"))
+            else if (display.Contains("G"))
             {
-                ss = ss.Replace("G", "Gesang " );
+                display = display.Replace("G", "Gesang " );
             }
 
-            else if (ss.Contains("H"))
+            else if (display.Contains("H"))
             {
-                ss = ss.Replace("H", "Hallaluia " );
+                display = display.Replace("H", "Hallaluia " );
             }
 
             else if (ElementName=="OuNommer")
             {
-                ss = "Skrifberyming " + ss;
+                display = "Skrifberyming " + display;
             }
 
             else
             {
-                ss = "Psalm " + ss;
+                display = "Psalm " + display;
             }
             }
             catch  { }
 
-            return ss;
+            return display;
         }
 
         private int GetValueAsIntFromElement(XElement ex, string ElementName)
@@ -490,9 +486,9 @@ namespace DAL
         {
             try
             {
-                string mydocpath = System.IO.Directory.GetCurrentDirectory();
+                string currentDirectory = System.IO.Directory.GetCurrentDirectory();
                 using (System.IO.StreamReader myFile =
-                    new System.IO.StreamReader(mydocpath + @"\favorites.txt"))
+                    new System.IO.StreamReader(currentDirectory + @"\favorites.txt"))
                 {
                     string myString;
 
@@ -533,9 +529,9 @@ namespace DAL
         /// </summary>
         private void SaveDicToFav()
         {
-            string mydocpath = System.IO.Directory.GetCurrentDirectory();
+            string currentDirectory = System.IO.Directory.GetCurrentDirectory();
 
-            string path = mydocpath + @"\favorites.txt";
+            string path = currentDirectory + @"\favorites.txt";
             System.IO.File.WriteAllText(path, string.Empty);
 
 
@@ -544,9 +540,7 @@ namespace DAL
             {
                 foreach (KeyValuePair<string, string> kp in favorites)
                 {
-                    string s;
-                    s = kp.Key + "@" + kp.Value;
-                    outputFile.WriteLine(s);
+                    outputFile.WriteLine(kp.Key + "@" + kp.Value);
                 }
 
             }
@@ -559,7 +553,7 @@ namespace DAL
         /// </summary>
         public PSDBViewModel GetDataRow(string melodieKey)
         {
-            PSDBViewModel psD = new PSDBViewModel();
+            PSDBViewModel psD;
 
 
             if (melodieKey[0].ToString().ToLower() == "l")
