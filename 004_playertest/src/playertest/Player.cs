@@ -621,11 +621,11 @@ namespace playertest
         {
             try
             {
-                double a = Speed + 0.01;
+                double newSpeed = Speed + 0.01;
                 // Speed is clamped to MinSpeed..MaxSpeed. 1.95 + 0.1 gives 2.05, which is stored
                 // as 2.
-                if (a <= MaxSpeed)
-                    Speed = a;
+                if (newSpeed <= MaxSpeed)
+                    Speed = newSpeed;
                 else
                     Speed = MaxSpeed;
             }
@@ -639,9 +639,9 @@ namespace playertest
         {
             try
             {
-                double a = Speed + 0.1;
-                if (a <= MaxSpeed)
-                    Speed = a;
+                double newSpeed = Speed + 0.1;
+                if (newSpeed <= MaxSpeed)
+                    Speed = newSpeed;
                 else
                     Speed = MaxSpeed;
             }
@@ -655,10 +655,10 @@ namespace playertest
         {
             try
             {
-                double a = Speed - 0.01;
+                double newSpeed = Speed - 0.01;
                 // Speed is clamped at MinSpeed. 0.55 - 0.1 gives 0.45, which is stored as 0.5.
-                if (a >= MinSpeed)
-                    Speed = a;
+                if (newSpeed >= MinSpeed)
+                    Speed = newSpeed;
                 else
                     Speed = MinSpeed;
             }
@@ -672,9 +672,9 @@ namespace playertest
         {
             try
             {
-                double a = Speed - 0.1;
-                if (a >= MinSpeed)
-                    Speed = a;
+                double newSpeed = Speed - 0.1;
+                if (newSpeed >= MinSpeed)
+                    Speed = newSpeed;
                 else
                     Speed = MinSpeed;
             }
@@ -688,10 +688,10 @@ namespace playertest
         {
             try
             {
-                double a = Volume + 0.01;
+                double newVolume = Volume + 0.01;
                 // Volume is clamped to 0..1, the range MediaPlayer.Volume accepts.
-                if (a <= 1)
-                    Volume = a;
+                if (newVolume <= 1)
+                    Volume = newVolume;
                 else
                     Volume = 1;
             }
@@ -705,9 +705,9 @@ namespace playertest
         {
             try
             {
-                double a = Volume + 0.1;
-                if (a <= 1)
-                    Volume = a;
+                double newVolume = Volume + 0.1;
+                if (newVolume <= 1)
+                    Volume = newVolume;
                 else
                     Volume = 1;
             }
@@ -721,9 +721,9 @@ namespace playertest
         {
             try
             {
-                double a = Volume - 0.01;
-                if (a >= 0)
-                    Volume = a;
+                double newVolume = Volume - 0.01;
+                if (newVolume >= 0)
+                    Volume = newVolume;
                 else
                     Volume = 0;
             }
@@ -737,9 +737,9 @@ namespace playertest
         {
             try
             {
-                double a = Volume - 0.1;
-                if (a >= 0)
-                    Volume = a;
+                double newVolume = Volume - 0.1;
+                if (newVolume >= 0)
+                    Volume = newVolume;
                 else
                     Volume = 0;
             }
