@@ -38,11 +38,11 @@ namespace playertest
         }
         System.Windows.Media.MediaPlayer mediaelement1;
         public event PropertyChangedEventHandler PropertyChanged;
-       public void OnPropertyChanged(string propertyfileisplaying)
+       public void OnPropertyChanged(string propertyName)
         {
             if (PropertyChanged != null)
             {
-                PropertyChanged(this, new PropertyChangedEventArgs(propertyfileisplaying));
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
         }
         public double Speed
@@ -177,12 +177,12 @@ namespace playertest
            
 
         }
-        public void open_file(string dlg)
+        public void open_file(string path)
         {
          
             try
             {
-                mediaelement1.Open(new Uri(dlg, UriKind.RelativeOrAbsolute));
+                mediaelement1.Open(new Uri(path, UriKind.RelativeOrAbsolute));
                 
             }
             catch (Exception ex)
