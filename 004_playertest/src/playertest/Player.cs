@@ -62,11 +62,11 @@ namespace playertest
             try
             {
                 (sender as Player).mediaelement1.SpeedRatio = (double)e.NewValue;
-                string speedtemp = "";
+                string speedText;
                 double val = (double)e.NewValue;
                 // 1.25 is shown as "125%".
-                speedtemp = (val * 100).ToString();
-                (sender as Player).txtSpeed.Text = speedtemp + "%";
+                speedText = (val * 100).ToString();
+                (sender as Player).txtSpeed.Text = speedText + "%";
             }
             catch (Exception ex)
             {
@@ -164,7 +164,6 @@ namespace playertest
                     Grid g = parent.Parent as Grid;
                     if (g != null)
                     {
-                        StackPanel s = g.Parent as StackPanel;
                     
                     }
                 }
@@ -415,7 +414,7 @@ namespace playertest
         {
             try
             {
-                string fulllength = "";
+                string fulllength;
                 try
                 {
                     // NaturalDuration.TimeSpan throws while the duration is unknown, for example
@@ -760,8 +759,7 @@ namespace playertest
         {
             // Source is the URI of the item that failed to open or play, logged together with the
             // error.
-            Uri FailedPath = mediaelement1.Source;
-            SytaNor.ssEventLog.logerror(e.ErrorException, FailedPath, CurrentDirectory);
+            SytaNor.ssEventLog.logerror(e.ErrorException, mediaelement1.Source, CurrentDirectory);
         }
         #endregion
 
