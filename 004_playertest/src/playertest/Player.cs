@@ -36,7 +36,7 @@ namespace playertest
                 }
             }
         }
-        System.Windows.Media.MediaPlayer mediaelement1;
+        System.Windows.Media.MediaPlayer mediaPlayer;
         public event PropertyChangedEventHandler PropertyChanged;
        public void OnPropertyChanged(string propertyName)
         {
@@ -61,7 +61,7 @@ namespace playertest
         {
             try
             {
-                (sender as Player).mediaelement1.SpeedRatio = (double)e.NewValue;
+                (sender as Player).mediaPlayer.SpeedRatio = (double)e.NewValue;
                 string speedText;
                 double val = (double)e.NewValue;
                 // 1.25 is shown as "125%".
@@ -98,7 +98,7 @@ namespace playertest
         private static void onVolumeChange(DependencyObject sender,
             DependencyPropertyChangedEventArgs e)
         {
-            (sender as Player).mediaelement1.Volume = (double)e.NewValue;
+            (sender as Player).mediaPlayer.Volume = (double)e.NewValue;
             (sender as Player).txtVolume.Text = ((double)e.NewValue * 100).ToString() + "%";
       
         }
@@ -122,10 +122,10 @@ namespace playertest
             InitializeComponent();
             // The player must exist before any Speed or Volume change, because both change
             // callbacks write to it.
-            mediaelement1 = new System.Windows.Media.MediaPlayer();
-            mediaelement1.MediaOpened += mediaelement1_MediaOpened;
-            mediaelement1.MediaFailed += new EventHandler<ExceptionEventArgs>(mediaelement1_MediaFailed);
-            mediaelement1.MediaEnded += mediaelement1_MediaEnded;
+            mediaPlayer = new System.Windows.Media.MediaPlayer();
+            mediaPlayer.MediaOpened += mediaPlayer_MediaOpened;
+            mediaPlayer.MediaFailed += new EventHandler<ExceptionEventArgs>(mediaPlayer_MediaFailed);
+            mediaPlayer.MediaEnded += mediaPlayer_MediaEnded;
             timer = new DispatcherTimer();
             // A 10 ms interval keeps the two-digit fraction of the elapsed time moving.
             timer.Interval = TimeSpan.FromMilliseconds(10);
@@ -136,7 +136,7 @@ namespace playertest
             // raised here.
             Speed = Double.Parse(txtSpeed.Text.Replace("%", "")) / 100;
         }
-        void mediaelement1_MediaOpened(object sender, EventArgs e)
+        void mediaPlayer_MediaOpened(object sender, EventArgs e)
         {
             try
             {
@@ -181,7 +181,7 @@ namespace playertest
          
             try
             {
-                mediaelement1.Open(new Uri(path, UriKind.RelativeOrAbsolute));
+                mediaPlayer.Open(new Uri(path, UriKind.RelativeOrAbsolute));
                 
             }
             catch (Exception ex)
@@ -207,7 +207,7 @@ namespace playertest
                 }
            
                 playlistplaying = true;
-                mediaelement1.Play();
+                mediaPlayer.Play();
                 // The duration may still be unknown right after Play. MediaOpened calls openMedia
                 // again once it is known.
                 openMedia();
@@ -224,7 +224,7 @@ namespace playertest
         public void pause()
         {
 
-            mediaelement1.Pause();
+            mediaPlayer.Pause();
         }
 
         public void Stop()
@@ -233,7 +233,7 @@ namespace playertest
             // resuming.
             fileisplaying = false;
     
-            mediaelement1.Stop();
+            mediaPlayer.Stop();
         }
 
         void changeStatus()
@@ -247,32 +247,32 @@ namespace playertest
                     string sec, min, hour, milsec;
                     // Hundredths of a second in two digits: 7 ms shows as "00", 45 ms as "04" and
                     // 456 ms as "45".
-                    if (mediaelement1.Position.Milliseconds < 10)
+                    if (mediaPlayer.Position.Milliseconds < 10)
                         milsec = "00";
                     else
-                        if (mediaelement1.Position.Milliseconds.ToString().Length > 2)
-                            milsec = mediaelement1.Position.Milliseconds.ToString().Substring(0, 2);
+                        if (mediaPlayer.Position.Milliseconds.ToString().Length > 2)
+                            milsec = mediaPlayer.Position.Milliseconds.ToString().Substring(0, 2);
                         else
-                            milsec = "0" + mediaelement1.Position.Milliseconds / 10;
+                            milsec = "0" + mediaPlayer.Position.Milliseconds / 10;
 
-                    if (mediaelement1.Position.Seconds < 10)
-                        sec = "0" + mediaelement1.Position.Seconds;
+                    if (mediaPlayer.Position.Seconds < 10)
+                        sec = "0" + mediaPlayer.Position.Seconds;
                     else
-                        sec = "" + mediaelement1.Position.Seconds;
+                        sec = "" + mediaPlayer.Position.Seconds;
 
-                    if (mediaelement1.Position.Minutes < 10)
-                        min = "0" + mediaelement1.Position.Minutes;
+                    if (mediaPlayer.Position.Minutes < 10)
+                        min = "0" + mediaPlayer.Position.Minutes;
                     else
-                        min = "" + mediaelement1.Position.Minutes;
+                        min = "" + mediaPlayer.Position.Minutes;
 
-                        if(mediaelement1.Position.Hours< 10)
-                        hour ="0"+ mediaelement1.Position.Hours;
+                        if(mediaPlayer.Position.Hours< 10)
+                        hour ="0"+ mediaPlayer.Position.Hours;
                         else
-                            hour = "" + mediaelement1.Position.Hours;
+                            hour = "" + mediaPlayer.Position.Hours;
 
                         // The hours field is shown only from one hour on. 5 min 7 s 450 ms shows
                         // as "05:07:45", and with one hour it shows as "01:05:07:45".
-                        if (mediaelement1.Position.Hours == 0)
+                        if (mediaPlayer.Position.Hours == 0)
                             currentTimeTextBlock.Text = min + ":" + sec + ":" + milsec;
                         else
                         currentTimeTextBlock.Text = hour + ":" + min + ":" + sec + ":" + milsec;
@@ -319,7 +319,7 @@ namespace playertest
                 if ((bool)dlg.ShowDialog())
                 {
                     open_file(dlg.FileName);
-                    mediaelement1.Play();
+                    mediaPlayer.Play();
                 }
             }
             catch(Exception ex)
@@ -374,7 +374,7 @@ namespace playertest
             try
             {
                 // This reapplies the Speed property to the player when a slider changes.
-                mediaelement1.SpeedRatio = Speed;
+                mediaPlayer.SpeedRatio = Speed;
             }
             catch(Exception ex)
             {
@@ -387,7 +387,7 @@ namespace playertest
             try
             {
                 // This reapplies the Volume property to the player when a slider changes.
-                mediaelement1.Volume = Volume;
+                mediaPlayer.Volume = Volume;
 
             }
             catch(Exception ex)
@@ -401,7 +401,7 @@ namespace playertest
             
             try
             {
-                mediaelement1.Position = ts;
+                mediaPlayer.Position = ts;
             
             }
             catch(Exception ex)
@@ -421,7 +421,7 @@ namespace playertest
                     // before the media has opened. The catch then hides the total time.
                     // Duration().ToString() gives "hh:mm:ss.fffffff", and Remove(0, 3) drops the
                     // "hh:" part when it is "00:".
-                    fulllength = mediaelement1.NaturalDuration.TimeSpan.Duration().ToString();
+                    fulllength = mediaPlayer.NaturalDuration.TimeSpan.Duration().ToString();
                     if (fulllength.StartsWith("00:"))
                         fulllength = fulllength.Remove(0, 3);
                 }
@@ -455,14 +455,14 @@ namespace playertest
             }
         }
 
-        void mediaelement1_MediaEnded(object sender, EventArgs e)
+        void mediaPlayer_MediaEnded(object sender, EventArgs e)
         {
             try
             {
                 // When a playlist is playing, this moves to the next item. Past the last item the
                 // Keys lookup throws, the text is cleared and playback stops without wrapping.
                 // playindex stays past the end, so a later play() wraps to 0.
-                mediaelement1.Stop();
+                mediaPlayer.Stop();
                 if (playlistplaying)
                 {
                     playindex += 1;
@@ -521,7 +521,7 @@ namespace playertest
                     Volume = Math.Max(0, Volume - 0.1);
                     System.Threading.Thread.Sleep(500);
                 }
-                mediaelement1.Stop();
+                mediaPlayer.Stop();
                 Volume = currentvolume;
             }
             catch(Exception ex)
@@ -755,11 +755,11 @@ namespace playertest
 
 
         #region Events
-        void mediaelement1_MediaFailed(object sender, ExceptionEventArgs e)
+        void mediaPlayer_MediaFailed(object sender, ExceptionEventArgs e)
         {
             // Source is the URI of the item that failed to open or play, logged together with the
             // error.
-            SytaNor.ssEventLog.logerror(e.ErrorException, mediaelement1.Source, CurrentDirectory);
+            SytaNor.ssEventLog.logerror(e.ErrorException, mediaPlayer.Source, CurrentDirectory);
         }
         #endregion
 
