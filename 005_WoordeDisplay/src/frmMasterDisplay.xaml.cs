@@ -39,7 +39,7 @@ namespace WoordeDisplay
            
             if (height != -1) CalcHeight = height;
             if (selectedFont != null) currentFont = selectedFont;
-            if (gridLines != null) SetCurrentgridLines = gridLines;
+            if (gridLines != null) CurrentGridLines = gridLines;
 
 
             // The height field starts at zero, so a first call with -1 returns here without
@@ -49,7 +49,7 @@ namespace WoordeDisplay
             // The font is rebuilt from currentFont on every call, so LargeSelectedFont always
             // follows the most recently stored font.
             if (currentFont != null)  LargeSelectedFont = BoostFont(currentFont, CalcHeight);
-            if (SetCurrentgridLines != null)  updateDisplayLines(SetCurrentgridLines);
+            if (CurrentGridLines != null)  updateDisplayLines(CurrentGridLines);
 
             if (LargeSelectedFont != null)
             {
@@ -115,7 +115,7 @@ namespace WoordeDisplay
             {
 
         
-                SetCurrentgridLines = gridLines;
+                CurrentGridLines = gridLines;
                 myMastergrid.ColumnDefinitions[0].Width = gridLines.MWC0;
                 myMastergrid.ColumnDefinitions[1].Width = gridLines.MWC1;
                 myMastergrid.ColumnDefinitions[2].Width = gridLines.MWC2;
@@ -190,7 +190,7 @@ namespace WoordeDisplay
         #region GrydLine Settings
         private GridLines _currentGridLines;
 
-        public GridLines SetCurrentgridLines
+        public GridLines CurrentGridLines
         {
             get { return _currentGridLines; }
             set { _currentGridLines = value; }
@@ -336,7 +336,7 @@ namespace WoordeDisplay
             {
                 SetWoorde(frmMasterDisplay.currentWords, AutoFont);
                 // Passing -1 keeps the 225 height that SetWoorde has just set.
-                SetAndApplyStyle(-1, frmMasterDisplay.currentFont, frmMasterDisplay.SetCurrentgridLines);
+                SetAndApplyStyle(-1, frmMasterDisplay.currentFont, frmMasterDisplay.CurrentGridLines);
                 this.myImage.Visibility = Visibility.Collapsed;
                               
             }
