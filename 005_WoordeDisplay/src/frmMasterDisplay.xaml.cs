@@ -145,9 +145,8 @@ namespace WoordeDisplay
                 if (woorde != null) foreach (string s in woorde) { HuidigeWoorde += s + "\n"; }
                 myAutoSizewoorde.Text = HuidigeWoorde;
                 AutoSizeWordsBox.Visibility = System.Windows.Visibility.Visible;
-                double d = 225;
 
-                SetAndApplyStyle(d);
+                SetAndApplyStyle(225);
 
                 UpdateLayout();
             }
@@ -213,7 +212,7 @@ namespace WoordeDisplay
 
         private void button1_Click(object sender, RoutedEventArgs e)
         {
-            BitmapSource source = CaptureScreen(this);
+            CaptureScreen(this);
         }
 
 
@@ -285,8 +284,7 @@ namespace WoordeDisplay
         public void WriteJpeg(string fileName, int quality, BitmapSource bmp)
         {
             JpegBitmapEncoder encoder = new JpegBitmapEncoder();
-            BitmapSource temp = bmp;
-            BitmapFrame bmpFrame = BitmapFrame.Create(temp);
+            BitmapFrame bmpFrame = BitmapFrame.Create(bmp);
             encoder.Frames.Add(bmpFrame);
             encoder.QualityLevel = quality;
             using (FileStream fs = File.Create(fileName))
