@@ -106,22 +106,22 @@ namespace WoordeDisplay {
 
             try {
                 // Columns 100, 800 and 100 in a 1000-wide grid give 0.1*, 0.8* and 0.1*.
-                double RowDefinition0Height = mygrid.ColumnDefinitions[0].ActualWidth / mygrid.ActualWidth;
-                double RowDefinition2Height = mygrid.ColumnDefinitions[2].ActualWidth / mygrid.ActualWidth;
-                double ColumnDefinition0Width = mygrid.RowDefinitions[0].ActualHeight / mygrid.ActualHeight;
-                double ColumnDefinition2Width = mygrid.RowDefinitions[2].ActualHeight / mygrid.ActualHeight;
-                double row1Width = mygrid.ColumnDefinitions[1].ActualWidth / mygrid.ActualWidth;
-                double column1Height = mygrid.RowDefinitions[1].ActualHeight / mygrid.ActualHeight;
+                double column0Width = mygrid.ColumnDefinitions[0].ActualWidth / mygrid.ActualWidth;
+                double column2Width = mygrid.ColumnDefinitions[2].ActualWidth / mygrid.ActualWidth;
+                double row0Height = mygrid.RowDefinitions[0].ActualHeight / mygrid.ActualHeight;
+                double row2Height = mygrid.RowDefinitions[2].ActualHeight / mygrid.ActualHeight;
+                double column1Width = mygrid.ColumnDefinitions[1].ActualWidth / mygrid.ActualWidth;
+                double row1Height = mygrid.RowDefinitions[1].ActualHeight / mygrid.ActualHeight;
 
                 // A zero-sized grid gives NaN or infinity here. GridLength rejects that, the catch
                 // returns gl with default lengths, and the MWC/MHR properties keep their old
                 // values.
-                gl.MWC0 = new GridLength(RowDefinition0Height, GridUnitType.Star);
-                gl.MWC1 = new GridLength(row1Width, GridUnitType.Star);
-                gl.MWC2 = new GridLength(RowDefinition2Height, GridUnitType.Star);
-                gl.MHR0 = new GridLength(ColumnDefinition0Width, GridUnitType.Star);
-                gl.MHR1 = new GridLength(column1Height, GridUnitType.Star);
-                gl.MHR2 = new GridLength(ColumnDefinition2Width, GridUnitType.Star);
+                gl.MWC0 = new GridLength(column0Width, GridUnitType.Star);
+                gl.MWC1 = new GridLength(column1Width, GridUnitType.Star);
+                gl.MWC2 = new GridLength(column2Width, GridUnitType.Star);
+                gl.MHR0 = new GridLength(row0Height, GridUnitType.Star);
+                gl.MHR1 = new GridLength(row1Height, GridUnitType.Star);
+                gl.MHR2 = new GridLength(row2Height, GridUnitType.Star);
 
                 // Keeps the last proportions on this control as well.
                 MWC0 = gl.MWC0;
