@@ -28,15 +28,15 @@ namespace WoordeDisplay {
 
                 // Both brushes must be SolidColorBrush. Any other brush throws here, and the empty
                 // catch leaves the font unchanged.
-                System.Windows.Media.Color c = ((System.Windows.Media.SolidColorBrush)this.Background).Color;
-                Color c2 = ((System.Windows.Media.SolidColorBrush)this.Foreground).Color;
-                SolidColorBrush scb = new SolidColorBrush(c);
-                SolidColorBrush scb2 = new SolidColorBrush(c2);
+                System.Windows.Media.Color backgroundColor = ((System.Windows.Media.SolidColorBrush)this.Background).Color;
+                Color foregroundColor = ((System.Windows.Media.SolidColorBrush)this.Foreground).Color;
+                SolidColorBrush backgroundBrush = new SolidColorBrush(backgroundColor);
+                SolidColorBrush foregroundBrush = new SolidColorBrush(foregroundColor);
 
                 // Create an instance of our font class, filling it with the
                 // current font values.
                 Dialogs.FontProperties fp = new Dialogs.FontProperties(
-                    this.FontFamily, this.FontWeight, this.FontStyle, scb, scb2);
+                    this.FontFamily, this.FontWeight, this.FontStyle, backgroundBrush, foregroundBrush);
 
                 // An empty display still gives the dialog a sample to preview.
                 string text = myAutoSizewoorde.Text;
