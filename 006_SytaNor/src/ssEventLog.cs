@@ -29,11 +29,10 @@ namespace SytaNor
                 {
                     CurrentDirectory = Directory.GetCurrentDirectory();
                 }
-                string Path = CurrentDirectory;
                 // Entry layout: timestamp, stack trace, message, then blank lines. AppendAllText
                 // adds one more newline.
                 string txt = DateTime.Now.ToString() + Environment.NewLine + ex.StackTrace + Environment.NewLine + ex.Message + Environment.NewLine + Environment.NewLine + Environment.NewLine;
-                DirectoryInfo dirsInfo = new DirectoryInfo(Path + "\\singsaamDB\\" + "ErrorLogs");
+                DirectoryInfo dirsInfo = new DirectoryInfo(CurrentDirectory + "\\singsaamDB\\" + "ErrorLogs");
 
                 File.AppendAllText(dirsInfo + "\\" + fileName, txt + Environment.NewLine);
                 
@@ -56,9 +55,8 @@ namespace SytaNor
                 }
 
                 string fileName ="Errors.txt";
-                string Path = CurrentDirectory;
                 string txt = DateTime.Now.ToString() + Environment.NewLine +StackTrace+Environment.NewLine + Message + Environment.NewLine +Environment.NewLine;
-                DirectoryInfo dirsInfo = new DirectoryInfo(Path + "\\singsaamDB\\" + "ErrorLogs");
+                DirectoryInfo dirsInfo = new DirectoryInfo(CurrentDirectory + "\\singsaamDB\\" + "ErrorLogs");
 
                 File.AppendAllText(dirsInfo + "\\" + fileName, txt + Environment.NewLine);
                 
@@ -76,10 +74,10 @@ namespace SytaNor
                 
                 MessageBox.Show(ex.Message);
                 string fileName = "Errors.txt";
-                string Path = Directory.GetCurrentDirectory();
+                string CurrentDirectory = Directory.GetCurrentDirectory();
                 string txt = DateTime.Now.ToString() + Environment.NewLine + ex.StackTrace + Environment.NewLine + ex.Message + Environment.NewLine + Environment.NewLine;
 
-                DirectoryInfo dirsInfo = new DirectoryInfo(Path + "\\singsaamDB\\" + "ErrorLogs");
+                DirectoryInfo dirsInfo = new DirectoryInfo(CurrentDirectory + "\\singsaamDB\\" + "ErrorLogs");
 
                 File.AppendAllText(dirsInfo + "\\" + fileName, txt + Environment.NewLine);
 
@@ -106,10 +104,9 @@ namespace SytaNor
                 }
 
                 string fileName = "Errors.txt";
-                string Path = CurrentDirectory;
                 string txt = DateTime.Now.ToString() + " Midia element error  source: " + source.ToString()+ Environment.NewLine + " exception  "+exception.Message + Environment.NewLine + Environment.NewLine;
 
-                DirectoryInfo dirsInfo = new DirectoryInfo(Path + "\\singsaamDB\\" + "ErrorLogs");
+                DirectoryInfo dirsInfo = new DirectoryInfo(CurrentDirectory + "\\singsaamDB\\" + "ErrorLogs");
 
                 File.AppendAllText(dirsInfo + "\\" + fileName, txt + Environment.NewLine);
 
@@ -136,10 +133,9 @@ namespace SytaNor
                 
                 string fileName = "Errors.txt";
                 string CurrentDirectory = Directory.GetCurrentDirectory();
-                string Path = CurrentDirectory;
                 string txt = DateTime.Now.ToString() + Environment.NewLine + ex.StackTrace + Environment.NewLine + ex.Message + Environment.NewLine + Environment.NewLine + Environment.NewLine;
 
-                DirectoryInfo dirsInfo = new DirectoryInfo(Path + "\\singsaamDB\\" + "ErrorLogs");
+                DirectoryInfo dirsInfo = new DirectoryInfo(CurrentDirectory + "\\singsaamDB\\" + "ErrorLogs");
 
                 File.AppendAllText(dirsInfo + "\\" + fileName, txt + Environment.NewLine);
 
@@ -160,14 +156,13 @@ namespace SytaNor
 
                 // For an Exception, ToString already holds type, message and stack trace, so there
                 // is no separate stack section.
-                string ex = (string)e.ExceptionObject.ToString();
+                string exceptionText = e.ExceptionObject.ToString();
                 
                 string fileName = "Errors.txt";
                 string CurrentDirectory = Directory.GetCurrentDirectory();
-                string Path = CurrentDirectory;
-                string txt = DateTime.Now.ToString() + Environment.NewLine + ex + Environment.NewLine + Environment.NewLine + Environment.NewLine;
+                string txt = DateTime.Now.ToString() + Environment.NewLine + exceptionText + Environment.NewLine + Environment.NewLine + Environment.NewLine;
 
-                DirectoryInfo dirsInfo = new DirectoryInfo(Path + "\\singsaamDB\\" + "ErrorLogs");
+                DirectoryInfo dirsInfo = new DirectoryInfo(CurrentDirectory + "\\singsaamDB\\" + "ErrorLogs");
 
                 File.AppendAllText(dirsInfo + "\\" + fileName, txt + Environment.NewLine);
 

@@ -14,10 +14,9 @@ namespace SytaNor
         /// </summary>
         public static Dictionary<string, string> get_extra_Music(string CurrentDirectory)
         {
-            string path = CurrentDirectory;
             Dictionary<string, string> dic = new Dictionary<string, string>();
-            DirectoryInfo p = new DirectoryInfo(path + "\\singsaamDB\\LoadedMusic");
-            foreach (var d in p.GetDirectories().OrderBy(o => o.FullName))
+            DirectoryInfo di = new DirectoryInfo(CurrentDirectory + "\\singsaamDB\\LoadedMusic");
+            foreach (var d in di.GetDirectories().OrderBy(o => o.FullName))
             {
                 dic.Add(d.Name.Replace(".", ":"), d.FullName);
             }
@@ -28,10 +27,10 @@ namespace SytaNor
         /// Key is the file name with every occurrence of the extension text and all '(' ')' '.'
         /// removed, e.g. "Ps (1).mp3" → "Ps 1". Of names that reduce to the same key the last is kept.
         /// </summary>
-        public static Dictionary<string, string> get_files_In_dirctory(string dic, string extention)
+        public static Dictionary<string, string> get_files_In_dirctory(string directory, string extention)
         {
             Dictionary<string, string> _dic = new Dictionary<string, string>();
-            DirectoryInfo d = new DirectoryInfo(dic);
+            DirectoryInfo d = new DirectoryInfo(directory);
 
             FileInfo[] Files = d.GetFiles("*."+extention);
             foreach (FileInfo F in Files)
@@ -40,10 +39,6 @@ namespace SytaNor
                 key = key.Replace("(", "");
                 key = key.Replace(")", "");
                 key = key.Replace(".", "");
-                string value = F.FullName;
-                value = value.Replace("(", "");
-                value = value.Replace(")", "");
-                value = value.Replace(".", "");
 
                 _dic[key] = F.FullName;
             }
@@ -55,14 +50,14 @@ namespace SytaNor
         /// </summary>
         public static List<string> getAvalibleList(string filename)
         {
-            List<string> L1 = new List<string>();
-            StreamReader SR1 = new StreamReader(filename);
+            List<string> lines = new List<string>();
+            StreamReader reader = new StreamReader(filename);
 
 
             var continues = true;
             while (continues)
             {
-                string line= SR1.ReadLine();
+                string line= reader.ReadLine();
  
 
                 if (line == null)
@@ -71,11 +66,11 @@ namespace SytaNor
                 }
                 else
                 {
-                    L1.Add(line);
+                    lines.Add(line);
                 }
             }
-            SR1.Close();
-            return L1;
+            reader.Close();
+            return lines;
         }
 
         /// <summary>
@@ -85,28 +80,26 @@ namespace SytaNor
         /// </summary>
         public static Dictionary<string, string> GetAlternatiewe(string SelectedVers,string CurrentDirectory)
         {
-            string path = CurrentDirectory;
             Dictionary<string, string> dic = new Dictionary<string, string>();
-            System.Data.DataSet pMEdb1 = new System.Data.DataSet();
-            pMEdb1.ReadXml(path + "\\singsaamDB\\psdb.xml");
-            System.Data.DataTable pMESbox1 = new System.Data.DataTable();
-            pMESbox1 = pMEdb1.Tables[1];
-            System.Data.DataRow[] pMERows1 = pMESbox1.Select("Ps" + "='" + (SelectedVers == null ? null : SelectedVers.Replace("'", "''")) + "'");
-            System.Data.DataRow pMErw1 = pMERows1[0];
+            System.Data.DataSet psdb = new System.Data.DataSet();
+            psdb.ReadXml(CurrentDirectory + "\\singsaamDB\\psdb.xml");
+            System.Data.DataTable table = psdb.Tables[1];
+            System.Data.DataRow[] rows = table.Select("Ps" + "='" + (SelectedVers == null ? null : SelectedVers.Replace("'", "''")) + "'");
+            System.Data.DataRow row = rows[0];
 
-            List<string> List = new List<string>();
+            List<string> altlist = new List<string>();
 
-            string value = pMErw1.ItemArray[2] as string;
+            string value = row.ItemArray[2] as string;
 
           if (value != null)
             {
                 // Commas are dropped before splitting on spaces, e.g. "12s, 34l" → "12s", "34l".
                 value = value.Replace(",", "");
-                List = value.Split(' ').ToList();
+                altlist = value.Split(' ').ToList();
             }
           // The selected verse goes first, so it is listed ahead of its alternatives.
-          List.Insert(0, SelectedVers);
-          foreach (var item in List)
+          altlist.Insert(0, SelectedVers);
+          foreach (var item in altlist)
           {
               string key = item;
               string Verse_title = "";
@@ -142,12 +135,11 @@ namespace SytaNor
 
         public static Dictionary<string, string> getSavedLit(string CurrentDirectory)
         {
-            string path = CurrentDirectory;
             Dictionary<string, string> savedlit = new Dictionary<string, string>();
-            DirectoryInfo p = new DirectoryInfo(path + "\\singsaamDB\\" + "SavedLit");
+            DirectoryInfo di = new DirectoryInfo(CurrentDirectory + "\\singsaamDB\\" + "SavedLit");
             // Oldest first by creation time. Two files whose names differ only by extension give
             // the same key and make Add throw.
-            var files = p.GetFiles().OrderBy(d => d.CreationTime);
+            var files = di.GetFiles().OrderBy(d => d.CreationTime);
             foreach (FileInfo file in files)
             {
                 if (!(file.Name == "desktop.ini"))
@@ -166,39 +158,34 @@ namespace SytaNor
 
         public static string getdemoLitURL(string url, string opname,string CurrentDirectory,string password)
         {
-            string SourthPath = "";
-            string CurrentDir = CurrentDirectory;
-            SourthPath = CurrentDir + "\\singsaamDB\\" + opname + "\\" + url + "v.mp3";
-            string TmpPath = ssSetter.createTmpSingle(CurrentDirectory, SourthPath,password);
-            return TmpPath;
+            string SourthPath = CurrentDirectory + "\\singsaamDB\\" + opname + "\\" + url + "v.mp3";
+            return ssSetter.createTmpSingle(CurrentDirectory, SourthPath,password);
         }
 
         /// <summary>
         /// Key is the file name without its last extension, with parentheses turned into spaces,
         /// e.g. "C:\a\Song (1).mp3" → "Song  1 ". A path with no '.' makes Remove throw.
         /// </summary>
-        public static Dictionary<string, string> get_files_In_dirctory(string[] fbd)
+        public static Dictionary<string, string> get_files_In_dirctory(string[] files)
         {
             Dictionary<string, string> _d = new Dictionary<string, string>();
 
-            foreach (var d in fbd)
+            foreach (var f in files)
             {
 
-                string key = d.Remove(d.LastIndexOf("."));
+                string key = f.Remove(f.LastIndexOf("."));
                 key = key.Remove(0, (key.LastIndexOf("\\") + 1));
                 key = key.Replace('(', ' ');
                 key = key.Replace(')', ' ');
-                _d.Add(key, d);
+                _d.Add(key, f);
             }
             return _d;
         }
 
         public static bool CheckFileExist(string folder,string file,string CurrentDirectory)
         {
-            string CurrentDir = CurrentDirectory;
-            string Path = CurrentDir + "\\singsaamDB\\" + folder + "\\" + file;
-            bool value = System.IO.File.Exists(Path);
-            return value;
+            string Path = CurrentDirectory + "\\singsaamDB\\" + folder + "\\" + file;
+            return System.IO.File.Exists(Path);
         }
 
         /// <summary>
@@ -219,14 +206,12 @@ namespace SytaNor
         /// </summary>
         public static bool CheckFileExist_ExtraLoaded(string id,string CurrentDirectory)
         {
-            string CurrentDir = CurrentDirectory;
-            string enid = id.Replace(":", ".");
-            string extraEXID = enid.Remove(enid.LastIndexOf("("))+"Music.mp3";
-            string Path = CurrentDir + "\\singsaamDB\\LoadedMusic\\" + enid + "\\" + extraEXID ;
+            string folder = id.Replace(":", ".");
+            string musicFile = folder.Remove(folder.LastIndexOf("("))+"Music.mp3";
+            string Path = CurrentDirectory + "\\singsaamDB\\LoadedMusic\\" + folder + "\\" + musicFile ;
                 
                 
-            bool value = System.IO.File.Exists(Path);
-            return value;
+            return System.IO.File.Exists(Path);
         }
 
     }

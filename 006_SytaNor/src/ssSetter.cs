@@ -70,61 +70,57 @@ namespace SytaNor
             catch (Exception) { }
         }
 
-        public static string createTmpSingle(string CurrentDirectory,string p,string password)
+        public static string createTmpSingle(string CurrentDirectory,string inputFile,string password)
         {
 
             
             string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
             var random = new Random();
             // Eight characters drawn from 36 symbols form the temp file name.
-            var result = new string(Enumerable.Repeat(chars, 8).Select(s => s[random.Next(s.Length)]).ToArray());
-            bool exists = System.IO.Directory.Exists(CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\");
+            var name = new string(Enumerable.Repeat(chars, 8).Select(s => s[random.Next(s.Length)]).ToArray());
 
-            if (!exists)
+            if (!System.IO.Directory.Exists(CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\"))
                 System.IO.Directory.CreateDirectory(CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\");
 
-            DirectoryInfo p1 = new DirectoryInfo(CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\");
+            DirectoryInfo di = new DirectoryInfo(CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\");
             // The hidden flag is set on every call, so the folder stays hidden even if it was
             // created elsewhere.
-            p1.Attributes |= FileAttributes.Hidden;
+            di.Attributes |= FileAttributes.Hidden;
 
 
 
-            string source = @p;
-            string destu = CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\" + result + ".mp3";
-            DecryptFile(source, destu,password);
-            return destu;
+            string outputFile = CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\" + name + ".mp3";
+            DecryptFile(inputFile, outputFile,password);
+            return outputFile;
         }
 
         /// <summary>
         /// Each file is decrypted fully into memory in list order, and the bytes are joined into
-        /// one .mp3 named from the last generated name. An empty list leaves First null, so the
+        /// one .mp3 named from the last generated name. An empty list leaves mergedFile null, so the
         /// write throws.
         /// </summary>
-        public static string createTmpList(string CurrentDirectory, List<string> List,string password= "CHANGEME")
+        public static string createTmpList(string CurrentDirectory, List<string> inputFiles,string password= "CHANGEME")
         {
-            var destu = "";
-            var source = @"";
+            var outputFile = "";
             List<List<byte>> ListOfBytes = new List<List<byte>>();
-            foreach (string filepath in List)
+            foreach (string filepath in inputFiles)
             {
 
                 var fileName = getnewFileName();
                 SetTempFolder(CurrentDirectory);
-                source = @filepath;
-                destu = CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\" + fileName + ".mp3";
-                ListOfBytes.Add(DecryptFiletoBytes(source,password));
+                outputFile = CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\" + fileName + ".mp3";
+                ListOfBytes.Add(DecryptFiletoBytes(filepath,password));
             }
 
 
-            byte[] First = null;
-            foreach (List<byte> Second in ListOfBytes)
+            byte[] mergedFile = null;
+            foreach (List<byte> fileBytes in ListOfBytes)
             {
 
-                if (First != null)
+                if (mergedFile != null)
                 {
-                    var f = First;
-                    var s = Second.ToArray();
+                    var f = mergedFile;
+                    var s = fileBytes.ToArray();
                     var joinedArray = new byte[f.Length + s.Length];
 
 
@@ -136,16 +132,16 @@ namespace SytaNor
                         joinedArray[i] = i < f.Length ? f[i] : s[i - f.Length];
                     }
 
-                    First = joinedArray;
+                    mergedFile = joinedArray;
                 }
                 else
                 {
-                    First = Second.ToArray();
+                    mergedFile = fileBytes.ToArray();
                 }
 
             }
-            File.WriteAllBytes(destu, First.ToArray());
-            return destu;
+            File.WriteAllBytes(outputFile, mergedFile);
+            return outputFile;
 
 
         }
@@ -193,9 +189,7 @@ namespace SytaNor
         {
             string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
             var random = new Random();
-            var result = new string(Enumerable.Repeat(chars, 8).Select(s => s[random.Next(s.Length)]).ToArray());
-
-            return result;
+            return new string(Enumerable.Repeat(chars, 8).Select(s => s[random.Next(s.Length)]).ToArray());
         }
 
         /// <summary>
@@ -203,13 +197,11 @@ namespace SytaNor
         /// </summary>
         private static void SetTempFolder(string CurrentDirectory)
         {
-            bool exists = System.IO.Directory.Exists(CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\");
-
-            if (!exists)
+            if (!System.IO.Directory.Exists(CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\"))
                 System.IO.Directory.CreateDirectory(CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\");
 
-            DirectoryInfo p1 = new DirectoryInfo(CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\");
-            p1.Attributes |= FileAttributes.Hidden;
+            DirectoryInfo di = new DirectoryInfo(CurrentDirectory + "\\singsaamDB\\Bin.{645FF040-5081-101B-9F08-00AA002F954E}\\");
+            di.Attributes |= FileAttributes.Hidden;
         }
 
 
