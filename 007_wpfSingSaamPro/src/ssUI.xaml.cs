@@ -390,17 +390,16 @@ namespace wpf_Sing_Saam_Pro
 
                 // Cuts the folder name at its last "(" and appends "Music". "Abc (2)" gives "Abc
                 // Music". A name without "(" makes Remove throw, and the outer catch logs it.
-                string Melodie_1 = folder.Remove(folder.LastIndexOf("("));
-                Melodie_1 += "Music";
+                string musicName = folder.Remove(folder.LastIndexOf("("));
+                musicName += "Music";
 
                 // Colons become dots in both the folder and the file name, because ':' cannot
                 // appear in a Windows file or folder name.
                 folder = folder.Replace(':', '.');
-                Melodie_1 = Melodie_1.Replace(':','.');
-                string _approot = CurrentDirectory;
+                musicName = musicName.Replace(':','.');
                 Dictionary<string, string> newList = new Dictionary<string, string>();
                 // Resolves to <app>\singsaamDB\LoadedMusic\<folder>\<name>.mp3.
-                string file = _approot + "\\singsaamDB\\LoadedMusic\\" + folder + "\\" + Melodie_1 + ".mp3";
+                string file = CurrentDirectory + "\\singsaamDB\\LoadedMusic\\" + folder + "\\" + musicName + ".mp3";
                 newList.Add(folder, file);
                 activeitem = newitem;
                 Activeplayer.Speed = 1;
@@ -573,9 +572,7 @@ namespace wpf_Sing_Saam_Pro
                 }
 
                 //normalsSettings//
-                string _approot = this.CurrentDirectory;                
                 string Ps = lit.Ps;
-                string Melodie_1 = lit.Melodie;
                 string FolderPath = lit.Opname;
                 bool Intro = lit.PlayIntro;
                 bool Slot = lit.PlaySlot;
@@ -588,31 +585,29 @@ namespace wpf_Sing_Saam_Pro
                 
                 // Keeps the text after the first space. For example, "A 12" gives "12". With no
                 // space, IndexOf is -1, so the whole string is kept.
-                string Melodie = Melodie_1.Substring(Melodie_1.IndexOf(' ') + 1);
+                string Melodie = lit.Melodie.Substring(lit.Melodie.IndexOf(' ') + 1);
 
                 List<string> buildTMP = new List<string>();                
 
                 // The playlist is built in order: the optional intro ("i.mp3"), then one "v.mp3"
                 // per verse, except the last verse as "h.mp3" when Half is set, or else as "s.mp3"
                 // when Slot is set. With three verses and Slot set, that is i, v, v, s.
-                if (Intro){buildTMP.Add(_approot + "\\singsaamDB\\" + FolderPath + "\\" + Melodie + "i.mp3");}
+                if (Intro){buildTMP.Add(CurrentDirectory + "\\singsaamDB\\" + FolderPath + "\\" + Melodie + "i.mp3");}
                 for (int i = 0; i < (lit.verseList.Count - (Half || Slot ? 1 : 0)); i++)
                 {
                     string ml = lit.verseList[i].ToString();
-                    string mls = lit.Ps + " : " + ml.ToString().Replace("Vers ", "");
-                    buildTMP.Add(_approot + "\\singsaamDB\\" + FolderPath + "\\" + Melodie + "v.mp3");
+                    buildTMP.Add(CurrentDirectory + "\\singsaamDB\\" + FolderPath + "\\" + Melodie + "v.mp3");
                 }
                 if(Half)
                 {
-                    buildTMP.Add(_approot + "\\singsaamDB\\" + FolderPath + "\\" + Melodie + "h.mp3");
+                    buildTMP.Add(CurrentDirectory + "\\singsaamDB\\" + FolderPath + "\\" + Melodie + "h.mp3");
                 }
                 else if(Slot)
                 {
                     // When verseList is empty, this index is -1 and the exception is logged by the
                     // catch below.
                     string  ml = lit.verseList[lit.verseList.Count-1].ToString();
-                    string mls = lit.Ps + " : " + ml.ToString().Replace("Vers ", "");
-                    buildTMP.Add(_approot + "\\singsaamDB\\" + FolderPath + "\\" + Melodie + "s.mp3");
+                    buildTMP.Add(CurrentDirectory + "\\singsaamDB\\" + FolderPath + "\\" + Melodie + "s.mp3");
                 }
                 // The checks run in sequence and a later match overrides an earlier one. So
                 // "byble" wins over "sample", which wins over "joop", "kerk" and "huis".
