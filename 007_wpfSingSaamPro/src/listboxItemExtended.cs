@@ -336,7 +336,6 @@ namespace wpf_Sing_Saam_Pro
         /// </summary>
         public void PreLoadLit(litergi lit, string CurrentDirectory)
         {
-            string currentdir=CurrentDirectory;
             string ps = lit.Ps;
             string displyFileName = lit.Melodie;
             string opname = lit.Opname;
@@ -360,7 +359,7 @@ namespace wpf_Sing_Saam_Pro
                     #region zonderwbeefile
                     filefound = ssGetter.CheckFileExist(opname, realfilename + "z.mp3", CurrentDirectory);
 
-                    filelist.Add(currentdir + @"\singsaamDB\" + opname + @"\" + realfilename + "z.mp3");
+                    filelist.Add(CurrentDirectory + @"\singsaamDB\" + opname + @"\" + realfilename + "z.mp3");
                     #endregion
                 }
                 else
@@ -370,7 +369,7 @@ namespace wpf_Sing_Saam_Pro
                     //Intro
                     if (playIntro)
                     {
-                        filelist.Add(currentdir + @"\singsaamDB\" + opname + @"\" + realfilename + "i.mp3");
+                        filelist.Add(CurrentDirectory + @"\singsaamDB\" + opname + @"\" + realfilename + "i.mp3");
                     }
 
                     //Verse
@@ -379,25 +378,22 @@ namespace wpf_Sing_Saam_Pro
 
 
                         var item = lit.verseList[i].ToString();
-                        string optiongene1 = lit.Ps + " : " + item.ToString().Replace("Vers ", "");
 
-                        filelist.Add(currentdir + @"\singsaamDB\" + opname + @"\" + realfilename + "v.mp3");
+                        filelist.Add(CurrentDirectory + @"\singsaamDB\" + opname + @"\" + realfilename + "v.mp3");
                     }
                     //slot
                     
                     if (playHalf)
                     {
                         var item = lit.verseList[lit.verseList.Count - 1].ToString();
-                        string optiongene1 = lit.Ps + " : " + item.ToString().Replace("Vers ", "");
 
-                        filelist.Add(currentdir + @"\singsaamDB\" + opname + @"\" + realfilename + "h.mp3");
+                        filelist.Add(CurrentDirectory + @"\singsaamDB\" + opname + @"\" + realfilename + "h.mp3");
                     }
                     else if (playSlot)
                     {
                         var item = lit.verseList[lit.verseList.Count - 1].ToString();
-                        string optiongene1 = lit.Ps + " : " + item.ToString().Replace("Vers ", "");
 
-                        filelist.Add(currentdir + @"\singsaamDB\" + opname + @"\" + realfilename + "s.mp3");
+                        filelist.Add(CurrentDirectory + @"\singsaamDB\" + opname + @"\" + realfilename + "s.mp3");
                     }
                     #endregion
                 }
