@@ -276,8 +276,8 @@ namespace wpf_Sing_Saam_Pro
                                 sizeMessageName = (val / 1000000).ToString() + " MB";
                             else
                                 sizeMessageName = (val / 1000).ToString() + " KB";
-                            MessageBoxResult h = MessageBox.Show("Daar is Opdaterings beskikbaar \r\n Wil jy opgradeer?", "Updates", MessageBoxButton.YesNo);
-                            if (h == MessageBoxResult.Yes)
+                            MessageBoxResult result = MessageBox.Show("Daar is Opdaterings beskikbaar \r\n Wil jy opgradeer?", "Updates", MessageBoxButton.YesNo);
+                            if (result == MessageBoxResult.Yes)
                             {
                                 UpdateCheck.UpdateCheck.updateUpdater(this.CurrentDirectory);
                                 string exeFile = this.CurrentDirectory + "\\ssUpdaterBasic.exe";
@@ -364,11 +364,11 @@ namespace wpf_Sing_Saam_Pro
             catch (Exception ex) { ssEventLog.logerror(ex, CurrentDirectory); }
         }
 
-        public void SetAppType(string p)
+        public void SetAppType(string AppType)
         {
             try
             {
-                this.AppType = p;
+                this.AppType = AppType;
                 this.ssSavedLit1.SetAppType(AppType);
                 this.Startup.SetAppType(AppType);
                 this.AddWisard.SetAppType(AppType);
