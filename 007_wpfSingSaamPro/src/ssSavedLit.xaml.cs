@@ -202,7 +202,7 @@ namespace wpf_Sing_Saam_Pro
                             }
 
                 }
-                populatedemo(fulldiens);
+                populatePreview(fulldiens);
                
                 
             }
@@ -211,7 +211,7 @@ namespace wpf_Sing_Saam_Pro
                 SytaNor.ssEventLog.logerror(ex);
             }
         }
-        public void populatedemo(FullDiens fulld)
+        public void populatePreview(FullDiens fulld)
         {
             try
             {
@@ -422,10 +422,10 @@ namespace wpf_Sing_Saam_Pro
                         dialog.Filter = "Xml documents (.xml)|*.xml";
 
                         // Show save file dialog box
-                        bool? result2 = dialog.ShowDialog();
+                        bool? saveResult = dialog.ShowDialog();
 
                         // Process save file dialog box results
-                        if (result2 == true)
+                        if (saveResult == true)
                         {
                             // Save document
                             string filename = dialog.FileName;
