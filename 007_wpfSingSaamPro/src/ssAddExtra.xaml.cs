@@ -123,8 +123,8 @@ namespace wpf_Sing_Saam_Pro
                 }
                 // The extension is taken from the last ".", so "a.b.mp3" gives ".mp3" and the
                 // tag "a.b". Replace below removes every occurrence of that text.
-                string ex = file.SafeFileName.Substring(file.SafeFileName.LastIndexOf("."));
-                this.txtTag.Text = file.SafeFileName.Replace(ex, "");
+                string extension = file.SafeFileName.Substring(file.SafeFileName.LastIndexOf("."));
+                this.txtTag.Text = file.SafeFileName.Replace(extension, "");
                 this.sourcefile = file.FileName;
             }
             catch (Exception exc)
@@ -164,16 +164,15 @@ namespace wpf_Sing_Saam_Pro
         {
             try
             {
-                string startPath = CurrentDirectory;
-                System.IO.DirectoryInfo directopryMaster = new System.IO.DirectoryInfo(startPath + "\\singsaamDB\\LoadedMusic\\");
+                System.IO.DirectoryInfo directopryMaster = new System.IO.DirectoryInfo(CurrentDirectory + "\\singsaamDB\\LoadedMusic\\");
                 WMPLib.WindowsMediaPlayer wplayer = new WMPLib.WindowsMediaPlayer();
-                WMPLib.IWMPMedia nnnn = wplayer.newMedia(sourcefile);
+                WMPLib.IWMPMedia media = wplayer.newMedia(sourcefile);
                 string DurationString = "";
-                if (nnnn != null)
+                if (media != null)
                 {
                     // durationString is in "mm:ss" form. ":" is not allowed in folder names, so
                     // "03:45" is stored as "03.45".
-                    DurationString = nnnn.durationString.Replace(":", ".");
+                    DurationString = media.durationString.Replace(":", ".");
                 }
 
                 if (this.txtTag.Text == "")
@@ -182,10 +181,10 @@ namespace wpf_Sing_Saam_Pro
                     return;
                 }
                 // The folder name "<title> (<duration>)" is the format the selection handler
-                // parses back. If nnnn is null, the folder ends in " ()".
-                string nnPath = startPath + "\\singsaamDB\\LoadedMusic\\" + txtTag.Text + " (" + DurationString + ")";
-                System.IO.Directory.CreateDirectory(nnPath);
-                System.IO.File.Copy(this.sourcefile, nnPath + "\\" + txtTag.Text + " Music.mp3", true);
+                // parses back. If media is null, the folder ends in " ()".
+                string songFolder = CurrentDirectory + "\\singsaamDB\\LoadedMusic\\" + txtTag.Text + " (" + DurationString + ")";
+                System.IO.Directory.CreateDirectory(songFolder);
+                System.IO.File.Copy(this.sourcefile, songFolder + "\\" + txtTag.Text + " Music.mp3", true);
                 OnApplyTemplate();
                 // Lyrics shorter than 2 characters are treated as absent. No words file is written
                 // and the "Gestoor" message is skipped.
@@ -193,7 +192,7 @@ namespace wpf_Sing_Saam_Pro
                 {
                     return;
                 }
-                System.IO.StreamWriter fs = new System.IO.StreamWriter(nnPath + "\\" + txtTag.Text + " Words.txt");
+                System.IO.StreamWriter fs = new System.IO.StreamWriter(songFolder + "\\" + txtTag.Text + " Words.txt");
                 fs.Write(this.txtWords.Text);
                 fs.Close();
                 System.Windows.MessageBox.Show("Gestoor");
@@ -266,15 +265,15 @@ namespace wpf_Sing_Saam_Pro
         {
             try
             {
-                System.Windows.Media.SolidColorBrush converter = new System.Windows.Media.SolidColorBrush(Color.FromRgb(221, 221, 221));
+                System.Windows.Media.SolidColorBrush brush = new System.Windows.Media.SolidColorBrush(Color.FromRgb(221, 221, 221));
                 Thickness newMargin = new Thickness(1f);
                 Thickness growmarginright2 = new Thickness(0f, 5, 2, 0f);
-                this.tabManage.Background = converter;
+                this.tabManage.Background = brush;
                 this.tabManage.FontSize = 15f;
                 this.tabManage.BorderThickness = newMargin;
                 this.tabManage.Margin = growmarginright2;
 
-                this.tabmulti.Background = converter;
+                this.tabmulti.Background = brush;
                 this.tabmulti.FontSize = 15f;
                 this.tabmulti.BorderThickness = newMargin;
                 this.tabmulti.Margin = growmarginright2;
@@ -299,17 +298,17 @@ namespace wpf_Sing_Saam_Pro
                     txtpath.Text = "";
                     return;
                 }
-                string first = String.Concat(((KeyValuePair<string, string>)listMulti.SelectedItem).Key);
-                txtorigenal.Text = first;
+                string name = String.Concat(((KeyValuePair<string, string>)listMulti.SelectedItem).Key);
+                txtorigenal.Text = name;
                 // Strips the " (duration)" suffix that save adds to folder names, so "Song
                 // (03.45)" becomes "Song", and gives back the "." that the list shows as ":". A key
                 // without "(" gives a negative index, and the exception is logged by the catch below.
-                first = first.Remove(first.LastIndexOf("(") - 1).Replace(':', '.'); 
-                txtTag.Text = first;
-                txtreplace.Text = first;
+                name = name.Remove(name.LastIndexOf("(") - 1).Replace(':', '.'); 
+                txtTag.Text = name;
+                txtreplace.Text = name;
                 // The path is rebuilt from the folder and the title, following the "<title>
                 // Music.mp3" naming used when songs are saved.
-                sourcefile = ((KeyValuePair<string, string>)listMulti.SelectedItem).Value + "\\" + first + " Music.mp3";
+                sourcefile = ((KeyValuePair<string, string>)listMulti.SelectedItem).Value + "\\" + name + " Music.mp3";
                 this.txtfolderpath.Text = ((KeyValuePair<string, string>)listMulti.SelectedItem).Value;
                 txtpath.Text = sourcefile;
             }
@@ -444,8 +443,7 @@ namespace wpf_Sing_Saam_Pro
             try
             {
 
-                string startPath = CurrentDirectory;
-                System.IO.DirectoryInfo directopryMaster = new System.IO.DirectoryInfo(startPath + "\\singsaamDB\\LoadedMusic\\");
+                System.IO.DirectoryInfo directopryMaster = new System.IO.DirectoryInfo(CurrentDirectory + "\\singsaamDB\\LoadedMusic\\");
                 WMPLib.WindowsMediaPlayer wplayer = new WMPLib.WindowsMediaPlayer();
 
                 // Each key becomes the song title and each value is the source path. Existing
@@ -453,11 +451,11 @@ namespace wpf_Sing_Saam_Pro
                 // stay saved.
                 foreach (KeyValuePair<string, string> kvp in xlistMulti.Items)
                 {
-                    WMPLib.IWMPMedia nnnn = wplayer.newMedia(kvp.Value);
+                    WMPLib.IWMPMedia media = wplayer.newMedia(kvp.Value);
                     string DurationString = "";
-                    if (nnnn != null)
+                    if (media != null)
                     {
-                        DurationString = nnnn.durationString.Replace(":", ".");
+                        DurationString = media.durationString.Replace(":", ".");
                     }
 
                     if (kvp.Value == "")
@@ -465,9 +463,9 @@ namespace wpf_Sing_Saam_Pro
                         System.Windows.MessageBox.Show("Geen naam beskikbaar nie");
                         return;
                     }
-                    string nnPath = startPath + "\\singsaamDB\\LoadedMusic\\" + kvp.Key + " (" + DurationString + ")";
-                    System.IO.Directory.CreateDirectory(nnPath);
-                    System.IO.File.Copy(kvp.Value, nnPath + "\\" + kvp.Key + " Music.mp3", true);
+                    string songFolder = CurrentDirectory + "\\singsaamDB\\LoadedMusic\\" + kvp.Key + " (" + DurationString + ")";
+                    System.IO.Directory.CreateDirectory(songFolder);
+                    System.IO.File.Copy(kvp.Value, songFolder + "\\" + kvp.Key + " Music.mp3", true);
                 }
                 System.Windows.MessageBox.Show("Musiek bygevoeg");
                 OnApplyTemplate();
@@ -488,14 +486,14 @@ namespace wpf_Sing_Saam_Pro
                 {
                     return;
                 }
-                var tmpValue = ((KeyValuePair<string, string>)listMulti.SelectedItem);
-                MessageBoxResult mmbr = System.Windows.MessageBox.Show("Is jy seker jy wil " + tmpValue.Key + " uitvee?", "", MessageBoxButton.YesNo);
-                if (mmbr == MessageBoxResult.Yes)
+                var song = ((KeyValuePair<string, string>)listMulti.SelectedItem);
+                MessageBoxResult result = System.Windows.MessageBox.Show("Is jy seker jy wil " + song.Key + " uitvee?", "", MessageBoxButton.YesNo);
+                if (result == MessageBoxResult.Yes)
                 {
                     // Deletes the whole song folder recursively, including the music and lyrics
                     // files.
-                    Directory.Delete(tmpValue.Value, true);
-                    this.tbStatus.Text = tmpValue.Key + " Is uitgevee";
+                    Directory.Delete(song.Value, true);
+                    this.tbStatus.Text = song.Key + " Is uitgevee";
                 }
                 OnApplyTemplate();
             }
@@ -517,7 +515,6 @@ namespace wpf_Sing_Saam_Pro
 
         private void txtTag_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            var textBox = e.Key;
         }
 
         private void txtTag_PreviewTextInput(object sender, System.Windows.Input.TextCompositionEventArgs e)
