@@ -91,10 +91,10 @@ namespace wpf_Sing_Saam_Pro
             {
                 
             // The error log is attached as the only attachment. Support is the only recipient.
-            string _filePath2=CurrentDirectory+"\\singsaamDB\\ErrorLogs\\errors.txt";
+            string errorLogPath=CurrentDirectory+"\\singsaamDB\\ErrorLogs\\errors.txt";
             MAPI mapi = new MAPI();
 
-            mapi.AddAttachment(_filePath2);
+            mapi.AddAttachment(errorLogPath);
             mapi.AddRecipientTo("support@vendor.example");
             
 
