@@ -129,17 +129,15 @@ namespace wpf_Sing_Saam_Pro
                         return;
                         }
 
-                Dictionary<string, string> AlternativeDictionary = new Dictionary<string, string>();
-                PSDBViewModel tmp = null;
 
-                tmp = (PSDBViewModel)((ComboBox)sender).SelectedItem;
+                PSDBViewModel song = (PSDBViewModel)((ComboBox)sender).SelectedItem;
 
-                if (tmp != null)
+                if (song != null)
                 {
 
-                    selectedItem = tmp;
+                    selectedItem = song;
 
-                    AlternativeDictionary = GetAlternatiewe(tmp);
+                    Dictionary<string, string> AlternativeDictionary = GetAlternatiewe(song);
 
                     
 
@@ -154,7 +152,7 @@ namespace wpf_Sing_Saam_Pro
                         cbMelodie.SelectedValuePath = "Key";
                        
                         cbMelodie.ItemsSource = AlternativeDictionary; 
-                        SetMelodieSettings(tmp);
+                        SetMelodieSettings(song);
                     
                     }
 
@@ -165,7 +163,7 @@ namespace wpf_Sing_Saam_Pro
                     verseListSelected.ItemsSource = null;
 
 
-                    int Aantal_verse = tmp.Aantal_verse;
+                    int Aantal_verse = song.Aantal_verse;
 
                     List<string> itemsource = new List<string>();
 
@@ -185,7 +183,7 @@ namespace wpf_Sing_Saam_Pro
 
                     // The half-verse marker goes on the last verse only; LoadPlayerPlaylist finds
                     // it by looking for "Halwe" in the selected entries.
-                    if (tmp.HaLwe_verS == "t")
+                    if (song.HaLwe_verS == "t")
                     {
                         itemsource[itemsource.Count - 1] = itemsource[itemsource.Count - 1] + " (Halwe Vers)" ;
                     }
