@@ -259,8 +259,7 @@ namespace wpf_Sing_Saam_Pro
             
             Dictionary<string, string> AlternatiefDictionary = new Dictionary<string, string>();
 
-            List<string> altList = new List<string>();
-            List<string> itemsource = new List<string>();
+            List<string> keys = new List<string>();
 
             string Alternatiewe = item.ALternatiewe;
             // An empty string or "0" means there are no alternatives; otherwise commas are dropped
@@ -268,39 +267,39 @@ namespace wpf_Sing_Saam_Pro
             if (Alternatiewe != "" && Alternatiewe != "0")
             {
                 Alternatiewe = Alternatiewe.Replace(",", "");
-                itemsource = Alternatiewe.Split(' ').ToList();
+                keys = Alternatiewe.Split(' ').ToList();
 
             }
             // The song itself always heads the list, so the combo has at least its own melody if
             // its row is found.
-            itemsource.Insert(0, item.PS);
-            foreach(string key in itemsource)
+            keys.Insert(0, item.PS);
+            foreach(string key in keys)
             {
                 string lkey = key.ToLower();
                 if(lkey == "")
                 {
                     continue;
                 }
-                string newfile = "";
+                string label = "";
                 // The letter tests run in this order, so a key holding both 's' and 'l' counts as
                 // Skrifberyming; keys with 'h' or 'g' give no label and are left out.
                 if (key.ToLower().Contains('s'))
                 {
-                    PSDBViewModel tmpPS = _MelodieDB.GetDataRow(key);
+                    PSDBViewModel sbRow = _MelodieDB.GetDataRow(key);
                     string OuNommer = "";
-                    if(tmpPS != null)
+                    if(sbRow != null)
                     {
-                        OuNommer = " / " + tmpPS.OuNommer;
+                        OuNommer = " / " + sbRow.OuNommer;
                     }
                     // The collection letter is swapped for the collection name, e.g. "s12" with
                     // OuNommer 7 gives "Skrifberyming 12 / 7".
-                    newfile = key.Replace(key.Substring(0, 1), "Skrifberyming ")+OuNommer;
+                    label = key.Replace(key.Substring(0, 1), "Skrifberyming ")+OuNommer;
                 }
                 else if (key.ToLower().Contains('l'))
                 {
                     if(showLB)
                     {
-                        newfile = key.Replace(key.Substring(0, 1), "Liedboek ");
+                        label = key.Replace(key.Substring(0, 1), "Liedboek ");
                     }
                     
                 }
@@ -309,10 +308,10 @@ namespace wpf_Sing_Saam_Pro
                 }
                 else
                 { 
-                    newfile = key.Insert(0, "Psalm ");
+                    label = key.Insert(0, "Psalm ");
                 }
 
-                if(newfile != "")
+                if(label != "")
                 { 
                     // Checked before the key is replaced by the Wysie; the second check below
                     // covers the key after replacement.
@@ -333,14 +332,13 @@ namespace wpf_Sing_Saam_Pro
                                     }
                                     if (AlternatiefDictionary.Keys.Contains(lkey) == false)
                                     {
-                                        AlternatiefDictionary.Add(lkey, newfile);
+                                        AlternatiefDictionary.Add(lkey, label);
                                     }
                             }
                             
                         }
                         catch(Exception ex)
                         {
-                            string tempfoutfind = "key:"+lkey+"newfile:"+newfile;
 
                             ssEventLog.logerror(ex, CurrentDirectory);
                             
