@@ -407,31 +407,30 @@ namespace wpf_Sing_Saam_Pro
 
             foreach (string alt in altList)
             {
-                string tmpalt = alt;
 
-                string newfile = "";
+                string label = "";
                 // Replace changes every 's' in the key, e.g. "s5" becomes "Skrifberyming 5".
                 if (alt.Contains('s'))
                 {
-                    newfile = alt.Replace("s", "Skrifberyming ");
+                    label = alt.Replace("s", "Skrifberyming ");
                 }
                 else if (alt.Contains('l'))
                 {
-                    newfile = alt.Replace("l", "Liedboek ");
+                    label = alt.Replace("l", "Liedboek ");
                 }
                 else if (alt.Contains('h'))
                 {
-                    newfile = alt.Replace("h", "Hallelujah ");
+                    label = alt.Replace("h", "Hallelujah ");
                 }
                 else
                 {
-                    newfile = alt.Insert(0, "Psalm ");
+                    label = alt.Insert(0, "Psalm ");
                 }
 
                 // Duplicates are judged by display label here, not by key.
-                if (AlternatiefDictionary.Values.Contains(newfile) == false)
+                if (AlternatiefDictionary.Values.Contains(label) == false)
                 {
-                    AlternatiefDictionary.Add(tmpalt, newfile);
+                    AlternatiefDictionary.Add(alt, label);
                 }
 
             }
