@@ -502,9 +502,9 @@ namespace wpf_Sing_Saam_Pro
                 wplayer.controls.stop();
 
                 KeyValuePair<string,string> item = (KeyValuePair<string,string>)this.cbMelodie.SelectedItem;
-                string value = item.Key;
-                PSDBViewModel tmp = _MelodieDB.GetDataRow(value);
-                setRadioButtons(tmp, value);
+                string melodie = item.Key;
+                PSDBViewModel row = _MelodieDB.GetDataRow(melodie);
+                setRadioButtons(row, melodie);
             }
             catch
             { }
@@ -709,7 +709,7 @@ namespace wpf_Sing_Saam_Pro
         /// a/b/c suffix picks the matching columns, BM exists only for a and for plain melodies,
         /// and Van der Ham only for plain ones.
         /// </summary>
-        private void setRadioButtons(PSDBViewModel tmp, string Melodie)
+        private void setRadioButtons(PSDBViewModel row, string Melodie)
         {
             rbHO.Visibility = Visibility.Collapsed;
             rbKO.Visibility = Visibility.Collapsed;
@@ -718,63 +718,63 @@ namespace wpf_Sing_Saam_Pro
 
             if (Melodie[Melodie.Length - 1] == 'a')
             {
-                if (tmp.Huisorrela != "")
+                if (row.Huisorrela != "")
                 {
                     rbHO.Visibility = Visibility.Visible;
                 }
 
-                if (tmp.Kerkorrela != "")
+                if (row.Kerkorrela != "")
                 {
                     rbKO.Visibility = Visibility.Visible;
                 }
 
-                if (tmp.BMa != "")
+                if (row.BMa != "")
                 {
                     rbBM.Visibility = Visibility.Visible;
                 }
             }
             else if (Melodie[Melodie.Length - 1] == 'b')
             {
-                if (tmp.Huisorrelb != "")
+                if (row.Huisorrelb != "")
                 {
                     rbHO.Visibility = Visibility.Visible;
                 }
 
-                if (tmp.Kerkorrelb != "")
+                if (row.Kerkorrelb != "")
                 {
                     rbKO.Visibility = Visibility.Visible;
                 }
             }
             else if (Melodie[Melodie.Length - 1] == 'c')
             {
-                if (tmp.Huisorrelc != "")
+                if (row.Huisorrelc != "")
                 {
                     rbHO.Visibility = Visibility.Visible;
                 }
 
-                if (tmp.Kerkorrelc != "")
+                if (row.Kerkorrelc != "")
                 {
                     rbKO.Visibility = Visibility.Visible;
                 }
             }
             else
             {
-                if (tmp.Huisorrel != "")
+                if (row.Huisorrel != "")
                 {
                     rbHO.Visibility = Visibility.Visible;
                 }
 
-                if (tmp.Kerkorrel != "")
+                if (row.Kerkorrel != "")
                 {
                     rbKO.Visibility = Visibility.Visible;
                 }
 
-                if (tmp.BM != "")
+                if (row.BM != "")
                 {
                     rbBM.Visibility = Visibility.Visible;
                 }
 
-                if (tmp.JvdH != "")
+                if (row.JvdH != "")
                 {
                     rbjvdh.Visibility = Visibility.Visible;
                 }
