@@ -609,7 +609,6 @@ namespace wpf_Sing_Saam_Pro
         {
             try
             {
-                string path = CurrentDirectory;
 
 
                 string localhymn = selectedItem.PS;
@@ -636,17 +635,16 @@ namespace wpf_Sing_Saam_Pro
                 {
                     playHalf = false;
                 }
-                bool playHalfVerse = playHalf;
 
                 localhymn = localhymn.Remove(0, localhymn.IndexOf(" ") + 1);
 
                 // Keys are the display text; a verse picked again gets its place in the list after
                 // its name, so it plays again, as in the service.
-                System.Collections.Generic.Dictionary<string, string> n = new System.Collections.Generic.Dictionary<string, string>();
+                System.Collections.Generic.Dictionary<string, string> playlist = new System.Collections.Generic.Dictionary<string, string>();
 
                 if (playIntro == true)
                 {
-                    n.Add(this.selectedItem.PSDisplay + " inleiding", path + "\\singsaamDB\\" + opname + "\\" + MelodieHymn + "i.mp3");
+                    playlist.Add(this.selectedItem.PSDisplay + " inleiding", CurrentDirectory + "\\singsaamDB\\" + opname + "\\" + MelodieHymn + "i.mp3");
                 }
 
 
@@ -659,21 +657,21 @@ namespace wpf_Sing_Saam_Pro
 
                     // Turns a "p" code into a title without leading zeros, e.g. "p023" becomes
                     // "Psalm 23".
-                    string displayVers = vers.ToString().Replace("p", "Psalm ");
+                    string displayVers = vers.Replace("p", "Psalm ");
                     displayVers = displayVers.Replace("Psalm 00", "Psalm ");
                     displayVers = displayVers.Replace("Psalm 0", "Psalm ");
-                    n.Add(n.ContainsKey(displayVers) ? displayVers + " (" + (cint + 1) + ")" : displayVers, path + "\\singsaamDB\\" + opname + "\\" + MelodieHymn + "v.mp3");
+                    playlist.Add(playlist.ContainsKey(displayVers) ? displayVers + " (" + (cint + 1) + ")" : displayVers, CurrentDirectory + "\\singsaamDB\\" + opname + "\\" + MelodieHymn + "v.mp3");
                 }
                 if (playHalf)
                 {
                     string vers = verseListSelected.Items[verseListSelected.Items.Count - 1].ToString();
 
-                    string displayVers = vers.ToString().Replace("p", "Psalm ");
+                    string displayVers = vers.Replace("p", "Psalm ");
                     displayVers = displayVers.Replace("Psalm 00", "Psalm ");
                     displayVers = displayVers.Replace("Psalm 0", "Psalm ");
 
 
-                    n.Add(displayVers + " & Slot", path + "\\singsaamDB\\" + opname + "\\" + MelodieHymn + "s.mp3");
+                    playlist.Add(displayVers + " & Slot", CurrentDirectory + "\\singsaamDB\\" + opname + "\\" + MelodieHymn + "s.mp3");
                 }
                 else
                 {
@@ -681,16 +679,16 @@ namespace wpf_Sing_Saam_Pro
                     {
                         string vers = verseListSelected.Items[verseListSelected.Items.Count - 1].ToString();
 
-                        string displayVers = vers.ToString().Replace("p", "Psalm ");
+                        string displayVers = vers.Replace("p", "Psalm ");
                         displayVers = displayVers.Replace("Psalm 00", "Psalm ");
                         displayVers = displayVers.Replace("Psalm 0", "Psalm ");
 
-                        n.Add(displayVers + " & Slot", path + "\\singsaamDB\\"  + opname + "\\" + MelodieHymn + "s.mp3");
+                        playlist.Add(displayVers + " & Slot", CurrentDirectory + "\\singsaamDB\\"  + opname + "\\" + MelodieHymn + "s.mp3");
                     }
 
                 }
 
-                TestpPlayer.PopulatePlaylist(n);
+                TestpPlayer.PopulatePlaylist(playlist);
 
             }
             catch (Exception ex)
