@@ -834,22 +834,22 @@ namespace wpf_Sing_Saam_Pro
                     // A key without a/b/c suffix is followed through its rows: Huisorrel "e" sends
                     // it on to that row's Wysie until a row without "e" gives the melody. The loop
                     // has no limit, so the rows must not form a cycle.
-                    bool test=false;
+                    bool found=false;
 
                     do
                     {
-                        PSDBViewModel tmp = _MelodieDB.GetDataRow(melodie);
-                        if (tmp.Huisorrel == "e")
+                        PSDBViewModel row = _MelodieDB.GetDataRow(melodie);
+                        if (row.Huisorrel == "e")
                         {
-                            melodie = tmp.Wysie;
+                            melodie = row.Wysie;
                         }
                         else
                         {
-                            lit.Melodie = tmp.Wysie;
-                            test = true;
+                            lit.Melodie = row.Wysie;
+                            found = true;
                         }
                     }
-                    while (test == false);
+                    while (found == false);
 
                  }
 
@@ -884,16 +884,16 @@ namespace wpf_Sing_Saam_Pro
                 lit.PlayHalf = playHalf;
 
 
-                List<string> datapointlist = this.verseListSelected.Items.OfType<string>().ToList();
+                List<string> selectedVerses = this.verseListSelected.Items.OfType<string>().ToList();
 
 
-                lit.verseList = datapointlist;
+                lit.verseList = selectedVerses;
 
                 // Verse texts lose everything up to the first space and are joined, e.g. "Vers 1",
                 // "Vers 3" gives "1, 3" and a preview of "<song> : 1, 3". With no verses the trim
                 // below throws and null is returned.
                 string verses = "";
-                foreach (string s in datapointlist)
+                foreach (string s in selectedVerses)
                 {
                     string vs = s.Remove(0, s.IndexOf(' ') + 1);
                     verses = verses + vs + ", ";
