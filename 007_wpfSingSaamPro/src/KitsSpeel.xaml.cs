@@ -934,11 +934,11 @@ namespace wpf_Sing_Saam_Pro
             {
             DependencyObject dep = VisualTreeHelper.GetParent((DependencyObject)e.OriginalSource);
 
-            Type x = dep.GetType();
+            Type parentType = dep.GetType();
 
             // Only double-clicks that land inside an item add a verse, so clicks on the scrollbar
             // or empty space do nothing.
-            if (x == typeof(ListBoxItem) || x == typeof(GridViewRowPresenter) || x == typeof(ContentPresenter))
+            if (parentType == typeof(ListBoxItem) || parentType == typeof(GridViewRowPresenter) || parentType == typeof(ContentPresenter))
             {
                 string addvalue = VerseListAvalible.SelectedItem.ToString();
                 this.verseListSelected.Items.Add(addvalue);
