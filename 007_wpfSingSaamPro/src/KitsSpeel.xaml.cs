@@ -1347,30 +1347,30 @@ namespace wpf_Sing_Saam_Pro
             // The property name encodes the hit: the first letter picks the collection, the text
             // from the fourth character up to ':' is the song, and the text after ':' is the
             // verse. For example "Ps 23:4" gives song "23" and verse "4".
-            string type = e.PropertyName;
-            string hymn = type.Remove(0, 3);
+            string pick = e.PropertyName;
+            string hymn = pick.Remove(0, 3);
             hymn = hymn.Remove(hymn.IndexOf(":"));
-            string vers = type.Substring(type.IndexOf(":") + 1);
+            string vers = pick.Substring(pick.IndexOf(":") + 1);
 
 
 
-            if (type[0] == 'P')
+            if (pick[0] == 'P')
             {
                 // Going through Button_Click resets all panels and shows the right list before it
                 // is searched.
                 Button_Click(tabPs, new RoutedEventArgs());
                 for (int i = 0; i < cbPSList.Items.Count; i++)
                 {
-                    string tmppsname = ((PSDBViewModel)cbPSList.Items[i]).PS.ToString();
+                    string psname = ((PSDBViewModel)cbPSList.Items[i]).PS.ToString();
 
-                    if (tmppsname == hymn)
+                    if (psname == hymn)
                     {
                         cbPSList.SelectedIndex = i;
                         break;
                     }
                 }
             }
-            if (type[0] == 'S')
+            if (pick[0] == 'S')
             {
                 Button_Click(tabSBnew, new RoutedEventArgs());
 
@@ -1380,9 +1380,9 @@ namespace wpf_Sing_Saam_Pro
 
                 for (int i = 0; i < cbSBNewList.Items.Count; i++)
                 {
-                    string tmppsname = ((PSDBViewModel)cbSBNewList.Items[i]).PS.ToString();
+                    string psname = ((PSDBViewModel)cbSBNewList.Items[i]).PS.ToString();
 
-                    if (tmppsname == hymn)
+                    if (psname == hymn)
                     {
                         cbSBNewList.SelectedIndex = i;
                         break;
