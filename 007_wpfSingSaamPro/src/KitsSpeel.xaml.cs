@@ -1508,16 +1508,16 @@ namespace wpf_Sing_Saam_Pro
             }
             else
             {
-                string tmp = ps.Replace("s", ""); ;
-                tmp = tmp.Remove(tmp.IndexOf("-"));
-                if (tmp.Length == 1)
+                string nommer = ps.Replace("s", ""); ;
+                nommer = nommer.Remove(nommer.IndexOf("-"));
+                if (nommer.Length == 1)
                 {
-                    tmp = "0" + tmp;
+                    nommer = "0" + nommer;
 
                 }
-                string tmp1 = ps.Substring(ps.IndexOf("-"));
+                string suffix = ps.Substring(ps.IndexOf("-"));
 
-                newPS = "s" + tmp + tmp1;
+                newPS = "s" + nommer + suffix;
             }
             var items = from w in WoordeDic
                         where w.Key.Contains(newPS)
