@@ -1546,12 +1546,12 @@ namespace wpf_Sing_Saam_Pro
             
         }
 
-        internal void setClick(string p)
+        internal void setClick(string key)
         {
 
             // Takes the text after the first ':' as the verse, e.g. "x:3" adds "Vers 3"; the same
             // verse can be added more than once.
-            string vers = p.Remove(0, p.IndexOf(":")+1);
+            string vers = key.Remove(0, key.IndexOf(":")+1);
 
             verseListSelected.Items.Add("Vers " + vers);
 
