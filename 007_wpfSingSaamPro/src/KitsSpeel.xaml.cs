@@ -1562,7 +1562,6 @@ namespace wpf_Sing_Saam_Pro
         {
          
 
-            string path = CurrentDirectory;
 
             string Ps = lit.Ps;
             string Melodie = lit.Melodie;
@@ -1577,32 +1576,30 @@ namespace wpf_Sing_Saam_Pro
 
             Ps = Ps.Remove(0, Ps.IndexOf(" ") + 1);
 
-            Dictionary<string, string> n = new Dictionary<string, string>();
 
             // Keeps the text after the first space; with no space IndexOf gives -1, so the whole
             // string is kept.
-            string tmpMelodie = Melodie.Substring(Melodie.IndexOf(' ') + 1);
+            string melodieKey = Melodie.Substring(Melodie.IndexOf(' ') + 1);
 
             List<string> fingermusiek = new List<string>();
 
             // Without an "s" file only the "z" file is queued, with no intro or verses; otherwise
             // intro, then every verse as "v", except the last as "h" when PlayHalf is set, else as
             // "s" when PlaySlot is set.
-            bool check = SytaNor.ssGetter.CheckFileExist(opname, tmpMelodie + "s.mp3", CurrentDirectory);
+            bool check = SytaNor.ssGetter.CheckFileExist(opname, melodieKey + "s.mp3", CurrentDirectory);
 
             if (!check)
             {
-                check = SytaNor.ssGetter.CheckFileExist(opname, tmpMelodie + "z.mp3", CurrentDirectory);
 
 
-                fingermusiek.Add(path + "\\singsaamDB\\"+  opname + "\\" + tmpMelodie + "z.mp3");
+                fingermusiek.Add(CurrentDirectory + "\\singsaamDB\\"+  opname + "\\" + melodieKey + "z.mp3");
 
             }
             else
             {
                 if (playIntro)
                 {
-                    fingermusiek.Add(path + "\\singsaamDB\\" + opname + "\\" + tmpMelodie + "i.mp3");
+                    fingermusiek.Add(CurrentDirectory + "\\singsaamDB\\" + opname + "\\" + melodieKey + "i.mp3");
                 }
 
 
@@ -1611,22 +1608,20 @@ namespace wpf_Sing_Saam_Pro
                 {
                     string vers = lit.verseList[cint].ToString();
 
-                    string displayVers = lit.Ps + " : " + vers.ToString().Replace("Vers ", "");
 
-                    fingermusiek.Add(path + "\\singsaamDB\\" + opname + "\\" + tmpMelodie + "v.mp3");
+                    fingermusiek.Add(CurrentDirectory + "\\singsaamDB\\" + opname + "\\" + melodieKey + "v.mp3");
                 }
                 if (playHalf)
                 {
-                    fingermusiek.Add(path + "\\singsaamDB\\" + opname + "\\" + tmpMelodie + "h.mp3");
+                    fingermusiek.Add(CurrentDirectory + "\\singsaamDB\\" + opname + "\\" + melodieKey + "h.mp3");
                 }
                 else if (playSlot)
                 {
                     string vers = lit.verseList[lit.verseList.Count - 1].ToString();
 
-                    string displayVers = lit.Ps + " : " + vers.ToString().Replace("Vers ", "");
 
 
-                    fingermusiek.Add(path + "\\singsaamDB\\" + opname + "\\" + tmpMelodie + "s.mp3");
+                    fingermusiek.Add(CurrentDirectory + "\\singsaamDB\\" + opname + "\\" + melodieKey + "s.mp3");
                 }
              }
 
