@@ -189,12 +189,10 @@ namespace wpf_Sing_Saam_Pro
         {
             try
             {
-                string CWD = CurrentDirectory;
-
                 // The overwrite prompt is skipped only when an edited service is saved under its
                 // loaded name. Saving a new service, or renaming an edited one onto an existing
                 // file, asks first. Answering No saves nothing and leaves the save panel open.
-                if (File.Exists(CWD + @"\singsaamDB\SavedLit\" + txtMainName.Text + ".xml") && (editMode == false || txtMainName.Text != editname))
+                if (File.Exists(CurrentDirectory + @"\singsaamDB\SavedLit\" + txtMainName.Text + ".xml") && (editMode == false || txtMainName.Text != editname))
                 {
                     MessageBoxResult Result = MessageBox.Show("Die diens " + txtMainName.Text + " Bestaan alreeds  wil u dit vervang?" , "Diens Bestaan", MessageBoxButton.YesNo );
                     if (Result == MessageBoxResult.Yes)
@@ -215,11 +213,10 @@ namespace wpf_Sing_Saam_Pro
         {
             try
             {
-                string CWD = CurrentDirectory;
                 // The file is written to CurrentDirectory\singsaamDB\SavedLit\<name>.xml, so
                 // CurrentDirectory must be set first. XmlWriter.Create replaces any existing file
                 // of that name.
-                using (XmlWriter writer = XmlWriter.Create(CWD + @"\singsaamDB\SavedLit\" + txtMainName.Text + ".xml"))
+                using (XmlWriter writer = XmlWriter.Create(CurrentDirectory + @"\singsaamDB\SavedLit\" + txtMainName.Text + ".xml"))
                 {
                     // Every value is stored in a "name" attribute, including section containers,
                     // which carry an empty one. The element names and their nesting are the file
