@@ -58,14 +58,12 @@ namespace wpf_Sing_Saam_Pro
                     return;
                 }
 
-                var Alternatiewe = new System.Collections.Generic.Dictionary<string, string>();
-                BasicDAL.PSDBViewModel   tmp = null;
-                tmp = (BasicDAL.PSDBViewModel)(sender as System.Windows.Controls.ComboBox).SelectedItem;
+                BasicDAL.PSDBViewModel   tmp = (BasicDAL.PSDBViewModel)(sender as System.Windows.Controls.ComboBox).SelectedItem;
 
                 if (tmp != null)
                 {
                     selectedItem = tmp;
-                    Alternatiewe = GetAlternatiewe(tmp);
+                    var Alternatiewe = GetAlternatiewe(tmp);
                     // ItemsSource must be cleared before Items.Clear, because WPF throws when
                     // Items is changed while ItemsSource is in use. The display and value paths
                     // are set before the new source is bound.
@@ -89,7 +87,7 @@ namespace wpf_Sing_Saam_Pro
                     System.Collections.Generic.List<string> addverse = new System.Collections.Generic.List<string>();
                     for (int i = 1; i <= aantal; i++)
                     {
-                        addverse.Add((string)("Vers " + System.Convert.ToString(i)));
+                        addverse.Add("Vers " + System.Convert.ToString(i));
                     }
 
                     if (aantal == -1)
@@ -241,10 +239,10 @@ namespace wpf_Sing_Saam_Pro
             var myList = Alternatiewe.ToList();
             // string.CompareTo is culture-aware, so the order follows the display text as the
             // current culture sorts it.
-            myList.Sort((System.Comparison<System.Collections.Generic.KeyValuePair<string, string>>)((firstPair, nextPair) =>
+            myList.Sort((firstPair, nextPair) =>
             {
                 return firstPair.Value.CompareTo(nextPair.Value);
-            }));
+            });
             // The dictionary is rebuilt from the sorted pairs so the combo box reads in
             // display-text order.
             var result = new System.Collections.Generic.Dictionary<string, string>();
@@ -294,7 +292,6 @@ namespace wpf_Sing_Saam_Pro
             kk.Insert(0, SelectedVers);
             foreach (string tmpkk in kk)
             {
-                string key = tmpkk;
                 string newFile = "";
                 if (tmpkk.Contains('s'))
                 {
@@ -317,7 +314,7 @@ namespace wpf_Sing_Saam_Pro
 
                 if (!Alternatiewe.Values.Contains(newFile))
                 {
-                    Alternatiewe.Add(key, newFile);
+                    Alternatiewe.Add(tmpkk, newFile);
                 }
             }
             return Alternatiewe;
@@ -544,7 +541,6 @@ namespace wpf_Sing_Saam_Pro
         {
             try
             {
-                string URL = this.CurrentDirectory;
                 string PS = selectedItem.PS;
                 System.Collections.Generic.KeyValuePair<string, string> Item = (System.Collections.Generic.KeyValuePair<string, string>)cbMelodie.Items[cbMelodie.SelectedIndex];
                 string Melodie = Item.Key;
@@ -562,7 +558,6 @@ namespace wpf_Sing_Saam_Pro
                 }
                 bool playIntro = (bool)cbplayIntro.IsChecked;
                 bool playEnd = (bool)cbplayEnd.IsChecked;
-                bool playHalf = this.playHalf;
 
                 PS = PS.Remove(0, PS.IndexOf(" ") + 1);
                 // Playlist labels are dictionary keys; a verse picked again gets its place in the
@@ -574,7 +569,7 @@ namespace wpf_Sing_Saam_Pro
                     // <CurrentDirectory>\singsaamDB\<Opname>\<Melodie><suffix>.mp3, with suffix i
                     // for the intro, v for a verse and s for the slot. For example, Melodie "23"
                     // with jvdh gives ...\singsaamDB\jvdh\23v.mp3.
-                    loadverses.Add((string)(selectedItem.PSDisplay + " inleiding"), (string)(URL + "\\singsaamDB\\" + Opname + "\\" + Melodie + "i.mp3"));
+                    loadverses.Add(selectedItem.PSDisplay + " inleiding", this.CurrentDirectory + "\\singsaamDB\\" + Opname + "\\" + Melodie + "i.mp3");
                 }
 
                 for (int i = 0; i < verseListSelected.Items.Count - (playHalf || playEnd ? 1 : 0); i++)
@@ -586,7 +581,7 @@ namespace wpf_Sing_Saam_Pro
                     string ts = verseselected.ToString().Replace("p", "Psalm ");
                     ts = ts.Replace("Psalm 00", "Psalm ");
                     ts = ts.Replace("Psalm 0", "Psalm ");
-                    loadverses.Add(loadverses.ContainsKey(ts) ? ts + " (" + (i + 1) + ")" : ts, (string)(URL + "\\singsaamDB\\" + Opname + "\\" + Melodie + "v.mp3"));
+                    loadverses.Add(loadverses.ContainsKey(ts) ? ts + " (" + (i + 1) + ")" : ts, this.CurrentDirectory + "\\singsaamDB\\" + Opname + "\\" + Melodie + "v.mp3");
                 }
 
                 // playHalf takes precedence over playEnd. Either one appends the last selected
@@ -598,7 +593,7 @@ namespace wpf_Sing_Saam_Pro
                     ss = ss.Replace("Psalm 00", "Psalm ");
                     ss = ss.Replace("Psalm 0", "Psalm ");
 
-                    loadverses.Add((string)(ss + " & Slot"), (string)(URL + "\\singsaamDB\\" + Opname + "\\" + Melodie + "s.mp3"));
+                    loadverses.Add(ss + " & Slot", this.CurrentDirectory + "\\singsaamDB\\" + Opname + "\\" + Melodie + "s.mp3");
                 }
                 else if (playEnd)
                 {
@@ -607,7 +602,7 @@ namespace wpf_Sing_Saam_Pro
                     set = set.Replace("Psalm 00", "Psalm ");
                     set = set.Replace("Psalm 0", "Psalm ");
 
-                    loadverses.Add((string)(set + " & Slot"), (string)(URL + "\\singsaamDB\\" + Opname + "\\" + Melodie + "s.mp3"));
+                    loadverses.Add(set + " & Slot", this.CurrentDirectory + "\\singsaamDB\\" + Opname + "\\" + Melodie + "s.mp3");
                 }
                 TestpPlayer.PopulatePlaylist(loadverses);
             }
