@@ -58,12 +58,12 @@ namespace wpf_Sing_Saam_Pro
                     return;
                 }
 
-                BasicDAL.PSDBViewModel   tmp = (BasicDAL.PSDBViewModel)(sender as System.Windows.Controls.ComboBox).SelectedItem;
+                BasicDAL.PSDBViewModel   item = (BasicDAL.PSDBViewModel)(sender as System.Windows.Controls.ComboBox).SelectedItem;
 
-                if (tmp != null)
+                if (item != null)
                 {
-                    selectedItem = tmp;
-                    var Alternatiewe = GetAlternatiewe(tmp);
+                    selectedItem = item;
+                    var Alternatiewe = GetAlternatiewe(item);
                     // ItemsSource must be cleared before Items.Clear, because WPF throws when
                     // Items is changed while ItemsSource is in use. The display and value paths
                     // are set before the new source is bound.
@@ -75,7 +75,7 @@ namespace wpf_Sing_Saam_Pro
                     // This must follow the binding, since it scans cbMelodie.Items. Setting
                     // SelectedIndex fires cbMelodie_SelectionChanged, which refreshes the radio
                     // buttons and ReadyToTest.
-                    SetMelodieSettings(tmp);
+                    SetMelodieSettings(item);
 
                     Stepfive.Visibility = System.Windows.Visibility.Visible;
                     Stepsix.Visibility = System.Windows.Visibility.Visible;
@@ -83,7 +83,7 @@ namespace wpf_Sing_Saam_Pro
                     verseListSelected.ItemsSource = null;
                     // With aantal 3 and HaLwe_verS "t", the list is "Vers 1", "Vers 2", "Vers 3
                     // (Halwe Vers)". A value of -1 gives the single placeholder entry instead.
-                    int aantal = tmp.Aantal_verse;
+                    int aantal = item.Aantal_verse;
                     System.Collections.Generic.List<string> addverse = new System.Collections.Generic.List<string>();
                     for (int i = 1; i <= aantal; i++)
                     {
@@ -95,7 +95,7 @@ namespace wpf_Sing_Saam_Pro
                         addverse.Add("Geen Verse in DB");
                     }
 
-                    if (tmp.HaLwe_verS == "t")
+                    if (item.HaLwe_verS == "t")
                     {
                         addverse[addverse.Count - 1] = addverse[addverse.Count - 1] + " (Halwe Vers)";
                     }
@@ -131,16 +131,16 @@ namespace wpf_Sing_Saam_Pro
         private void SetMelodieSettings(BasicDAL.PSDBViewModel   item)
         {
             string melodie = "";
-            string collection = _MelodieDB.getFavorate(item.PS);
-            if (collection == "")
+            string preferred = _MelodieDB.getFavorate(item.PS);
+            if (preferred == "")
             {
-                collection = item.Wysie.ToLower(); //wysie
+                preferred = item.Wysie.ToLower(); //wysie
             }
             int selectedindex = 0;
             for (int i = 0; i < cbMelodie.Items.Count; i++)
             {
                 melodie = ((System.Collections.Generic.KeyValuePair<string, string>)cbMelodie.Items[i]).Key;
-                if (melodie.ToLower() == collection.ToLower())
+                if (melodie.ToLower() == preferred.ToLower())
                 {
                     selectedindex = i;
                     break;
@@ -159,73 +159,73 @@ namespace wpf_Sing_Saam_Pro
         private System.Collections.Generic.Dictionary<string, string> GetAlternatiewe(BasicDAL.PSDBViewModel   item)
         {
             var Alternatiewe = new System.Collections.Generic.Dictionary<string, string>();
-            System.Collections.Generic.List<string> lstkk = new System.Collections.Generic.List<string>();
+            System.Collections.Generic.List<string> tokens = new System.Collections.Generic.List<string>();
 
             string alters = item.ALternatiewe;
             if (alters != "" && alters != "0")
             {
                 alters = alters.Replace(",", "");
-                lstkk = alters.Split(' ').ToList();
+                tokens = alters.Split(' ').ToList();
             }
-            lstkk.Insert(0, item.PS);
-            foreach (string tmpkk in lstkk)
+            tokens.Insert(0, item.PS);
+            foreach (string token in tokens)
             {
-                string key = tmpkk.ToLower();
+                string key = token.ToLower();
                 // A double space in ALternatiewe yields an empty token, which is skipped.
                 if (key == "")
                 {
                     continue;
                 }
 
-                string newFile = "";
+                string displayText = "";
                 // Tokens are classed by letter. An 's' anywhere gives Skrifberyming, with " /
                 // OuNommer" added when a row exists, so "s12" gives "Skrifberyming 12 / ...". An
                 // 'l' gives Liedboek, but only when showLB is set. Tokens with 'h' or 'g' get no
                 // display text and are dropped; all others become "Psalm <token>".
-                if (tmpkk.ToLower().Contains('s'))
+                if (token.ToLower().Contains('s'))
                 {
-                    var tt = _MelodieDB.GetDataRow(tmpkk);
+                    var row = _MelodieDB.GetDataRow(token);
                     string OuNommer = "";
-                    if (tt != null)
+                    if (row != null)
                     {
-                        OuNommer = " / " + tt.OuNommer;
+                        OuNommer = " / " + row.OuNommer;
                     }
-                    newFile = tmpkk.Replace(tmpkk.Substring(0, 1), "Skrifberyming ") + OuNommer;
+                    displayText = token.Replace(token.Substring(0, 1), "Skrifberyming ") + OuNommer;
 
                 }
-                else if (tmpkk.ToLower().Contains('l'))
+                else if (token.ToLower().Contains('l'))
                 {
                     if (showLB)
-                        newFile = tmpkk.Replace(tmpkk.Substring(0, 1), "Liedboek ");
+                        displayText = token.Replace(token.Substring(0, 1), "Liedboek ");
                 }
-                else if (!tmpkk.ToLower().Contains('h') && !tmpkk.ToLower().Contains('g'))
+                else if (!token.ToLower().Contains('h') && !token.ToLower().Contains('g'))
                 {
-                    newFile = tmpkk.Insert(0, "Psalm ");
+                    displayText = token.Insert(0, "Psalm ");
                 }
 
-                if (newFile != "" && !Alternatiewe.Keys.Contains(key))
+                if (displayText != "" && !Alternatiewe.Keys.Contains(key))
                 {
                     try
                     {
                         BasicDAL.PSDBViewModel   newrow = _MelodieDB.GetDataRow(key);
                         if (newrow != null)
                         {
-                            string t = key.ToLower();
+                            string lowerKey = key.ToLower();
                             // Keys ending in a, b or c name a melody variant and keep their own
                             // key. Any other key is replaced by the row's Wysie, so alternatives
                             // sharing one Wysie collapse into the first entry added.
-                            if (t[t.Length - 1] != 'a' && t[t.Length - 1] != 'b' && t[t.Length - 1] != 'c')
+                            if (lowerKey[lowerKey.Length - 1] != 'a' && lowerKey[lowerKey.Length - 1] != 'b' && lowerKey[lowerKey.Length - 1] != 'c')
                             {
                                 key = newrow.Wysie;  // file name wysie ems
                             }
                             if (!Alternatiewe.Keys.Contains(key))
                             {
-                                Alternatiewe.Add(key, newFile);
+                                Alternatiewe.Add(key, displayText);
                             }
                             //skrifberymings
                             if (!Alternatiewe.Keys.Contains(key))
                             {
-                                Alternatiewe.Add(key, newFile);
+                                Alternatiewe.Add(key, displayText);
                             }
                         }
                     }
@@ -236,19 +236,19 @@ namespace wpf_Sing_Saam_Pro
                 }
             }
 
-            var myList = Alternatiewe.ToList();
+            var pairs = Alternatiewe.ToList();
             // string.CompareTo is culture-aware, so the order follows the display text as the
             // current culture sorts it.
-            myList.Sort((firstPair, nextPair) =>
+            pairs.Sort((firstPair, nextPair) =>
             {
                 return firstPair.Value.CompareTo(nextPair.Value);
             });
             // The dictionary is rebuilt from the sorted pairs so the combo box reads in
             // display-text order.
             var result = new System.Collections.Generic.Dictionary<string, string>();
-            foreach (var item2 in myList)
+            foreach (var pair in pairs)
             {
-                result.Add(item2.Key, item2.Value);
+                result.Add(pair.Key, pair.Value);
             }
 
             return result;
@@ -262,7 +262,7 @@ namespace wpf_Sing_Saam_Pro
         public System.Collections.Generic.Dictionary<string, string> GetAlternatiewe(string Collection, string SelectedVers)
         {
             var Alternatiewe = new System.Collections.Generic.Dictionary<string, string>();
-            System.Collections.Generic.List<string> kk = new System.Collections.Generic.List<string>();
+            System.Collections.Generic.List<string> tokens = new System.Collections.Generic.List<string>();
 
             string alters = null;
 
@@ -287,34 +287,34 @@ namespace wpf_Sing_Saam_Pro
             if (alters != null)
             {
                 alters = alters.Replace(",", "");
-                kk = alters.Split(' ').ToList();
+                tokens = alters.Split(' ').ToList();
             }
-            kk.Insert(0, SelectedVers);
-            foreach (string tmpkk in kk)
+            tokens.Insert(0, SelectedVers);
+            foreach (string token in tokens)
             {
-                string newFile = "";
-                if (tmpkk.Contains('s'))
+                string displayText = "";
+                if (token.Contains('s'))
                 {
                     // Replace swaps every 's' in the token; for example, "s3" becomes
                     // "Skrifberyming 3".
-                    newFile = tmpkk.Replace("s", "Skrifberyming ");
+                    displayText = token.Replace("s", "Skrifberyming ");
                 }
-                else if (tmpkk.Contains('l'))
+                else if (token.Contains('l'))
                 {
-                    newFile = tmpkk.Replace("l", "Liedboek ");
+                    displayText = token.Replace("l", "Liedboek ");
                 }
-                else if (tmpkk.Contains('h'))
+                else if (token.Contains('h'))
                 {
-                    newFile = tmpkk.Replace("h", "Hallelujah ");
+                    displayText = token.Replace("h", "Hallelujah ");
                 }
                 else
                 {
-                    newFile = tmpkk.Insert(0, "Psalm ");
+                    displayText = token.Insert(0, "Psalm ");
                 }
 
-                if (!Alternatiewe.Values.Contains(newFile))
+                if (!Alternatiewe.Values.Contains(displayText))
                 {
-                    Alternatiewe.Add(tmpkk, newFile);
+                    Alternatiewe.Add(token, displayText);
                 }
             }
             return Alternatiewe;
@@ -383,8 +383,8 @@ namespace wpf_Sing_Saam_Pro
                 // unchanged.
                 System.Collections.Generic.KeyValuePair<string, string> Melodie = (System.Collections.Generic.KeyValuePair<string, string>)cbMelodie.SelectedItem;
                 var Melodienaam = Melodie.Key;
-                var tmp = _MelodieDB.GetDataRow(Melodienaam);
-                setRadioButtons(tmp, Melodienaam);
+                var row = _MelodieDB.GetDataRow(Melodienaam);
+                setRadioButtons(row, Melodienaam);
             }
             catch
             {
@@ -410,7 +410,7 @@ namespace wpf_Sing_Saam_Pro
         /// check: 'a' has a BM column of its own, 'b' and 'c' only have organ columns, and other
         /// keys can show all four. An empty column means no recording exists.
         /// </summary>
-        private void setRadioButtons(BasicDAL.PSDBViewModel   tmp, string Melodie)
+        private void setRadioButtons(BasicDAL.PSDBViewModel   row, string Melodie)
         {
             rbHO.Visibility = System.Windows.Visibility.Collapsed;
             rbKO.Visibility = System.Windows.Visibility.Collapsed;
@@ -419,36 +419,36 @@ namespace wpf_Sing_Saam_Pro
 
             if (Melodie[Melodie.Length - 1] == 'a')
             {
-                if (tmp.Huisorrela != "")
+                if (row.Huisorrela != "")
                     rbHO.Visibility = System.Windows.Visibility.Visible;
-                if (tmp.Kerkorrela != "")
+                if (row.Kerkorrela != "")
                     rbKO.Visibility = System.Windows.Visibility.Visible;
-                if (tmp.BMa != "")
+                if (row.BMa != "")
                     rbBM.Visibility = System.Windows.Visibility.Visible;
             }
             else if (Melodie[Melodie.Length - 1] == 'b')
             {
-                if (tmp.Huisorrelb != "")
+                if (row.Huisorrelb != "")
                     rbHO.Visibility = System.Windows.Visibility.Visible;
-                if (tmp.Kerkorrelb != "")
+                if (row.Kerkorrelb != "")
                     rbKO.Visibility = System.Windows.Visibility.Visible;
             }
             else if (Melodie[Melodie.Length - 1] == 'c')
             {
-                if (tmp.Huisorrelc != "")
+                if (row.Huisorrelc != "")
                     rbHO.Visibility = System.Windows.Visibility.Visible;
-                if (tmp.Kerkorrelc != "")
+                if (row.Kerkorrelc != "")
                     rbKO.Visibility = System.Windows.Visibility.Visible;
             }
             else
             {
-                if (tmp.Huisorrel != "")
+                if (row.Huisorrel != "")
                     rbHO.Visibility = System.Windows.Visibility.Visible;
-                if (tmp.Kerkorrel != "")
+                if (row.Kerkorrel != "")
                     rbKO.Visibility = System.Windows.Visibility.Visible;
-                if (tmp.BM != "")
+                if (row.BM != "")
                     rbBM.Visibility = System.Windows.Visibility.Visible;
-                if (tmp.JvdH != "")
+                if (row.JvdH != "")
                     rbjvdh.Visibility = System.Windows.Visibility.Visible;
             }
         }
@@ -578,10 +578,10 @@ namespace wpf_Sing_Saam_Pro
                     // Labels are tidied in order: "p005" becomes "Psalm 005", then "Psalm 5". The
                     // "00" replace must run before the "0" replace, or "Psalm 005" would become
                     // "Psalm 05".
-                    string ts = verseselected.ToString().Replace("p", "Psalm ");
-                    ts = ts.Replace("Psalm 00", "Psalm ");
-                    ts = ts.Replace("Psalm 0", "Psalm ");
-                    loadverses.Add(loadverses.ContainsKey(ts) ? ts + " (" + (i + 1) + ")" : ts, this.CurrentDirectory + "\\singsaamDB\\" + Opname + "\\" + Melodie + "v.mp3");
+                    string label = verseselected.ToString().Replace("p", "Psalm ");
+                    label = label.Replace("Psalm 00", "Psalm ");
+                    label = label.Replace("Psalm 0", "Psalm ");
+                    loadverses.Add(loadverses.ContainsKey(label) ? label + " (" + (i + 1) + ")" : label, this.CurrentDirectory + "\\singsaamDB\\" + Opname + "\\" + Melodie + "v.mp3");
                 }
 
                 // playHalf takes precedence over playEnd. Either one appends the last selected
@@ -589,20 +589,20 @@ namespace wpf_Sing_Saam_Pro
                 if (playHalf)
                 {
                     string verseselecteds = verseListSelected.Items[verseListSelected.Items.Count - 1].ToString();
-                    string ss = verseselecteds.ToString().Replace("p", "Psalm ");
-                    ss = ss.Replace("Psalm 00", "Psalm ");
-                    ss = ss.Replace("Psalm 0", "Psalm ");
+                    string label = verseselecteds.ToString().Replace("p", "Psalm ");
+                    label = label.Replace("Psalm 00", "Psalm ");
+                    label = label.Replace("Psalm 0", "Psalm ");
 
-                    loadverses.Add(ss + " & Slot", this.CurrentDirectory + "\\singsaamDB\\" + Opname + "\\" + Melodie + "s.mp3");
+                    loadverses.Add(label + " & Slot", this.CurrentDirectory + "\\singsaamDB\\" + Opname + "\\" + Melodie + "s.mp3");
                 }
                 else if (playEnd)
                 {
                     string versesel = verseListSelected.Items[verseListSelected.Items.Count - 1].ToString();
-                    string set = versesel.ToString().Replace("p", "Psalm ");
-                    set = set.Replace("Psalm 00", "Psalm ");
-                    set = set.Replace("Psalm 0", "Psalm ");
+                    string label = versesel.ToString().Replace("p", "Psalm ");
+                    label = label.Replace("Psalm 00", "Psalm ");
+                    label = label.Replace("Psalm 0", "Psalm ");
 
-                    loadverses.Add(set + " & Slot", this.CurrentDirectory + "\\singsaamDB\\" + Opname + "\\" + Melodie + "s.mp3");
+                    loadverses.Add(label + " & Slot", this.CurrentDirectory + "\\singsaamDB\\" + Opname + "\\" + Melodie + "s.mp3");
                 }
                 TestpPlayer.PopulatePlaylist(loadverses);
             }
@@ -618,9 +618,9 @@ namespace wpf_Sing_Saam_Pro
             {
                 // The preview is stopped before the entry is stored.
                 Button_Click_2(sender, e);
-                wpf_Sing_Saam_Pro.litergi  tmp = new wpf_Sing_Saam_Pro.litergi ();
+                wpf_Sing_Saam_Pro.litergi  lit = new wpf_Sing_Saam_Pro.litergi ();
 
-                tmp.LiedIndex = "Lied  : ";
+                lit.LiedIndex = "Lied  : ";
                 string ps = "";
                 // resetPanels hides every list and each tab shows one, so the visible combo box is
                 // the one whose text is stored.
@@ -644,7 +644,7 @@ namespace wpf_Sing_Saam_Pro
                 {
                     ps = cbGesangeList.Text;
                 }
-                tmp.Ps = ps;
+                lit.Ps = ps;
 
                 System.Collections.Generic.KeyValuePair<string, string> Item = (System.Collections.Generic.KeyValuePair<string, string>)cbMelodie.SelectedItem;
                 var key = Item.Key;
@@ -653,22 +653,22 @@ namespace wpf_Sing_Saam_Pro
                 // Huisorrel, and that row's Wysie is stored.
                 if (key[key.Length - 1] == 'a' || key[key.Length - 1] == 'b' || key[key.Length - 1] == 'c')
                 {
-                    tmp.Melodie = key;
+                    lit.Melodie = key;
                 }
                 else
                 {
                     bool found = false;
                     do
                     {
-                        BasicDAL.PSDBViewModel  t = _MelodieDB.GetDataRow(key);
+                        BasicDAL.PSDBViewModel  row = _MelodieDB.GetDataRow(key);
 
-                        if (t.Huisorrel == "e")
+                        if (row.Huisorrel == "e")
                         {
-                            key = t.Wysie;
+                            key = row.Wysie;
                         }
                         else
                         {
-                            tmp.Melodie = t.Wysie;
+                            lit.Melodie = row.Wysie;
                             found = true;
                         }
                     } while (!found);
@@ -689,42 +689,42 @@ namespace wpf_Sing_Saam_Pro
                     Opname = "BybleMedia";
                 }
 
-                tmp.Opname = "Begeleiding\\" + Opname;
-                tmp.PlayIntro = cbplayIntro.IsChecked == true;
-                tmp.PlaySlot = cbplayEnd.IsChecked == true;
-                tmp.PlayHalf = playHalf;
+                lit.Opname = "Begeleiding\\" + Opname;
+                lit.PlayIntro = cbplayIntro.IsChecked == true;
+                lit.PlaySlot = cbplayEnd.IsChecked == true;
+                lit.PlayHalf = playHalf;
                 System.Collections.Generic.List<string> allItemsInList = verseListSelected.Items.OfType<string>().ToList();
-                tmp.verseList = allItemsInList;
+                lit.verseList = allItemsInList;
                 // PlayHalf is decided by the " (Halwe Vers)" suffix that the verse list puts on a
                 // last half verse. This overrides the playHalf property assigned just above.
                 var halfverse = allItemsInList.Where(r => r.Contains("Halwe")).ToList();
 
                 if (halfverse.Count > 0)
                 {
-                    tmp.PlayHalf = true;
+                    lit.PlayHalf = true;
                 }
                 else
                 {
-                    tmp.PlayHalf = false;
+                    lit.PlayHalf = false;
                 }
                 string displayverse = "";
-                foreach (string removeps in allItemsInList)
+                foreach (string vers in allItemsInList)
                 {
                     // Keeps the text after the first space: "Vers 3 (Halwe Vers)" becomes "3
                     // (Halwe Vers)", and ["Vers 1", "Vers 3"] gives "1, 3". The trailing ", " is
                     // trimmed below. An empty list would make Remove throw, but Stoor is only
                     // enabled once at least one verse is chosen.
-                    string tmpremove = removeps.Remove(0, removeps.IndexOf(' ') + 1);
-                    displayverse = displayverse + tmpremove + ", ";
+                    string versnommer = vers.Remove(0, vers.IndexOf(' ') + 1);
+                    displayverse = displayverse + versnommer + ", ";
                 }
                 displayverse = displayverse.Remove(displayverse.Length - 2);
-                tmp.displayverse = displayverse;
+                lit.displayverse = displayverse;
                 // previewDisplay is the text LitListBox shows, for example "Psalm 23 : 1, 3".
-                tmp.previewDisplay = tmp.Ps + " : " + displayverse;
+                lit.previewDisplay = lit.Ps + " : " + displayverse;
 
-                tmp.volume = TestpPlayer.Volume;
-                tmp.speed = TestpPlayer.Speed;
-                litList.Add(tmp);
+                lit.volume = TestpPlayer.Volume;
+                lit.speed = TestpPlayer.Speed;
+                litList.Add(lit);
                 LitListBox.Items.Refresh();
                 // Clearing the verses makes ReadyToTest disable Stoor, so the next song starts
                 // from an empty verse list.
@@ -1136,8 +1136,8 @@ namespace wpf_Sing_Saam_Pro
         private void kkshow_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             string PropertyName = e.PropertyName;
-            string selectedItemts = PropertyName.Remove(0, 3); //get the skrifberyming number
-            selectedItemts = selectedItemts.Remove(selectedItemts.IndexOf(":"));
+            string targetPS = PropertyName.Remove(0, 3); //get the skrifberyming number
+            targetPS = targetPS.Remove(targetPS.IndexOf(":"));
             string versnommer = PropertyName.Substring(PropertyName.IndexOf(":") + 1);
             if (PropertyName[0] == 'P')
             {
@@ -1147,8 +1147,8 @@ namespace wpf_Sing_Saam_Pro
                 Button_Click(tabPs, new System.Windows.RoutedEventArgs());
                 for (int i = 0; i < cbPSList.Items.Count; i++)
                 {
-                    string temp = (cbPSList.Items[i] as  BasicDAL.PSDBViewModel  ).PS.ToString();
-                    if (temp == selectedItemts)
+                    string ps = (cbPSList.Items[i] as  BasicDAL.PSDBViewModel  ).PS.ToString();
+                    if (ps == targetPS)
                     {
                         cbPSList.SelectedIndex = i;
                         break;
@@ -1158,12 +1158,12 @@ namespace wpf_Sing_Saam_Pro
             if (PropertyName[0] == 'S')
             {
                 Button_Click(tabSBnew, new System.Windows.RoutedEventArgs());
-                selectedItemts = "S" + selectedItemts.Remove(selectedItemts.IndexOf("/"));
+                targetPS = "S" + targetPS.Remove(targetPS.IndexOf("/"));
 
                 for (int i = 0; i < cbSBNewList.Items.Count; i++)
                 {
-                    string temp = (cbSBNewList.Items[i] as  BasicDAL.PSDBViewModel  ).PS.ToString();
-                    if (temp == selectedItemts)
+                    string ps = (cbSBNewList.Items[i] as  BasicDAL.PSDBViewModel  ).PS.ToString();
+                    if (ps == targetPS)
                     {
                         cbSBNewList.SelectedIndex = i;
                         break;
@@ -1311,41 +1311,41 @@ namespace wpf_Sing_Saam_Pro
         {
             kieswoordeBlock.Visibility = System.Windows.Visibility.Visible;
 
-            string tt = selectedItem.Woorde.ToLower();
-            if (tt[0] != 's')
+            string key = selectedItem.Woorde.ToLower();
+            if (key[0] != 's')
             {
-                if (tt.Length == 1)
+                if (key.Length == 1)
                 {
-                    tt = "00" + tt;
+                    key = "00" + key;
                 }
-                else if (tt.Length == 2)
+                else if (key.Length == 2)
                 {
-                    tt = "0" + tt;
+                    key = "0" + key;
                 }
-                tt = "p" + tt;
+                key = "p" + key;
             }
             else
             {
-                string jt = tt.Replace("s", "");
-                jt = jt.Remove(jt.IndexOf("-"));
-                if (jt.Length == 1)
+                string number = key.Replace("s", "");
+                number = number.Remove(number.IndexOf("-"));
+                if (number.Length == 1)
                 {
-                    jt = "0" + jt;
+                    number = "0" + number;
                 }
-                string kk = tt.Substring(tt.IndexOf("-"));
-                tt = "s" + jt + kk;
+                string suffix = key.Substring(key.IndexOf("-"));
+                key = "s" + number + suffix;
             }
 
             // This is a substring match, so every WoordeDic key containing the built key gets its
             // own ssDisplay.
-            System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.List<string>>> query = from woord in WoordeDic where woord.Key.Contains(tt) select woord;
+            System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.List<string>>> query = from woord in WoordeDic where woord.Key.Contains(key) select woord;
             kieswoorde.Children.Clear();
             wpf_Sing_Saam_Pro.ssDisplay ss;
-            foreach (System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.List<string>> a in query)
+            foreach (System.Collections.Generic.KeyValuePair<string, System.Collections.Generic.List<string>> entry in query)
             {
                 ss = new wpf_Sing_Saam_Pro.ssDisplay();
-                ss.SetWords(a.Key, a.Value);
-                ss.SetHeading(a.Key);
+                ss.SetWords(entry.Key, entry.Value);
+                ss.SetHeading(entry.Key);
                 ss.SetParent(this);
                 kieswoorde.Children.Add(ss);
             }
