@@ -59,8 +59,8 @@ namespace wpf_Sing_Saam_Pro
         static void OnIndexChange(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
 
-            ssSlidesUI obj1 = obj as ssSlidesUI;
-            obj1.UpdateDisplay();
+            ssSlidesUI slidesUI = obj as ssSlidesUI;
+            slidesUI.UpdateDisplay();
         }
         /// <summary>
         /// This holds the digits typed for numbered quick selection. The ShortcutDisplay TextBlock
@@ -116,10 +116,10 @@ namespace wpf_Sing_Saam_Pro
         {
             // Stopping first makes the tick fire once per pause in typing instead of every second.
             dispatcherTimer.Stop();
-            int x = 0;
-            if (int.TryParse(ShortcutText, out x))
+            int number = 0;
+            if (int.TryParse(ShortcutText, out number))
             {
-                SelectionOnShortcut(x);
+                SelectionOnShortcut(number);
                 
 
             }
@@ -538,18 +538,18 @@ namespace wpf_Sing_Saam_Pro
 
 
                         string projectpath = CurrentDirectory;
-                        Dictionary<string, string> TmpList = new Dictionary<string, string>();
-                        string _item = projectpath + "\\singsaamDB\\LoadedMusic\\" + folder + "\\" + mscfolder + ".mp3";
+                        Dictionary<string, string> playlist = new Dictionary<string, string>();
+                        string mp3path = projectpath + "\\singsaamDB\\LoadedMusic\\" + folder + "\\" + mscfolder + ".mp3";
                         // The playlist is keyed by the folder name, and the value is the full path
                         // under singsaamDB\LoadedMusic.
-                        TmpList.Add(folder, _item);
+                        playlist.Add(folder, mp3path);
 
                         // set current panel
                         activeitem = newitem;
 
                         Activeplayer.Speed = 1.0;
 
-                        Activeplayer.PopulatePlaylist(TmpList);
+                        Activeplayer.PopulatePlaylist(playlist);
                     }
                     catch (Exception ex)
                     {
@@ -567,11 +567,11 @@ namespace wpf_Sing_Saam_Pro
                 {
                     try
                     {
-                        //TMP is to strore the melodie to play in the correct oreder
+                        //playlist is to strore the melodie to play in the correct oreder
                         //the full itemname e.g Psalm107(132,) ps: Ps107,128,29 melodie:Lb209 display:Psalm107 (132,) Opname:Repubs Versies: vers 1,2,3
-                        //to sort in tmp remove ps
+                        //to sort in playlist remove ps
                         //Remove the strtnumber
-                        Dictionary<string, string> TmpList = new Dictionary<string, string>();
+                        Dictionary<string, string> playlist = new Dictionary<string, string>();
                         foreach (string item0 in items)
                         {
                             string item = item0;//stringbuilder to remove build the melodie folder name
@@ -585,15 +585,15 @@ namespace wpf_Sing_Saam_Pro
 
 
                             string projectpath = CurrentDirectory;
-                            string _item = projectpath + "\\singsaamDB\\LoadedMusic\\" + item + "\\" + mscfolder + ".mp3";
-                            TmpList.Add(item, _item);
+                            string mp3path = projectpath + "\\singsaamDB\\LoadedMusic\\" + item + "\\" + mscfolder + ".mp3";
+                            playlist.Add(item, mp3path);
                         }
 
                         // Music-folder files always play at normal speed. Liturgy items use
                         // lit.speed instead.
                         Activeplayer.Speed = 1.0;
 
-                        Activeplayer.PopulatePlaylist(TmpList);
+                        Activeplayer.PopulatePlaylist(playlist);
                     }
                     catch (Exception ex)
                     {
@@ -678,8 +678,8 @@ namespace wpf_Sing_Saam_Pro
                         {
 
                             litergi lit = item0;
-                            listboxItemExtended temp = new listboxItemExtended();
-                            temp.PreviewKeyDown += new KeyEventHandler(UserControl_PreviewKeyDown);
+                            listboxItemExtended listItem = new listboxItemExtended();
+                            listItem.PreviewKeyDown += new KeyEventHandler(UserControl_PreviewKeyDown);
 
                             string mscfolder = lit.Melodie;
                             string path = lit.Opname;
@@ -697,14 +697,14 @@ namespace wpf_Sing_Saam_Pro
                             {
                                 // TryFindResource gives null when the key cannot be found; the
                                 // item then keeps its type's default style from Generic.xaml.
-                                temp.Style = this.TryFindResource(new ComponentResourceKey(typeof(listboxItemExtended), "DefaultStyle")) as Style;
-                                temp.ItemHeading = "(" + i + ") " + lit.previewDisplay;
-                                temp.shortcutindex = i;
-                                temp.lit = lit;
-                                lbVoorSang.Items.Add(temp);
+                                listItem.Style = this.TryFindResource(new ComponentResourceKey(typeof(listboxItemExtended), "DefaultStyle")) as Style;
+                                listItem.ItemHeading = "(" + i + ") " + lit.previewDisplay;
+                                listItem.shortcutindex = i;
+                                listItem.lit = lit;
+                                lbVoorSang.Items.Add(listItem);
                                 
                                 
-                                temp.PreLoadLit(lit, CurrentDirectory);
+                                listItem.PreLoadLit(lit, CurrentDirectory);
                                 i++;
                             }
                         }
@@ -719,16 +719,16 @@ namespace wpf_Sing_Saam_Pro
                         foreach (var item0 in fd.extra)
                         {
                             string item = item0;
-                            listboxItemExtended temp = new listboxItemExtended();
-                            temp.PreviewKeyDown += new KeyEventHandler(UserControl_PreviewKeyDown);
+                            listboxItemExtended listItem = new listboxItemExtended();
+                            listItem.PreviewKeyDown += new KeyEventHandler(UserControl_PreviewKeyDown);
                             // Extras are kept only when their loaded file exists, and they carry
                             // no lit, so selecting one does not rebuild the lyric slides.
                             if (SytaNor.ssGetter.CheckFileExist_ExtraLoaded(item,CurrentDirectory))
                             {
-                                temp.Style = this.TryFindResource(new ComponentResourceKey(typeof(listboxItemExtended), "DefaultStyle")) as Style;
-                                temp.ItemHeading = "(" + i + ") " + item;
-                                temp.shortcutindex = i;
-                                lbExtra.Items.Add(temp);
+                                listItem.Style = this.TryFindResource(new ComponentResourceKey(typeof(listboxItemExtended), "DefaultStyle")) as Style;
+                                listItem.ItemHeading = "(" + i + ") " + item;
+                                listItem.shortcutindex = i;
+                                lbExtra.Items.Add(listItem);
 
                                 i++;
                             }
@@ -744,8 +744,8 @@ namespace wpf_Sing_Saam_Pro
                         foreach (var item0 in fd.currentLit)
                         {
                             litergi lit = item0;
-                            listboxItemExtended temp = new listboxItemExtended();
-                            temp.PreviewKeyDown += new KeyEventHandler(UserControl_PreviewKeyDown);
+                            listboxItemExtended listItem = new listboxItemExtended();
+                            listItem.PreviewKeyDown += new KeyEventHandler(UserControl_PreviewKeyDown);
                             string mscfolder = lit.Melodie;
                             string path = lit.Opname;
 
@@ -758,14 +758,14 @@ namespace wpf_Sing_Saam_Pro
 
                             if (m_exists)
                             {
-                                temp.Style = this.TryFindResource(new ComponentResourceKey(typeof(listboxItemExtended), "DefaultStyle")) as Style;
-                                temp.ItemHeading = "(" + i + ") " + lit.previewDisplay;
-                                temp.lit = lit;
-                                temp.shortcutindex = i;
+                                listItem.Style = this.TryFindResource(new ComponentResourceKey(typeof(listboxItemExtended), "DefaultStyle")) as Style;
+                                listItem.ItemHeading = "(" + i + ") " + lit.previewDisplay;
+                                listItem.lit = lit;
+                                listItem.shortcutindex = i;
                                 
                                 
-                                lblit.Items.Add(temp);
-                                temp.PreLoadLit(lit, CurrentDirectory);
+                                lblit.Items.Add(listItem);
+                                listItem.PreLoadLit(lit, CurrentDirectory);
                                 i++;
                             }
                         }
@@ -805,9 +805,9 @@ namespace wpf_Sing_Saam_Pro
 
                     foreach (var item in MySlideSet)
                     {
-                        frmMasterDisplay x = new frmMasterDisplay();
-                        x.setImage(item);
-                        projecterDisplys.Add(x);
+                        frmMasterDisplay display = new frmMasterDisplay();
+                        display.setImage(item);
+                        projecterDisplys.Add(display);
                     }
                 }
 
@@ -826,8 +826,8 @@ namespace wpf_Sing_Saam_Pro
                     }
                     catch (Exception exp)
                     {
-                        var x = exp.Message;
-                        if (x == "")
+                        var message = exp.Message;
+                        if (message == "")
                         { 
                         }
                         slideVorige.ISBlank(true); 
@@ -840,8 +840,8 @@ namespace wpf_Sing_Saam_Pro
                     }
                     catch (Exception exp)
                     {
-                        var x = exp.Message;
-                        if (x == "")
+                        var message = exp.Message;
+                        if (message == "")
                         {
                         }
                         slideCurrent.ISBlank(true); ;
@@ -856,8 +856,8 @@ namespace wpf_Sing_Saam_Pro
                     }
                     catch (Exception exp)
                     {
-                        var x = exp.Message;
-                        if (x == "")
+                        var message = exp.Message;
+                        if (message == "")
                         {
                         }
                         if (projecterDisplay != null)
@@ -871,8 +871,8 @@ namespace wpf_Sing_Saam_Pro
                     }
                     catch (Exception exp)
                     {
-                        var x = exp.Message;
-                        if (x == "")
+                        var message = exp.Message;
+                        if (message == "")
                         {
                         }
                         slideVolgende.ISBlank(true);
@@ -884,8 +884,8 @@ namespace wpf_Sing_Saam_Pro
                     }
                     catch (Exception exp)
                     {
-                        var x = exp.Message;
-                        if (x == "")
+                        var message = exp.Message;
+                        if (message == "")
                         {
                         }
                         slideVolgendeVolgende.ISBlank(true);
@@ -943,7 +943,7 @@ namespace wpf_Sing_Saam_Pro
                         Ps = Ps.Remove(0, Ps.IndexOf(" ") + 1);
 
 
-                        Dictionary<string, string> TmpList = new Dictionary<string, string>();
+                        Dictionary<string, string> playlist = new Dictionary<string, string>();
                        
                         //make list of melodies to preload in play list properly
 
@@ -989,13 +989,13 @@ namespace wpf_Sing_Saam_Pro
                         string preloadpath = SytaNor.ssSetter.createTmpList(CurrentDirectory, ToPreload, Preload);
 
                         // The playlist has exactly one entry, keyed by the display name.
-                        TmpList.Add(lit.previewDisplay, preloadpath);
+                        playlist.Add(lit.previewDisplay, preloadpath);
 
                         activeitem = newitem;
                         Activeplayer.Speed = lit.speed;
 
 
-                        Activeplayer.PopulatePlaylist(TmpList);
+                        Activeplayer.PopulatePlaylist(playlist);
                     }
                     catch (Exception ex)
                     {
@@ -1017,12 +1017,12 @@ namespace wpf_Sing_Saam_Pro
                     //build melodie from ps part
                     string ps = lit.Ps.Substring(lit.Ps.IndexOf(" ") + 1);
                     //remove x if found
-                    string x = "";
+                    string xSuffix = "";
                     // An "x" is taken out before padding and put back after the number. For
                     // example, "12x" becomes "p012x:".
                     if (ps.ToLower().Contains("x"))
                     {
-                        x = "x";
+                        xSuffix = "x";
                         ps = ps.Replace("x", "");
                     }
 
@@ -1042,17 +1042,17 @@ namespace wpf_Sing_Saam_Pro
                         // characters adds nothing, and the key keeps only its letter.
                         if (ps.Length == 1)
                         {
-                            ItemBuilder = ItemBuilder + "00" + ps + x + ":";
+                            ItemBuilder = ItemBuilder + "00" + ps + xSuffix + ":";
                         }
                         else if (ps.Length == 2)
                         {
 
-                            ItemBuilder = ItemBuilder + "0" + ps + x + ":";
+                            ItemBuilder = ItemBuilder + "0" + ps + xSuffix + ":";
 
                         }
                         else if (ps.Length == 3)
                         {
-                            ItemBuilder = ItemBuilder + ps + x + ":";
+                            ItemBuilder = ItemBuilder + ps + xSuffix + ":";
                         }
                     }
 
@@ -1107,10 +1107,10 @@ namespace wpf_Sing_Saam_Pro
                         string verse = lit.verseList[i].ToString();
                         // The half-verse marker is not part of the key.
                         verse = verse.Replace(" (Halwe Vers)", "");
-                        string param = "";
+                        string key = "";
                         if (verse == "Keer Vers")
                         {
-                            param = ItemBuilder + "kv";
+                            key = ItemBuilder + "kv";
 
                         }
                         else
@@ -1119,12 +1119,12 @@ namespace wpf_Sing_Saam_Pro
                             // padded to "03".
                             verse = verse.Substring(verse.IndexOf(" ")).Trim();
                             if (verse.Length == 1)
-                                param = ItemBuilder + "0" + verse;
+                                key = ItemBuilder + "0" + verse;
                             else
-                                param = ItemBuilder + verse;
+                                key = ItemBuilder + verse;
 
                         }
-                        List<string> mywords = _MelodieDB.PS_Woorde[param];
+                        List<string> mywords = _MelodieDB.PS_Woorde[key];
                         // Slides are inserted in verse order right after the current slide. For
                         // example, at index 4, three verses land at 5, 6 and 7. With an empty list,
                         // or a current slide past its end, they are simply appended; before its
@@ -1153,22 +1153,22 @@ namespace wpf_Sing_Saam_Pro
                 private frmMasterDisplay setupDisplay(DisplayinfoInfo displayinfoInfo, List<string> mywords)
                 {
                     CurrentdisplayinfoInfo = displayinfoInfo;
-                    frmMasterDisplay x = new frmMasterDisplay();
+                    frmMasterDisplay display = new frmMasterDisplay();
 
-                    x.SetWoorde(mywords, true);
-                    GridLines temp = new GridLines();
-                    temp.MHR0 = displayinfoInfo.Top;
-                    temp.MHR1 = displayinfoInfo.DispH;
-                    temp.MHR2 = displayinfoInfo.Bottom;
-                    temp.MWC0 = displayinfoInfo.right;
-                    temp.MWC1 = displayinfoInfo.DispW;
-                    temp.MWC2 = displayinfoInfo.left;
+                    display.SetWoorde(mywords, true);
+                    GridLines lines = new GridLines();
+                    lines.MHR0 = displayinfoInfo.Top;
+                    lines.MHR1 = displayinfoInfo.DispH;
+                    lines.MHR2 = displayinfoInfo.Bottom;
+                    lines.MWC0 = displayinfoInfo.right;
+                    lines.MWC1 = displayinfoInfo.DispW;
+                    lines.MWC2 = displayinfoInfo.left;
                     // The height ratio passed here is -1, whereas the other setupDisplay overload
                     // passes currentHightRatio.
-                    x.SetAndApplyStyle(-1, displayinfoInfo.MyFontInfo, temp);
-                    x.displayinfoInfo = displayinfoInfo;
+                    display.SetAndApplyStyle(-1, displayinfoInfo.MyFontInfo, lines);
+                    display.displayinfoInfo = displayinfoInfo;
 
-                    return x;
+                    return display;
                 }
 
 
@@ -1183,14 +1183,14 @@ namespace wpf_Sing_Saam_Pro
 
                         projecterDisplay.Name = "projecterDisplay";
                         projecterDisplay.SetWoorde(woorde,  true);
-                        GridLines temp = new GridLines();
-                        temp.MHR0 = CurrentdisplayinfoInfo.Top;
-                        temp.MHR1 = CurrentdisplayinfoInfo.DispH;
-                        temp.MHR2 = CurrentdisplayinfoInfo.Bottom;
-                        temp.MWC0 = CurrentdisplayinfoInfo.right;
-                        temp.MWC1 = CurrentdisplayinfoInfo.DispW;
-                        temp.MWC2 = CurrentdisplayinfoInfo.left;
-                        projecterDisplay.SetAndApplyStyle(currentHightRatio, CurrentdisplayinfoInfo.MyFontInfo, temp);
+                        GridLines lines = new GridLines();
+                        lines.MHR0 = CurrentdisplayinfoInfo.Top;
+                        lines.MHR1 = CurrentdisplayinfoInfo.DispH;
+                        lines.MHR2 = CurrentdisplayinfoInfo.Bottom;
+                        lines.MWC0 = CurrentdisplayinfoInfo.right;
+                        lines.MWC1 = CurrentdisplayinfoInfo.DispW;
+                        lines.MWC2 = CurrentdisplayinfoInfo.left;
+                        projecterDisplay.SetAndApplyStyle(currentHightRatio, CurrentdisplayinfoInfo.MyFontInfo, lines);
 
 
                     }
@@ -1213,9 +1213,9 @@ namespace wpf_Sing_Saam_Pro
                 /// Stores the command for DoAdvancedControls and the play mode that
                 /// Activeplayer_PropertyChanged uses to pick the next file.
                 /// </summary>
-                internal void SetcurrentCommand(Commands Commands, sPlayCommands playcommand)
+                internal void SetcurrentCommand(Commands command, sPlayCommands playcommand)
                 {
-                    currentCommand = Commands;
+                    currentCommand = command;
                     currentPlayCommand = playcommand;
 
                     switch (currentPlaygroup)
@@ -1237,7 +1237,7 @@ namespace wpf_Sing_Saam_Pro
 
 
 
-                    if (Commands == Commands.Stop || Commands == Commands.FailStop)
+                    if (command == Commands.Stop || command == Commands.FailStop)
                     {
                     }
                 }
@@ -1260,9 +1260,9 @@ namespace wpf_Sing_Saam_Pro
 
                     // The group is chosen by the ListBox's x:Name. A name that is not listed
                     // leaves currentPlaygroup unchanged.
-                    string temp = (sender as ListBox).Name;
+                    string listName = (sender as ListBox).Name;
 
-                    switch (temp)
+                    switch (listName)
                     {
                         case "lbExtra":
                             currentPlaygroup = splayGroups.extra;
@@ -1329,16 +1329,16 @@ namespace wpf_Sing_Saam_Pro
                         // are still set.
                         try
                         {
-                            GridLines temp1 = new GridLines();
-                            temp1.MWC0 = CurrentdisplayinfoInfo.left;
-                            temp1.MWC1 = CurrentdisplayinfoInfo.DispW;
-                            temp1.MWC2 = CurrentdisplayinfoInfo.right;
+                            GridLines lines = new GridLines();
+                            lines.MWC0 = CurrentdisplayinfoInfo.left;
+                            lines.MWC1 = CurrentdisplayinfoInfo.DispW;
+                            lines.MWC2 = CurrentdisplayinfoInfo.right;
 
-                            temp1.MHR0 = CurrentdisplayinfoInfo.Top;
-                            temp1.MHR1 = CurrentdisplayinfoInfo.DispH;
-                            temp1.MHR2 = CurrentdisplayinfoInfo.Bottom;
+                            lines.MHR0 = CurrentdisplayinfoInfo.Top;
+                            lines.MHR1 = CurrentdisplayinfoInfo.DispH;
+                            lines.MHR2 = CurrentdisplayinfoInfo.Bottom;
 
-                            projecterDisplay.updateDisplayLines(temp1);
+                            projecterDisplay.updateDisplayLines(lines);
                         }
                         catch (Exception ex)
                         {
@@ -1693,7 +1693,7 @@ namespace wpf_Sing_Saam_Pro
 
 
 
-                        Dictionary<string, string> TmpList = new Dictionary<string, string>();
+                        Dictionary<string, string> playlist = new Dictionary<string, string>();
 
                         // The playlist runs from the selected item to the end of the list; with
                         // Enkel checked it holds only the selected item. With no selection,
@@ -1712,8 +1712,8 @@ namespace wpf_Sing_Saam_Pro
 
 
                             string projectpath = CurrentDirectory;
-                            string _item = projectpath + "\\singsaamDB\\LoadedMusic\\" + item + "\\" + mscfolder + ".mp3";
-                            TmpList.Add(item, _item);
+                            string mp3path = projectpath + "\\singsaamDB\\LoadedMusic\\" + item + "\\" + mscfolder + ".mp3";
+                            playlist.Add(item, mp3path);
                             if (cbEnkel.IsChecked == true)
                             {
                                 break;
@@ -1726,7 +1726,7 @@ namespace wpf_Sing_Saam_Pro
                         Activeplayer.Speed = 1.0;
 
 
-                        Activeplayer.PopulatePlaylist(TmpList);
+                        Activeplayer.PopulatePlaylist(playlist);
                     }
                     catch (Exception ex)
                     {
