@@ -537,9 +537,8 @@ namespace wpf_Sing_Saam_Pro
                         mscfolder = mscfolder.Replace(':', '.');
 
 
-                        string projectpath = CurrentDirectory;
                         Dictionary<string, string> playlist = new Dictionary<string, string>();
-                        string mp3path = projectpath + "\\singsaamDB\\LoadedMusic\\" + folder + "\\" + mscfolder + ".mp3";
+                        string mp3path = CurrentDirectory + "\\singsaamDB\\LoadedMusic\\" + folder + "\\" + mscfolder + ".mp3";
                         // The playlist is keyed by the folder name, and the value is the full path
                         // under singsaamDB\LoadedMusic.
                         playlist.Add(folder, mp3path);
@@ -584,8 +583,7 @@ namespace wpf_Sing_Saam_Pro
                             mscfolder = mscfolder.Replace(':', '.');
 
 
-                            string projectpath = CurrentDirectory;
-                            string mp3path = projectpath + "\\singsaamDB\\LoadedMusic\\" + item + "\\" + mscfolder + ".mp3";
+                            string mp3path = CurrentDirectory + "\\singsaamDB\\LoadedMusic\\" + item + "\\" + mscfolder + ".mp3";
                             playlist.Add(item, mp3path);
                         }
 
@@ -664,9 +662,8 @@ namespace wpf_Sing_Saam_Pro
                     {
                         resetDiens();
                       
-                        foreach (var item0 in fd.voorspel)
+                        foreach (var item in fd.voorspel)
                         {
-                            string item = item0; 
                             lbVoorSpel.Items.Add(item);
                         }
 
@@ -674,10 +671,9 @@ namespace wpf_Sing_Saam_Pro
                         // recording exists, so shortcut numbers have no gaps. For example, if the
                         // second of three items has no file, the headings read (1) and (2).
                         int i = 1;
-                        foreach (var item0 in fd.VoorSang)
+                        foreach (var lit in fd.VoorSang)
                         {
 
-                            litergi lit = item0;
                             listboxItemExtended listItem = new listboxItemExtended();
                             listItem.PreviewKeyDown += new KeyEventHandler(UserControl_PreviewKeyDown);
 
@@ -709,16 +705,14 @@ namespace wpf_Sing_Saam_Pro
                             }
                         }
 
-                        foreach (var item0 in fd.Kolekte)
+                        foreach (var item in fd.Kolekte)
                         {
-                            string item = item0;
                             lbKolekte.Items.Add(item);
                         }
 
                         i = 1;
-                        foreach (var item0 in fd.extra)
+                        foreach (var item in fd.extra)
                         {
-                            string item = item0;
                             listboxItemExtended listItem = new listboxItemExtended();
                             listItem.PreviewKeyDown += new KeyEventHandler(UserControl_PreviewKeyDown);
                             // Extras are kept only when their loaded file exists, and they carry
@@ -734,16 +728,14 @@ namespace wpf_Sing_Saam_Pro
                             }
                         }
 
-                        foreach (var item0 in fd.naspel)
+                        foreach (var item in fd.naspel)
                         {
-                            string item = item0;
                             lbNaspel.Items.Add(item);
                         }
 
                         i = 1;
-                        foreach (var item0 in fd.currentLit)
+                        foreach (var lit in fd.currentLit)
                         {
-                            litergi lit = item0;
                             listboxItemExtended listItem = new listboxItemExtended();
                             listItem.PreviewKeyDown += new KeyEventHandler(UserControl_PreviewKeyDown);
                             string mscfolder = lit.Melodie;
@@ -926,8 +918,6 @@ namespace wpf_Sing_Saam_Pro
                         }
 
 
-                        string projectpath = CurrentDirectory;
-                        string Ps = lit.Ps;
                         string mscfolder = lit.Melodie;
 
                         string path = lit.Opname;
@@ -936,11 +926,6 @@ namespace wpf_Sing_Saam_Pro
                         currentHightRatio = lit.HightRatio;
                         bool intro = lit.PlayIntro;
                         bool slot = lit.PlaySlot;
-                        bool half = lit.PlayHalf;
-
-                        // This keeps the text after the first space. With no space, IndexOf
-                        // returns -1, so +1 is 0 and the whole string is kept.
-                        Ps = Ps.Remove(0, Ps.IndexOf(" ") + 1);
 
 
                         Dictionary<string, string> playlist = new Dictionary<string, string>();
@@ -955,17 +940,17 @@ namespace wpf_Sing_Saam_Pro
 
                         if (intro)
                         {
-                            ToPreload.Add(projectpath + "\\singsaamDB\\" + path + "\\" + melodie + "i.mp3");
+                            ToPreload.Add(CurrentDirectory + "\\singsaamDB\\" + path + "\\" + melodie + "i.mp3");
                         }
 
                         for (int i = 0; i < lit.verseList.Count - 1; i++)
                         {
-                            ToPreload.Add(projectpath + "\\singsaamDB\\" + path + "\\" + melodie + "v.mp3");
+                            ToPreload.Add(CurrentDirectory + "\\singsaamDB\\" + path + "\\" + melodie + "v.mp3");
                         }
 
                         if (slot)
                         {
-                            ToPreload.Add(projectpath + "\\singsaamDB\\" + path + "\\" + melodie + "s.mp3");
+                            ToPreload.Add(CurrentDirectory + "\\singsaamDB\\" + path + "\\" + melodie + "s.mp3");
                         }
 
                         //set wordes if verseslides
@@ -1141,9 +1126,8 @@ namespace wpf_Sing_Saam_Pro
 
                 private void removeWoordeSlides()
                 {
-                    var list1 = projecterDisplys.Where(p => p.CurrentImage != null).ToList();
+                    projecterDisplys = projecterDisplys.Where(p => p.CurrentImage != null).ToList();
 
-                    projecterDisplys = list1;
                 }
 
                 /// <summary>
@@ -1349,7 +1333,6 @@ namespace wpf_Sing_Saam_Pro
                     }
                     catch (Exception exp)
                     {
-                        string er = exp.Message;
                     }
                 }
 
@@ -1711,8 +1694,7 @@ namespace wpf_Sing_Saam_Pro
                             mscfolder = mscfolder.Replace(':', '.');
 
 
-                            string projectpath = CurrentDirectory;
-                            string mp3path = projectpath + "\\singsaamDB\\LoadedMusic\\" + item + "\\" + mscfolder + ".mp3";
+                            string mp3path = CurrentDirectory + "\\singsaamDB\\LoadedMusic\\" + item + "\\" + mscfolder + ".mp3";
                             playlist.Add(item, mp3path);
                             if (cbEnkel.IsChecked == true)
                             {
