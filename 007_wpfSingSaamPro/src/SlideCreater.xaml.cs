@@ -63,12 +63,12 @@ namespace wpf_Sing_Saam_Pro
                         ppslides.Children.Clear();
                         foreach (var slide in pptPres.Slides)
                         {
-                            Microsoft.Office.Interop.PowerPoint.Slide tmpslide = slide as Microsoft.Office.Interop.PowerPoint.Slide;
-                            tmpslide.Export(path + @"\singsaamDB\tmpSlides\slide" + index + ".png", "png", 0, 0);
-                            Button slide_ = new Button();
-                            slide_.Margin = new Thickness(5);
-                            slide_.Click += new RoutedEventHandler(btn_Click);
-                            slide_.PreviewMouseMove += new MouseEventHandler(btn_PreviewMouseMove);
+                            Microsoft.Office.Interop.PowerPoint.Slide pptSlide = slide as Microsoft.Office.Interop.PowerPoint.Slide;
+                            pptSlide.Export(path + @"\singsaamDB\tmpSlides\slide" + index + ".png", "png", 0, 0);
+                            Button slideButton = new Button();
+                            slideButton.Margin = new Thickness(5);
+                            slideButton.Click += new RoutedEventHandler(btn_Click);
+                            slideButton.PreviewMouseMove += new MouseEventHandler(btn_PreviewMouseMove);
                             Image slideimage = new Image();
                             slideimage.Margin = new Thickness(5);
                             BitmapImage bi = new BitmapImage();
@@ -80,20 +80,20 @@ namespace wpf_Sing_Saam_Pro
                             bi.CreateOptions = BitmapCreateOptions.IgnoreImageCache;
                             bi.EndInit();
                             slideimage.Source = bi;
-                            slide_.Content = slideimage;
-                            slidesimages.Add(slide_);
+                            slideButton.Content = slideimage;
+                            slidesimages.Add(slideButton);
 
-                            ppslides.Children.Add(slide_);
+                            ppslides.Children.Add(slideButton);
                             // One empty drop target per slide. slideshow is not cleared, so a
                             // second three-slide import adds three more targets below the existing
                             // ones.
-                            Button btn2 = new Button();
-                            btn2.Height = 200;
-                            btn2.Background = new Media.SolidColorBrush(Media.Colors.WhiteSmoke);
-                            btn2.AllowDrop = true;
-                            btn2.Drop += new DragEventHandler(btn2_Drop);
-                            btn2.Style = Resources["dropbutton"] as Style;
-                            slideshow.Children.Add(btn2);
+                            Button dropButton = new Button();
+                            dropButton.Height = 200;
+                            dropButton.Background = new Media.SolidColorBrush(Media.Colors.WhiteSmoke);
+                            dropButton.AllowDrop = true;
+                            dropButton.Drop += new DragEventHandler(btn2_Drop);
+                            dropButton.Style = Resources["dropbutton"] as Style;
+                            slideshow.Children.Add(dropButton);
                             index++;
                         }
                     
@@ -118,9 +118,9 @@ namespace wpf_Sing_Saam_Pro
             Button btn = (Button)e.Data.GetData(typeof(Button));
             if (btn == null)
                 return;
-            Media.ImageSource sour = (btn.Content as Image).Source;
+            Media.ImageSource source = (btn.Content as Image).Source;
             Image img= new Image();
-            img.Source = sour;
+            img.Source = source;
             (sender as Button).Content = img;
         }
 
@@ -143,11 +143,11 @@ namespace wpf_Sing_Saam_Pro
             
         }
 
-        private int ch;
+        private int dragIndex;
         public int m_dragIndex
         {
-            get { return ch; }
-            set { ch = value; }
+            get { return dragIndex; }
+            set { dragIndex = value; }
         }
 
         /// <summary>
@@ -167,20 +167,20 @@ namespace wpf_Sing_Saam_Pro
                     break;
                 }
             }
-            Button slide_ = new Button();
-            slide_.Click += new RoutedEventHandler(add_Click);
-            slide_.Content = "Add Slide";
-            slide_.Margin = new Thickness(10);
-            slide_.Width = 100;
-            slideshow.Children.Insert(index,slide_);
+            Button addButton = new Button();
+            addButton.Click += new RoutedEventHandler(add_Click);
+            addButton.Content = "Add Slide";
+            addButton.Margin = new Thickness(10);
+            addButton.Width = 100;
+            slideshow.Children.Insert(index,addButton);
 
-            Button btn2 = new Button();
-            btn2.Height = 200;
-            btn2.Background = new Media.SolidColorBrush(Media.Colors.WhiteSmoke);
-            btn2.AllowDrop = true;
-            btn2.Drop += new DragEventHandler(btn2_Drop);
-            btn2.Style = Resources["dropbutton"] as Style;
-            slideshow.Children.Insert(index+1, btn2);
+            Button dropButton = new Button();
+            dropButton.Height = 200;
+            dropButton.Background = new Media.SolidColorBrush(Media.Colors.WhiteSmoke);
+            dropButton.AllowDrop = true;
+            dropButton.Drop += new DragEventHandler(btn2_Drop);
+            dropButton.Style = Resources["dropbutton"] as Style;
+            slideshow.Children.Insert(index+1, dropButton);
         }
 
 
@@ -192,10 +192,10 @@ namespace wpf_Sing_Saam_Pro
         {
             List<System.Drawing.Bitmap> bitmaps = new List<System.Drawing.Bitmap>();
             foreach (var item in slideshow.Children)
-                if (item as Control is Button)
+                if (item is Button)
                 {
                     Button btn = item as Button;
-                    if (btn.Content as Image is Image)
+                    if (btn.Content is Image)
                     {
                         System.Drawing.Image img = ImageWpfToGDI((btn.Content as Image).Source);
                         bitmaps.Add(img as System.Drawing.Bitmap);
