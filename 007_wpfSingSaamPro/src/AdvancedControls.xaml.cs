@@ -13,7 +13,7 @@ namespace wpf_Sing_Saam_Pro
         public static readonly DependencyProperty CommandPassThrueProperty =
             DependencyProperty.Register("CommandPassThrue",
             typeof(Commands), typeof(AdvancedControls),
-            new UIPropertyMetadata(Commands.none, OnDepartmentChanged));
+            new UIPropertyMetadata(Commands.none, OnCommandPassThrueChanged));
 
         public int MM { get; set; }       
         public int SS { get; set; }
@@ -32,7 +32,7 @@ namespace wpf_Sing_Saam_Pro
         /// WPF runs this only when the new value differs from the current one, so setting the same
         /// command twice in a row raises the event only once.
         /// </summary>
-        private static void OnDepartmentChanged(DependencyObject d,
+        private static void OnCommandPassThrueChanged(DependencyObject d,
                 DependencyPropertyChangedEventArgs e)
         {           
             (d as AdvancedControls).SetCommand((Commands)e.NewValue);
