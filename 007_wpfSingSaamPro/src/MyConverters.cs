@@ -18,12 +18,12 @@ namespace wpf_Sing_Saam_Pro
                         Type targetType, object parameter,
                         CultureInfo culture)
         {
-            double tmp;
+            double result;
             // The value must be a boxed double; any other type throws InvalidCastException here.
-            tmp = (double)value;
-            tmp = tmp / 4;
-            tmp = tmp * 3;
-            return tmp;
+            result = (double)value;
+            result = result / 4;
+            result = result * 3;
+            return result;
         }
         public object ConvertBack(object value,
                         Type targetType, object parameter,
