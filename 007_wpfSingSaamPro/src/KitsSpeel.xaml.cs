@@ -1660,14 +1660,14 @@ namespace wpf_Sing_Saam_Pro
         public listboxItemExtended activeitem
         { get; set; }
 
-        internal void SetcurrentCommand(Commands Commands, sPlayCommands playcommand)
+        internal void SetcurrentCommand(Commands command, sPlayCommands playcommand)
         {
-            currentCommand = Commands;
+            currentCommand = command;
             currentPlayCommand = playcommand;
             
             // Only Stop and FailStop re-enable the page that PlayPlayer disabled, so other
             // commands keep it locked while playing.
-            if (Commands == Commands.Stop || Commands == Commands.FailStop)
+            if (command == Commands.Stop || command == Commands.FailStop)
             {
                 enablepage();
             }

@@ -1366,9 +1366,9 @@ namespace wpf_Sing_Saam_Pro
         /// Takes the text after the first ':' as the verse number, so "x:7" adds "Vers 7". Without
         /// a ':', IndexOf returns -1 and the whole string is used.
         /// </summary>
-        internal void setClick(string p)
+        internal void setClick(string key)
         {
-            string versnommer = p.Remove(0, p.IndexOf(":") + 1);
+            string versnommer = key.Remove(0, key.IndexOf(":") + 1);
             verseListSelected.Items.Add("Vers " + versnommer);
             ReadyToTest();
         }

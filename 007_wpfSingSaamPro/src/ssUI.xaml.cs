@@ -662,9 +662,9 @@ namespace wpf_Sing_Saam_Pro
         /// Mirrors the command onto the active group's AdvancedControls. voorafsang and liturgie
         /// have no such control in the layout, so they only update the fields.
         /// </summary>
-        internal void SetcurrentCommand(Commands Commands, sPlayCommands playcommand)
+        internal void SetcurrentCommand(Commands command, sPlayCommands playcommand)
         {
-            currentCommand = Commands;
+            currentCommand = command;
             currentPlayCommand = playcommand;
 
             switch (currentPlaygroup)
@@ -672,20 +672,20 @@ namespace wpf_Sing_Saam_Pro
                 case splayGroups.none:
                     break;                
                 case splayGroups.voorspel:
-                    this.voorspelAC.CommandPassThrue = Commands;
+                    this.voorspelAC.CommandPassThrue = command;
                     break;
                 case splayGroups.voorafsang:
                     break;
                 case splayGroups.extra:
-                    this.ExtraAC.CommandPassThrue = Commands;
+                    this.ExtraAC.CommandPassThrue = command;
                     break;
                 case splayGroups.kollekte:
-                    this.KolekteAC.CommandPassThrue = Commands;
+                    this.KolekteAC.CommandPassThrue = command;
                     break;
                 case splayGroups.liturgie:
                     break;
                 case splayGroups.naspel:
-                    this.NaspelAC.CommandPassThrue = Commands;
+                    this.NaspelAC.CommandPassThrue = command;
                     break;
             }
         }
