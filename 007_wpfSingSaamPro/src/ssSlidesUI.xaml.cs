@@ -17,7 +17,7 @@ using System.Linq;
 namespace wpf_Sing_Saam_Pro
 {
     /// <summary>
-    /// Interaction logic for UserControl1.xaml
+    /// Interaction logic for ssSlidesUI.xaml
     /// </summary>
 
     #region Delegates
