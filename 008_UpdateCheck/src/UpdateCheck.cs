@@ -15,9 +15,7 @@ namespace UpdateCheck
         /// </summary> 
         public static long CheckForUpdates(string CurrentDirectory)
         {
-            long UpdateLength = -1;
-            string Directory = CurrentDirectory;
-            string XMLpath = Directory + "\\UpdateDB.xml";
+            string XMLpath = CurrentDirectory + "\\UpdateDB.xml";
             using (var client = new WebClient())
             {
                 client.DownloadFile(
@@ -62,9 +60,8 @@ namespace UpdateCheck
                 }
             }
             _listUpdateViewModel.Add(uvm);
-            UpdateLength = CheckFiles(_listUpdateViewModel, CurrentDirectory);
 
-            return UpdateLength;
+            return CheckFiles(_listUpdateViewModel, CurrentDirectory);
         }
 
         private static long CheckFiles(List<UpdateViewModel> _listUpdateViewModel, string CurrentDirectory)
@@ -89,8 +86,7 @@ namespace UpdateCheck
         {
             int result = 0;
 
-            string Directory = CurrentDirectory;
-            string path = Directory + uvm.path;
+            string path = CurrentDirectory + uvm.path;
 
             if (File.Exists(path))
             {
@@ -98,9 +94,6 @@ namespace UpdateCheck
 
                 String CurrentVersion = myFileVersionInfo.FileVersion;
                 FileInfo fi = new FileInfo(path);
-
-                string LastModified = fi.LastWriteTime.ToString();
-                string CurrentLength = fi.Length.ToString();
 
                 bool Mismatch = false;
                 bool Update = false;
