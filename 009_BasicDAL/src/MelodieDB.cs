@@ -54,46 +54,46 @@ namespace BasicDAL
             PS_Woorde = new Dictionary<string, List<string>>();
             PSLoaded = SBLoaded = WoordeLoaded = false;
 
-            string fullPath = "";
+            string catalogue;
             // Set before any worker starts, because GetviewModelItem reads it on the worker
             // threads.
             CurrentVerion = this.Package;
             // Both V2_Demo and Plus_Demo match, since the test is on the enum name.
             if (this.Package.ToString().Contains("Demo"))
             {
-                fullPath = BasicDAL.Properties.Resources.SSMus_Demo;
+                catalogue = BasicDAL.Properties.Resources.SSMus_Demo;
             }
             else
             {
-                fullPath = BasicDAL.Properties.Resources.SSMus;
+                catalogue = BasicDAL.Properties.Resources.SSMus;
             }
 
-            XDOC = XDocument.Parse(fullPath);
+            XDOC = XDocument.Parse(catalogue);
 
-            string fullPath1 = "";
+            string woorde;
 
             if (this.Package.ToString().Contains("Demo"))
             {
-                fullPath1 = BasicDAL.Properties.Resources.SWoorde_Demo;
+                woorde = BasicDAL.Properties.Resources.SWoorde_Demo;
             }
             else
             {
-                fullPath1 = BasicDAL.Properties.Resources.SWoorde;
+                woorde = BasicDAL.Properties.Resources.SWoorde;
             }
            
-            XDOCWoorde = XDocument.Parse(fullPath1);
+            XDOCWoorde = XDocument.Parse(woorde);
 
 
-            System.ComponentModel.BackgroundWorker workerThread1 = new System.ComponentModel.BackgroundWorker();
-            workerThread1.DoWork += new System.ComponentModel.DoWorkEventHandler(workerWoorde_DoWork);
-            workerThread1.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.workerWoorde_RunWorkerCompleted);
-            workerThread1.RunWorkerAsync();
+            System.ComponentModel.BackgroundWorker workerThreadWoorde = new System.ComponentModel.BackgroundWorker();
+            workerThreadWoorde.DoWork += new System.ComponentModel.DoWorkEventHandler(workerWoorde_DoWork);
+            workerThreadWoorde.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.workerWoorde_RunWorkerCompleted);
+            workerThreadWoorde.RunWorkerAsync();
 
 
-            System.ComponentModel.BackgroundWorker workerThread = new System.ComponentModel.BackgroundWorker();
-            workerThread.DoWork += new System.ComponentModel.DoWorkEventHandler(workerPS_DoWork);
-            workerThread.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.workerPS_RunWorkerCompleted);
-            workerThread.RunWorkerAsync();
+            System.ComponentModel.BackgroundWorker workerThreadPS = new System.ComponentModel.BackgroundWorker();
+            workerThreadPS.DoWork += new System.ComponentModel.DoWorkEventHandler(workerPS_DoWork);
+            workerThreadPS.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.workerPS_RunWorkerCompleted);
+            workerThreadPS.RunWorkerAsync();
 
 
             System.ComponentModel.BackgroundWorker workerThreadSB = new System.ComponentModel.BackgroundWorker();
@@ -438,9 +438,9 @@ namespace BasicDAL
 
                     while ((line = file.ReadLine()) != null)
                     {
-                        string[] tarr = line.Split('@');
-                        if (tarr.Length > 1)
-                            favorites[tarr[0]] = tarr[1];
+                        string[] parts = line.Split('@');
+                        if (parts.Length > 1)
+                            favorites[parts[0]] = parts[1];
 
                     }
 
@@ -492,8 +492,7 @@ namespace BasicDAL
             {
                 foreach (KeyValuePair<string, string> keyValuePair in favorites)
                 {
-                    string line = keyValuePair.Key + "@" + keyValuePair.Value;
-                    file.WriteLine(line);
+                    file.WriteLine(keyValuePair.Key + "@" + keyValuePair.Value);
                 }
             }
         }
@@ -504,7 +503,7 @@ namespace BasicDAL
         /// </summary>
         public PSDBViewModel GetDataRow(string melodieKey)
         {
-            PSDBViewModel ret = new PSDBViewModel();
+            PSDBViewModel ret;
             if (melodieKey[0].ToString().ToLower() == "l")
             {
                 ret = LB_listpsvm.FirstOrDefault(m => m.PS.ToLower() == melodieKey.ToLower());
