@@ -20,10 +20,7 @@ namespace UpdateCheck
     {
         public static Int64 CheckForUpdates(String CurrentDirectory)
         {
-            Int64 DownloadSize = -1;
-
-            string currentDir = CurrentDirectory;
-            string outputFile = currentDir + "\\UpdateDBBasic.xml";
+            string outputFile = CurrentDirectory + "\\UpdateDBBasic.xml";
 
             using (WebClient web = new WebClient())
             {
@@ -71,8 +68,7 @@ namespace UpdateCheck
             }
             _listUpdateViewModel.Add(_updateViewModel);
 
-            DownloadSize = CheckFiles(_listUpdateViewModel, CurrentDirectory);
-            return DownloadSize;
+            return CheckFiles(_listUpdateViewModel, CurrentDirectory);
         }
 
         //****************************************************************
@@ -94,36 +90,33 @@ namespace UpdateCheck
         {
             Int32 length = 0;
 
-            string currentDir = CurrentDirectory;
-            string FilePath = currentDir + uvm.path;
+            string FilePath = CurrentDirectory + uvm.path;
 
             if (File.Exists(FilePath)) //Check DB filepath exists
             {
-                bool version = false;
-                bool CloseColor = false;
+                bool versionMismatch = false;
+                bool newerOnServer = false;
 
                 /*  VERSION     */
                 
                 System.Diagnostics.FileVersionInfo fvi = System.Diagnostics.FileVersionInfo.GetVersionInfo(FilePath);
-                string VersionA = fvi.FileVersion;
+                string fileVersion = fvi.FileVersion;
 
                 /*  DateTime    */
                 FileInfo fi = new FileInfo(FilePath);
-                string FileDateA = fi.LastWriteTime.ToString();
-                string FileSizeA = fi.Length.ToString();
 
-                if (VersionA != null
+                if (fileVersion != null
                         && !string.IsNullOrEmpty(uvm.Version)
-                        && VersionA != uvm.Version) version = true;
+                        && fileVersion != uvm.Version) versionMismatch = true;
 
-                if ((uvm.ModDate - fi.LastWriteTime).TotalMinutes >= 1) CloseColor = true;
+                if ((uvm.ModDate - fi.LastWriteTime).TotalMinutes >= 1) newerOnServer = true;
 
                 //**********************************************************
 
 
                 try
                 {
-                    if ( version == true || CloseColor == true)
+                    if ( versionMismatch == true || newerOnServer == true)
                     {
                         length = uvm.length;
                     }
@@ -166,8 +159,7 @@ namespace UpdateCheck
 
         public static void updateUpdater(String CurrentDirectory)
         {
-            string currentDir = CurrentDirectory;
-            string outputFile = currentDir + "\\ssUpdaterBasic.exe";
+            string outputFile = CurrentDirectory + "\\ssUpdaterBasic.exe";
 
             using (WebClient web = new WebClient())
             {
